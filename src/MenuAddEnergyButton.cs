@@ -1,0 +1,80 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the button only while a rewarded video is ready, polled every second.
+/// </summary>
+public class MenuAddEnergyButton : MonoBehaviour
+{
+
+	UITexture button;
+	Collider buttonCollider;
+	Color color;
+	private bool closed;
+	private bool success;
+
+	// Use this for initialization
+	void Start ()
+	{
+		button = GetComponent<UITexture> ();
+		buttonCollider = GetComponent<BoxCollider> ();
+		color = Color.white;
+		CheckButton ();
+		// Guards against stacking a second repeating poll if Start runs again.
+		if (!IsInvoking ("CheckButton")) {
+			InvokeRepeating ("CheckButton", 0, 1f);
+		}
+
+	}
+
+	void CheckButton ()
+	{
+		if (AMEvents.Ad.RewardedVideo.IsRewardedVideoReady ()) {
+			button.enabled = true;
+		} else {
+			button.enabled = false;
+		}
+	}
+
+	void SetButtonActive ()
+	{
+		button.enabled = true;
+	}
+
+	private void Subscribe ()
+	{
+		AMEvents.Ad.RewardedVideo.Ready += SetButtonActive;
+		AMEvents.Ad.RewardedVideo.Closed += onClosed;
+		AMEvents.Ad.RewardedVideo.Success += onSuccess;
+	}
+
+	private void UnSubscribe ()
+	{
+		AMEvents.Ad.RewardedVideo.Ready -= SetButtonActive;
+		AMEvents.Ad.RewardedVideo.Closed -= onClosed;
+		AMEvents.Ad.RewardedVideo.Success -= onSuccess;
+	}
+
+	/// <summary>
+	/// Unity calls OnDisable, so this method name is not invoked by the engine.
+	/// </summary>
+	void OnDisabled ()
+	{
+		if (IsInvoking ("CheckButton"))
+			CancelInvoke ("CheckButton");
+	}
+
+	void onClosed ()
+	{
+		// Rechecks readiness only after a rewarded success, since the shown video was consumed.
+		if (success) {
+			
+			CheckButton ();
+
+		}
+	}
+
+	void onSuccess (int temp)
+	{
+		success = true;
+	}
+}
