@@ -5,7 +5,7 @@ using System.Text;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
-using AMEvents.Ad;
+using static AMEvents.Ad;
 
 
 /// <summary>

@@ -23,6 +23,7 @@ public class GAME_CONTROLLER : MonoBehaviour
     
     [Header("GameType")]
     public static int GameType = 0;
+    public const int ARCADE = 1, VERSUS = 3;
 
     public static string GameMode;
 
@@ -373,7 +374,7 @@ public class GAME_CONTROLLER : MonoBehaviour
                         }
                         if((NewBehaviourScript.dist >(Distance/2)) && NewBehaviourScript.dist < Distance)
                         {
-                            if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Game)
+                            if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.running)
                             {
                                 // Stops a second charge after the timer panel has already been
                                 // shown this round.
@@ -403,7 +404,7 @@ public class GAME_CONTROLLER : MonoBehaviour
                     {
                         // In Runners mode, a restart from pause charges one energy. A restart
                         // after a loss is already charged by OrdinaryDeath.
-                        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Pause)
+                        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.paused)
                         {
                             if (!shownEnergyTimePanel)
                             {
@@ -830,7 +831,7 @@ public class GAME_CONTROLLER : MonoBehaviour
     /// </summary>
     private void CustomePause()
     {
-        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Game)
+        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.running)
             NGameMenu.Instance.OnPauseButton_Click();
     }
 
@@ -1925,7 +1926,7 @@ public class GAME_CONTROLLER : MonoBehaviour
     {
         noNet.SetActive(true);
         noNet.SetActive(true);
-        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Game)
+        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.running)
             NGameMenu.Instance.OnPauseButton_Click();
     }
 

@@ -125,7 +125,7 @@ public class GenerateRagdoll : MonoBehaviour
     void FixedUpdate()
     {
         // Counts as resting only below height 0.4 and while the game state is GAME.
-        if (hips.transform.position.y < 0.4 && NGameMenu.Instance.State == NGameMenu.States.GAME
+        if (hips.transform.position.y < 0.4 && NGameMenu.Instance.State == NGameMenu.NGameMenuState.running
             && !readyRespawn)
         {
             // Vertical movement under 0.05 per physics step counts as still; any larger move

@@ -96,7 +96,7 @@ public class MacGameMenu : MonoBehaviour {
 	void Update () {
 		if (standaloneSetup)
 		{
-			if (NGameMenu.Instance.State != NGameMenu.NGameMenuState.Paused)
+			if (NGameMenu.Instance.State != NGameMenu.NGameMenuState.running)
 			{
 				if (Input.GetKeyDown(KeyCode.DownArrow))
 				{
@@ -155,9 +155,8 @@ public class MacGameMenu : MonoBehaviour {
 			
 			
 			
-			// Paused here means the game is running, so the menu labels and black screen are
-			// hidden.
-			if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Paused)
+			// While the game runs, the menu labels and black screen are hidden.
+			if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.running)
 			{
 				NGameMenu.Instance.pauseButton.SetActive(false);
 				BlackScreen.SetActive(false);
@@ -171,7 +170,7 @@ public class MacGameMenu : MonoBehaviour {
 			}
 			else
 			{
-				if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Pause)
+				if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.paused)
 				{
 					
 					maxSelecetStates = 2;

@@ -807,7 +807,7 @@ public class NewBehaviourScript : MonoBehaviour {
 
 	void KeyBoardControl()
 	{
-		if(NGameMenu.Instance.State==NGameMenu.NGameMenuState.InGame && oldState==NGameMenu.NGameMenuState.InGame
+		if(NGameMenu.Instance.State==NGameMenu.NGameMenuState.running && oldState==NGameMenu.NGameMenuState.running
 		&& !CollideControl.death && !(stateInfo.IsName("start")) && !GAME_CONTROLLER.helpJump)
 		{
 			if (Input.GetKeyDown("up"))
@@ -837,7 +837,7 @@ public class NewBehaviourScript : MonoBehaviour {
 
 	private void SwipeDetector() 
 	{
-		if (NGameMenu.Instance.State==NGameMenu.NGameMenuState.InGame && oldState==NGameMenu.NGameMenuState.InGame 
+		if (NGameMenu.Instance.State==NGameMenu.NGameMenuState.running && oldState==NGameMenu.NGameMenuState.running 
 		&& !CollideControl.death && !(stateInfo.IsName("start")) && !GAME_CONTROLLER.helpJump && Input.touchCount > 0 && flag) 
 		{
 				// A swipe needs a Began phase, less than 0.5 s until Ended, and more than 50 px of
@@ -917,7 +917,7 @@ public class NewBehaviourScript : MonoBehaviour {
 	/// </summary>
 	private void SwipeDetect() 
 	{
-		if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.InGame && !GAME_CONTROLLER.helpJump)
+		if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.running && !GAME_CONTROLLER.helpJump)
 		{
 			if (Input.GetMouseButtonDown(0) && !CollideControl.death)
 			{

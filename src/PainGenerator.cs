@@ -53,7 +53,7 @@ public class PainGenerator : MonoBehaviour {
 
 	void OnCollisionEnter(Collision other){
 		if ((other.gameObject.tag == "wall") || (other.gameObject.tag == "RagdollBlock")) {
-			if (NGameMenu.Instance.State == NGameMenu.GameState.GamePlay) {
+			if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.running) {
 				// backSound is a static gate shared by every body part, so only one pain sound
 				// starts per 0.3 s window. Points are still counted on every hit.
 				if (!GAME_CONTROLLER.backSound) {
