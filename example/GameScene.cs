@@ -11,29 +11,30 @@ namespace Example
 		static readonly string[] scenes = { "game_Street", "game_Port", "game_Roof", "game_Train", "game_ragdoll", "game_Const" };
 		static readonly string[] pools = { "pool_1", "pool_2", "pool_3", "pool_train", "pool_ragdoll", "pool_constr" };
 		static readonly string[] rivalZones = { "ctrl_Jump", "ctrl_Slide", "ctrl_Left", "ctrl_Right", "ctrl_Roof", "ctrl_Jump2" };
-		static GAME_CONTROLLER gc;
 
 		public static void Build(string scene)
 		{
 			Transform root = Kit.Obj(scene, null, null, false).transform;
 			GameObject main = Kit.Obj("GAME_CONTROLLER", root, "Main");
-			gc = main.AddComponent<GAME_CONTROLLER>();
+			int mine = Array.IndexOf(scenes, scene);
+			// Pools wake after GAME_CONTROLLER (children) but start before it (added first). Others first:
+			// ObjectPool.instance is the last pool to wake, which must be the scene's own.
+			ObjectPool[] ps = new ObjectPool[6];
+			for (int i = 0; i < 6; i++)
+			{
+				int k = (mine + 1 + i) % 6;
+				ps[k] = Kit.Add<ObjectPool>(pools[k], main.transform);
+				ps[k].startupPoolMode = ObjectPool.StartupPoolMode.Start;
+				ps[k].startupPools = Content(k == mine ? scene : null);
+			}
+			GAME_CONTROLLER gc = main.AddComponent<GAME_CONTROLLER>();
+			for (int k = 0; k < 6; k++) typeof(GAME_CONTROLLER).GetField(pools[k]).SetValue(gc, ps[k]);
+			gc.pool_active = ps[mine];
 			GenerateRoof roof = Off(main.AddComponent<GenerateRoof>());
 			GenerateCity city = Off(main.AddComponent<GenerateCity>());
 			GenerateTrain train = Off(main.AddComponent<GenerateTrain>());
 			GenerateRunners runners = Off(main.AddComponent<GenerateRunners>());
 			GenerateRagdoll rag = Off(main.AddComponent<GenerateRagdoll>());
-			int mine = Array.IndexOf(scenes, scene);
-			// Others first: ObjectPool.instance is the last pool to wake, which must be the scene's own.
-			for (int i = 0; i < 6; i++)
-			{
-				int k = (mine + 1 + i) % 6;
-				ObjectPool p = Kit.Add<ObjectPool>(pools[k], main.transform);
-				p.startupPoolMode = ObjectPool.StartupPoolMode.Start;
-				p.startupPools = Content(k == mine ? scene : null);
-				typeof(GAME_CONTROLLER).GetField(pools[k]).SetValue(gc, p);
-				if (k == mine) gc.pool_active = p;
-			}
 			gc.lifeForVideo = true;
 			gc.Help = true;
 			gc.objectPool = true;
@@ -113,6 +114,7 @@ namespace Example
 			gc.lineOff = Kit.Add<UITexture>("lineOff", hud).gameObject;
 			gc.catchText = Kit.Label("catchText", hud, "Catch him!").gameObject;
 			gc.catchText.SetActive(false);
+			Tw<TweenScale>(gc.catchText, true, gc.AnimationSpeedNorm);
 			gc.achiv = Kit.Add<UITexture>("achiv", hud).gameObject;
 			Tw<TweenScale>(gc.achiv);
 			Tw<TweenAlpha>(gc.achiv);
@@ -363,7 +365,7 @@ namespace Example
 			hips.transform.localPosition = Vector3.up;
 			hips.AddComponent<Rigidbody>().isKinematic = true;
 			BoxCollider bone = hips.AddComponent<BoxCollider>();
-			Kit.Add<SkinnedMeshRenderer>("body", t);
+			Kit.Add<SkinnedMeshRenderer>("body", t, rival ? null : "Player");
 			TrailRenderer trail2 = Kit.Add<TrailRenderer>("trail2", t);
 			ParticleSystem ps = Kit.Add<ParticleSystem>("particles", t);
 			if (rival)
@@ -543,19 +545,30 @@ namespace Example
 
 		// What the animator controller asset does: entry "start", then Run; Jump/JumpRoof/Slide/StrafeLeft/StrafeRight
 		// from Run by the bools, back to Run at the clip's end with its events (FlagOn, ColOff, StrafeOff, JumpUpEnd);
-		// "End" goes to End_Run. Clip lengths in scaled seconds; tests may change them or disable this.
+		// "End" goes to End_Run. While enabled it holds the hips (first child) in the running pose; disabled, the
+		// body is the ragdoll the host moves. Clip lengths in scaled seconds; tests may change them or disable this.
 		public class Controller : MonoBehaviour
 		{
 			public static float StartTime = 1f, JumpTime = 0.8f, StrafeTime = 0.3f;
 			static readonly string[] states = { "start", "Run", "Jump", "JumpRoof", "Slide", "StrafeLeft", "StrafeRight", "End_Run" };
 			Animator a;
+			Transform hips;
+			Vector3 pose;
 			string s;
 			float t;
 
-			void Update()
+			void Awake()
 			{
-				if (a == null) a = GetComponent<Animator>();
+				a = GetComponent<Animator>();
+				hips = transform.GetChild(0);
+				pose = hips.localPosition;
+			}
+
+			// After the scripts' Update, as the animator evaluates.
+			void LateUpdate()
+			{
 				if (!a.enabled) return;
+				hips.localPosition = pose;
 				AnimatorStateInfo info = a.GetCurrentAnimatorStateInfo(0);
 				string now = Array.Find(states, info.IsName);
 				if (now == null) { Go("start"); return; }

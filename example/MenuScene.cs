@@ -10,16 +10,18 @@ namespace Example
 	{
 		static readonly List<GameObject> roots = new List<GameObject>();
 
-		static GameObject O(string n, Object p, bool on = true, string tag = null)
+		static GameObject O(string n, Object p = null, bool on = true, string tag = null)
 		{
 			Transform t = p as Transform ?? (p as GameObject)?.transform ?? (p as Component)?.transform;
 			GameObject g = Kit.Obj(n, t, tag, on && t != null);
 			if (t == null) roots.Add(g);
 			return g;
 		}
-		static GameObject Tex(string n, Object p, bool on = true) { GameObject g = O(n, p, on); g.AddComponent<UITexture>(); return g; }
+		static T Add<T>(string n, Object p = null, bool on = true) where T : Component => O(n, p, on).AddComponent<T>();
+		static GameObject Tex(string n, Object p, bool on = true) => Add<UITexture>(n, p, on).gameObject;
 		static T Tw<T>(GameObject g) where T : UITweener { T t = g.AddComponent<T>(); t.enabled = false; return t; }
-		static UILabel Lbl(string n, Object p, string s = "") { UILabel l = O(n, p).AddComponent<UILabel>(); l.text = s; return l; }
+		static UILabel Lbl(string n, Object p, string s = "") { UILabel l = Add<UILabel>(n, p); l.text = s; return l; }
+		static Texture Art(string n) => new Texture { name = n };
 
 		// A button: its UIEventTrigger runs the methods on click, as wired in the inspector.
 		static GameObject On(GameObject g, MonoBehaviour t, params string[] m)
@@ -30,25 +32,25 @@ namespace Example
 			return g;
 		}
 		static GameObject On(string n, Object p, MonoBehaviour t, params string[] m) => On(O(n, p), t, m);
+		static void Also(GameObject g, System.Action a) => g.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(a));
 
 		static UISlider Slider(string n, Object p, MonoBehaviour t, string m)
 		{
-			UISlider s = O(n, p).AddComponent<UISlider>();
+			UISlider s = Add<UISlider>(n, p);
 			s.onChange.Add(new EventDelegate(t, m));
 			return s;
 		}
 
 		// A price label filled from the store stand-in (0 no ads, 1 energy, 2 full pack).
-		static UILabel Price(Object p, int k)
+		static void Price(Object p, int k)
 		{
-			UILabel l = Lbl("Price", p);
-			LabelPrice lp = l.gameObject.AddComponent<LabelPrice>();
+			LabelPrice lp = Add<LabelPrice>("Price", p);
+			lp.gameObject.AddComponent<UILabel>();
 			lp.noads = k == 0; lp.energy = k == 1; lp.fullpack = k == 2;
 			Kit.AutoWire(lp);
-			return l;
 		}
 
-		// Fields take the descendant named like them, the rest get Kit.AutoWire's placeholders.
+		// Fields take the descendant named like them (nearest first); the rest get Kit.AutoWire's placeholders.
 		static T Wire<T>(T c) where T : Component
 		{
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
@@ -67,7 +69,7 @@ namespace Example
 			return null;
 		}
 
-		// A shop tile named by its number, price label first child, bought on click.
+		// A shop tile named by its number, its price label the first label in it, bought on click.
 		static T Tile<T>(int n, Object p, string price) where T : MonoBehaviour
 		{
 			GameObject g = Tex(n.ToString(), p);
@@ -81,48 +83,66 @@ namespace Example
 		public static void Build()
 		{
 			roots.Clear();
+			Add<UnityIAPShop>("UnityIAPShop");
+			Add<SoundPlayer>("SoundPlayer");
+			Add<AudioSource>("Music", Add<MusicPlayer>("MusicPlayer"));
+			MacMainMenu mac = Add<MacMainMenu>("MacMainMenu");
+			mac.NeedThemeColor = mac.HasShadowLine = true;
+			mac.ThemeColor = new Color32(255, 200, 0, 255);
+			mac.FontSize = 42;
+			mac.MenuFontStyle = MacMainMenu.enStyle.bold;
 			Camera cam = O("Camera", null, true, "MainCamera").AddComponent<Camera>();
+			NMenu nm = Add<NMenu>("NMenu");
 
-			GameObject ui = O("UI Root", null);
-			LevelSelect ls = O("LevelSelect", ui, true, "Main").AddComponent<LevelSelect>();
+			GameObject ui = O("UI Root");
+			LevelSelect ls = Add<LevelSelect>("LevelSelect", ui);
+			ls.tag = "Main";
 			ls._maxEnergy = 5;
 			ls._startEnergy = 3;
 			ls.iosAdMobMediation = true;
 			ls.INAPP = true;
 			ls.tempColor = new Color32(0, 255, 0, 255);
+			ls.buyall = Art("buyall"); ls.fastdone = Art("fastdone"); ls.seeallend = Art("seeallend"); ls.back = Art("back");
 			ls.gameObject.AddComponent<HoursSpent>();
 			ls.gameObject.AddComponent<SecondsSpent>();
 			Transform l = ls.transform;
 
-			// main screen
-			On("PlayButton", l, ls, "CustomePlayButtonClick");
-			On("SettingsButton", l, ls, "OnSettingsClick");
-			On("menuStoreButton", l, ls, "ShowShopFromMenu");
-			On(O("shopIcon", l, false), ls, "ShowShop");
-			On(O("shopBackButton", l, false), ls, "OutShop");
-			On(O("menuBackButton", l, false), ls, "OutMenu");
-			O("SelectPanel", l, false);
-			O("cupIcon", l, false);
+			// main screen; Play swaps it for SelectPanel, which holds the level select screens and the shop
+			GameObject sel = O("SelectPanel", l, false);
+			nm.selectLevelMenu = new[] { sel };
+			nm.mainMenu = new[] { On("PlayButton", l, ls, "CustomePlayButtonClick"), On("SettingsButton", l, ls, "OnSettingsClick"), On("menuStoreButton", l, ls, "ShowShopFromMenu") };
+			for (int i = 0; i < 3; i++)
+			{
+				GlobalSelect gl = Add<GlobalSelect>("Label", nm.mainMenu[i]);
+				gl.gameObject.AddComponent<UILabel>().text = new[] { "Play", "Settings", "Store" }[i];
+				gl.gameObject.AddComponent<TweenScale>().to = Vector3.one * 1.2f;
+				gl.SceneType = GlobalSelect.enScene.menu;
+				gl.CurStateSelect = i;
+			}
+			Add<LineOffLogo>("Logo", l);
+			On(O("shopIcon", sel, false), ls, "ShowShop");
+			On(O("shopBackButton", sel, false), ls, "OutShop");
+			On(O("menuBackButton", sel, false), ls, "OutMenu");
 			Lbl("starsLabel", l);
 			Lbl("crutchLabel", l);
-			O("LineOffLogo", l).AddComponent<LineOffLogo>();
 
 			// mode choice
-			GameObject ch = O("ChoicePanel", l, false);
+			GameObject ch = O("ChoicePanel", sel, false);
 			On("StoryButton", ch, ls, "ChooseStory", "ShowMap");
 			On("RunnersButton", ch, ls, "ChooseRunners", "ShowRunners");
-			On("RagdollButton", ch, ls, "ChooseRagdoll", "Play_EnergyCheck");
+			On("RagdollButton", ch, ls, "ChooseRagdoll", "ShowRunners");
 			On("AchievesButton", ch, ls, "ShowAch");
+			foreach (string s in new[] { "ChoosePanel", "ButtonMap", "ButtonAch", "Ragdoll" }) O(s, sel, false);
 
-			// map: the level tiles, in level order, named by number
-			GameObject map = O("Map", l, false);
+			// map: the level tiles named by number in level order; maps Street Port Roof Train Const in turn
+			GameObject map = O("Map", sel, false);
 			ls.levelsObject = map;
 			for (int i = 1; i <= 18; i++)
 			{
 				GameObject t = Tex(i.ToString(), map);
 				t.transform.localPosition = new Vector3(i * 0.2f, 0, 0);
-				int k = "SPRTC".IndexOf("SPRTCSPRTCSPRTCSPR"[i - 1]);
 				GameTypeActivator ga = t.AddComponent<GameTypeActivator>();
+				int k = (i - 1) % 5;
 				ga.map = (GameTypeActivator.Map)k;
 				ga.GameType = k == 3 ? 1 : k == 4 ? 3 : 0;
 				LevelEnabled le = t.AddComponent<LevelEnabled>();
@@ -130,86 +150,82 @@ namespace Example
 				le.next = i + 1;
 				TweenAlpha a = Tw<TweenAlpha>(t);
 				a.from = 0.4f;
-				a.to = 1f;
 				if (i == 1) On(t, ls, "Level_1");
 				On(t, le, "SelectLevel");
 			}
-			GameObject bar = O("ScrollBar", map);
-			ScrollViewBar sb = bar.AddComponent<ScrollViewBar>();
-			UIProgressBar pb = bar.AddComponent<UIProgressBar>();
+			// the map's scroll bar and drag thumb follow each other
+			ScrollViewBar sb = Add<ScrollViewBar>("ScrollBar", sel);
+			UIProgressBar pb = sb.gameObject.AddComponent<UIProgressBar>();
 			pb.onChange.Add(new EventDelegate(sb, "OnBarChange"));
-			GameObject th = O("Thumb", map);
-			ScrollViewDragThumb dt = th.AddComponent<ScrollViewDragThumb>();
-			UISlider ts = th.AddComponent<UISlider>();
-			ts.onChange.Add(new EventDelegate(dt, "OnChangePosition"));
-			sb.slider = ts;
+			ScrollViewDragThumb dt = Add<ScrollViewDragThumb>("Thumb", sel);
+			sb.slider = dt.gameObject.AddComponent<UISlider>();
+			sb.slider.onChange.Add(new EventDelegate(dt, "OnChangePosition"));
 			dt.bar = pb;
 
-			// achievements: each named by its PlayerPrefs key
-			GameObject ac = O("Achieves", l, false);
+			// achievements, each named by its PlayerPrefs key
+			GameObject ac = O("Achieves", sel, false);
 			foreach (string s in new[] { "not die", "5000 run", "100 jump", "100 slide", "see all end", "back after week", "buy all", "fast done" })
-				Tex(s, ac).AddComponent<Achievka>();
+				Tex(s, ac).AddComponent<Achievka>().lockTex = Art("locked");
 			GameObject av = Tex("achiv", l);
 			Tw<TweenScale>(av);
 			Tw<TweenAlpha>(av);
 
-			// Runners heroes, named by number; 6 is Santa
-			GameObject rn = O("Runners", l, false);
+			// heroes for Runners and Ragdoll, named by number, locked by stars and crutch; 6 is Santa
+			GameObject rn = O("Runners", sel, false);
 			int[] st = { 0, 5, 10, 20, 30, 0 }, cr = { 0, 0, 5, 10, 20, 0 };
 			Transform line = O("Heroes", rn).transform;
 			for (int i = 1; i <= 6; i++)
 			{
 				GameObject h = Tex(i.ToString(), line);
-				h.AddComponent<TweenScale>();
+				h.AddComponent<TweenScale>().to = Vector3.one * 1.2f;
 				ChooseHeroLine c = h.AddComponent<ChooseHeroLine>();
 				c.stars = st[i - 1];
 				c.crutch = cr[i - 1];
 				c.Santa = i == 6;
 				if (i > 1) { c.starsLabel = Lbl("Stars", h); c.crutchLabel = Lbl("Crutch", h); }
+				c.on = Art("on"); c.off = Art("off"); c.avatarOpen = Art("open"); c.avatarLock = Art("lock");
 				c.child = Tex("Icon", h).GetComponent<UITexture>();
 				c.locker = Tex("Locker", h);
 				GameObject a = Tex("Avatar", h);
-				a.AddComponent<TweenAlpha>();
+				a.AddComponent<TweenAlpha>().from = 0;
 				c.avatarPos = a.AddComponent<TweenPosition>();
 				On(h, c, "ButtonClick");
 				Kit.AutoWire(c);
 			}
-			GameObject pm = On("playModeButton", rn, ls, "Play_EnergyCheck");
-			pm.AddComponent<UISprite>();
-			O("Ragdoll", l, false);
+			On("playModeButton", rn, ls, "Play_EnergyCheck").AddComponent<UISprite>();
+			O("cupIcon", rn, false);
 
-			// shops: coins in the IAP build's panels, real money in the store panel
-			O("Shop", l, false);
-			GameObject si = O("ShopINAPP", l, false);
-			On("Clothes", si, ls, "onClothesPanelClick");
-			On("Shoes", si, ls, "onShoesPanelClick");
-			On("Tricks", si, ls, "onTricksPanelClick");
-			On("Store", si, ls, "onINAPPStorePanelClick");
-			GameObject pc = O("PanelClothesINAPP", si), ps = O("PanelShoesINAPP", si), pt = O("PanelTricksINAPP", si), st2 = O("PanelStoreINAPP", si);
+			// shops: this is the IAP build, so ShopINAPP shows; coins buy costumes, shoes, tricks; money buys product 0
+			GameObject sh = O("Shop", sel, false);
+			foreach (string s in new[] { "PanelClothes", "PanelShoes", "PanelTricks" }) O(s, sh);
+			GameObject si = O("ShopINAPP", sel, false);
+			On("ClothesTab", si, ls, "onClothesPanelClick");
+			On("ShoesTab", si, ls, "onShoesPanelClick");
+			On("TricksTab", si, ls, "onTricksPanelClick");
+			On("StoreTab", si, ls, "onINAPPStorePanelClick");
+			GameObject pc = O("PanelClothesINAPP", si), ps = O("PanelShoesINAPP", si), pt = O("PanelTricksINAPP", si), store = O("PanelStoreINAPP", si);
 			O("PanelStoreINAPP_IOS", si, false);
-			string[] cp = { "60", "120" }, sp = { "100", "250" }, tp = { "100", "200", "100", "200" };
-			for (int i = 1; i <= 2; i++) { Tile<BuyCostume>(i, pc, cp[i - 1]); Tile<BuyShoes>(i, ps, sp[i - 1]); }
+			string[] prices = { "60", "120", "100", "250", "100", "200", "100", "200" };
+			for (int i = 1; i <= 2; i++) { Tile<BuyCostume>(i, pc, prices[i - 1]); Tile<BuyShoes>(i, ps, prices[i + 1]); }
 			for (int i = 1; i <= 4; i++)
 			{
-				BuyTricks b = Tile<BuyTricks>(i, pt, tp[i - 1]);
-				AnimateTrick at = b.gameObject.AddComponent<AnimateTrick>();
-				at.texture.Add(null);
-				at.texture.Add(null);
+				AnimateTrick at = Tile<BuyTricks>(i, pt, prices[i + 3]).gameObject.AddComponent<AnimateTrick>();
+				at.texture.Add(Art("trick" + i + "a"));
+				at.texture.Add(Art("trick" + i + "b"));
 				at.timer = 0.5f;
 			}
-			// store tiles: 1 no ads (in the store), 2 costume 3, 3 shoes 3; all sell product 0
-			Transform[] sp3 = { st2.transform, pc.transform, ps.transform };
+			// real-money tiles: 1 no ads, 2 costume 3, 3 shoes 3
+			GameObject[] home = { store, pc, ps };
 			for (int i = 1; i <= 3; i++)
 			{
-				GameObject g = Tex(i.ToString(), sp3[i - 1]);
+				GameObject g = Tex(i.ToString(), home[i - 1]);
 				Tw<TweenScale>(g);
 				Price(g, 0);
-				BuyINAPP b = g.AddComponent<BuyINAPP>();
-				On(g, ls, "BuyINAPPItemsAds");
-				Kit.AutoWire(b);
+				BuyINAPP b = Kit.AutoWire(g.AddComponent<BuyINAPP>());
+				Also(On(g, b), () => b.BuyINAPPItemsAds(b.Id));
 			}
-			On("Restore", st2, ls, "RestorePur");
-			GameObject coins = O("PanelCoins", l, false);
+			On("RestoreButton", store, ls, "RestorePur");
+			GameObject coins = O("PanelCoins", sel, false);
 			Lbl("yourCoins", coins);
 			Lbl("yourCoinsINAPP", coins);
 
@@ -217,13 +233,14 @@ namespace Example
 			GameObject w = O("warning", l, false);
 			Tw<TweenScale>(w);
 			On("Close", w, ls, "CloseWarning");
+			On("NoAdsButton", l, ls, "ShowNoAdsPanel");
 			GameObject na = O("NoAdsPanel", l);
 			Price(On("Buy", na, ls, "BuyINAPPItemsAds"), 0);
 			On("Close", na, ls, "CloseNoAdsPanel");
 			GameObject fs = O("FullScreenPanel", l);
 			On("Close", fs, ls, "CloseFSPanel");
 
-			// energy counter and its add-energy button, then the low-energy panel
+			// energy counter with its add-energy button, and the low-energy panel
 			GameObject es = O("EnergySlider", l, true, "EnergySlider");
 			EnergyMenuPanel ep = es.AddComponent<EnergyMenuPanel>();
 			ep.energyLabel = Lbl("EnergyLabel", es);
@@ -232,9 +249,8 @@ namespace Example
 			add.AddComponent<MenuAddEnergyButton>();
 			ep.button = add.GetComponent<UITexture>();
 			ls.ObjSliderEnergy = es;
-			GameObject lp = O("lowEnergyPanel", l, false);
-			EnergyTimerController et = lp.AddComponent<EnergyTimerController>();
-			ep.lowEnergyPanel = lp;
+			EnergyTimerController et = Add<EnergyTimerController>("lowEnergyPanel", l, false);
+			GameObject lp = ep.lowEnergyPanel = et.gameObject;
 			et.energyPanel = es;
 			et.sdvig = 0.3f;
 			GameObject ct = O("circleTimerPanel", lp);
@@ -252,26 +268,28 @@ namespace Example
 			Wire(et);
 			Kit.AutoWire(ep);
 
-			// settings
-			GameObject sg = O("SettingsPanel", l, false);
-			GameSettingPanel gs = sg.AddComponent<GameSettingPanel>();
+			// settings, opened over the main screen
+			GameSettingPanel gs = Add<GameSettingPanel>("SettingsPanel", l, false);
+			GameObject sg = gs.gameObject;
+			Also(nm.mainMenu[1], () => sg.SetActive(true));
 			gs.Music = Slider("Music", sg, gs, "SetMusicVolume");
 			gs.Sound = Slider("Sound", sg, gs, "SetSoundVolume");
 			On("MusicButton", sg, gs, "MusicButtonClick");
 			On("SoundButton", sg, gs, "SoundButtonClick");
+			Also(On("Back", sg, ls, "OutMenu"), () => sg.SetActive(false));
 			Kit.AutoWire(gs);
 
-			// start-up offer: the paid one shows, the free one stays off (no URL to fetch)
+			// start-up offer: the paid one shows; the free one stays off and has no URL to fetch
 			for (int i = 0; i < 2; i++)
 			{
 				GameObject bo = O(i == 0 ? "Banner" : "BannerFree", ui);
 				GameObject bp = O("bannerPanel", bo, false);
-				O("text1", bp).AddComponent<LocalizedUILabel>();
-				O("text2", bp).AddComponent<LocalizedUILabel>();
+				Add<LocalizedUILabel>("text1", bp);
+				Add<LocalizedUILabel>("text2", bp);
+				O("spinner", bp);
 				GameObject nn = O("noNet", bp, false), bt = Tex("button", bp);
 				Tw<TweenScale>(nn);
 				Tw<TweenAlpha>(O("blackScreen", bp, false));
-				O("spinner", bp);
 				MonoBehaviour b;
 				if (i == 0) { BannerController c = bo.AddComponent<BannerController>(); c.Show = true; c.camera = cam; b = c; }
 				else { BannerControllerFree c = bo.AddComponent<BannerControllerFree>(); c.camera = cam; c.URL = ""; b = c; }
@@ -281,12 +299,31 @@ namespace Example
 			}
 
 			// timed content lock
-			timerContent tc = O("TimerContent", ui).AddComponent<timerContent>();
+			timerContent tc = Add<timerContent>("TimerContent", ui);
 			O("ActiveButton", tc);
-			tc.textTimer = O("TimerObj", tc, false).AddComponent<Text>();
+			tc.textTimer = Add<Text>("TimerObj", tc, false);
 			Wire(tc);
 
+			// loading screen, shown on demand; its bar ends in the "loader" object's Load()
+			CustomeStartLoading cl = Add<CustomeStartLoading>("Loading", ui, false);
+			cl.mainTextLabel = "Loading";
+			cl.continueTextLabel = "Almost there";
+			cl.progress = Add<Image>("progress", cl);
+			cl.mainText = Add<Text>("mainText", cl);
+			cl.mainText.gameObject.AddComponent<TextEffect>().value = 1.5f;
+			cl.textProgress = Add<Text>("textProgress", cl);
+			O("Loader", cl, true, "loader").AddComponent<CustomLevelLoader>();
+
+			// result panel switching normal / ragdoll score panels, shown on demand
+			Switcher sw = Add<Switcher>("Switcher", ui, false);
+			GameObject rs = O("RagdollScorePanel", sw);
+			Tw<TweenAlpha>(rs); Tw<TweenPosition>(rs); Tw<TweenRotation>(rs); Tw<TweenScale>(rs);
+			O("NormalPanel", sw, false);
+			O("RagdollPanel", sw, false);
+			Wire(sw);
+
 			Wire(ls);
+			Add<GlobalMenuSetting>("GlobalMenuSetting");
 			foreach (GameObject r in roots) r.SetActive(true);
 		}
 	}

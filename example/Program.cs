@@ -18,6 +18,16 @@ namespace Example
 			Show("menu opened");
 			Console.WriteLine("  energy left: " + GameObject.FindGameObjectWithTag("EnergyLabel").GetComponent<UILabel>().text);
 
+			Kit.Click(GameObject.Find("PlayButton"));
+			Host.RunFrames(2);
+			Show("Play tapped by a new player");
+			// The intro holds no script of ours: as it would, it marks the intro seen and returns to the menu.
+			PlayerPrefs.SetInt("notFirst", 1);
+			SceneManager.LoadScene("menu");
+			Host.RunSeconds(1f);
+			menu = GameObject.Find("LevelSelect").GetComponent<LevelSelect>();
+			Kit.Click(GameObject.Find("PlayButton"));
+			Host.RunFrames(2);
 			Kit.Click(GameObject.Find("StoryButton"));
 			Host.RunSeconds(0.5f);
 			Show("Story chosen, map shown: " + menu.levelsObject.activeInHierarchy);
@@ -44,8 +54,7 @@ namespace Example
 			GameObject main = GameObject.FindGameObjectWithTag("Main");
 			GAME_CONTROLLER gc = main != null ? main.GetComponent<GAME_CONTROLLER>() : null;
 			if (gc == null) return;
-			GameObject hero = GameObject.FindGameObjectWithTag("Player");
-			if (hero != null) Console.WriteLine("  hero at " + hero.transform.position);
+			Console.WriteLine("  hero at " + GAME_CONTROLLER.HeroTransform.position);
 			Console.WriteLine("  distance " + GameObject.Find("timer").GetComponent<UILabel>().text + ", bonus " + GameObject.Find("bonus").GetComponent<UILabel>().text + ", hearts " + GAME_CONTROLLER.heartCount);
 		}
 	}
