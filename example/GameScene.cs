@@ -216,6 +216,7 @@ namespace Example
 			etc.timer = Kit.Label("energyTimer", etc.transform);
 			etc.energyPanel = energy;
 			etc.energySlider = emp.energySlider;
+			emp.lowEnergyPanel = gc.EnergyTimerPanel;
 			Kit.AutoWire(etc);
 			gc.noNet = Kit.Obj("noNet", ui, null, false);
 			gc.adsPanel = Kit.Obj("adsPanel", ui, null, false);
@@ -468,6 +469,7 @@ namespace Example
 			help.heigherJumpHelp = i % 2 == 0;
 			help.frontCollider = wall;
 			help.removeCollider = Box("helpRemove", t, null, true);
+			help.removeCollider.transform.localPosition = Vector3.forward * 2; // past the help: a flipped piece keeps the nearer
 			Box("help2", t, null, true).gameObject.AddComponent<HelpJump_v2>();
 			if (i == 2)
 			{

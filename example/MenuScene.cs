@@ -121,7 +121,6 @@ namespace Example
 			}
 			Add<LineOffLogo>("Logo", l);
 			On(O("shopIcon", sel, false), ls, "ShowShop");
-			On(O("shopBackButton", sel, false), ls, "OutShop");
 			On(O("menuBackButton", sel, false), ls, "OutMenu");
 			Lbl("starsLabel", l);
 			Lbl("crutchLabel", l);
@@ -199,6 +198,7 @@ namespace Example
 			GameObject sh = O("Shop", sel, false);
 			foreach (string s in new[] { "PanelClothes", "PanelShoes", "PanelTricks" }) O(s, sh);
 			GameObject si = O("ShopINAPP", sel, false);
+			On(O("shopBackButton", si, false), ls, "OutShop");
 			On("ClothesTab", si, ls, "onClothesPanelClick");
 			On("ShoesTab", si, ls, "onShoesPanelClick");
 			On("TricksTab", si, ls, "onTricksPanelClick");
@@ -225,7 +225,7 @@ namespace Example
 				Also(On(g, b), () => b.BuyINAPPItemsAds(b.Id));
 			}
 			On("RestoreButton", store, ls, "RestorePur");
-			GameObject coins = O("PanelCoins", sel, false);
+			GameObject coins = O("PanelCoins", si, false);
 			Lbl("yourCoins", coins);
 			Lbl("yourCoinsINAPP", coins);
 
@@ -300,7 +300,7 @@ namespace Example
 
 			// timed content lock
 			timerContent tc = Add<timerContent>("TimerContent", ui);
-			O("ActiveButton", tc);
+			On("ActiveButton", tc, tc, "Set", "timerActivate");
 			tc.textTimer = Add<Text>("TimerObj", tc, false);
 			Wire(tc);
 

@@ -21,7 +21,7 @@ public class EnergyMenuPanel : MonoBehaviour {
 	private bool success;
 
 	void Start() {
-		button.enabled = true;
+		CheckButton();
 		if(PlayerPrefs.GetInt ("EnergyBought") != 1){
 			energyLabel.text = ""+(LevelSelect.maxEnergy-PlayerPrefs.GetInt("Energy"));
 			// Turns red at one or fewer remaining. The colour is never reset to the original.

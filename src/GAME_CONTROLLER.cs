@@ -663,6 +663,7 @@ public class GAME_CONTROLLER : MonoBehaviour
         // The active pool builds in Awake. The map-specific pools below are switched to build in
         // Start, which happens after Pool() has chosen which of them stay active.
         pool_active.startupPoolMode = ObjectPool.StartupPoolMode.Awake;
+        if (objectPool) Pool();
         
         CheckEnergyTimer();
         

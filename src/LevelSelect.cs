@@ -650,7 +650,7 @@ public class LevelSelect : MonoBehaviour
 
     void FixedUpdate()
     {
-
+        CheckPlayButton();
     }
     public void CustomePlayButtonClick()
     {
@@ -1216,9 +1216,8 @@ public class LevelSelect : MonoBehaviour
             cur.GetComponent<TweenAlpha>().enabled = true;
         }
 
-        // Skipped on a showMap return. MakeGreenBox is called only there, so it does not clear
-        // showMap first.
-        if (!showMap && !madeBox)
+        // Also runs on a showMap return: MakeGreenBox is what clears showMap and showLev.
+        if (!madeBox)
         {
             MakeGreenBox();
         }

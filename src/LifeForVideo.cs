@@ -102,6 +102,7 @@ public class LifeForVideo : MonoBehaviour
 		if (!LevelSelect.TestRewardMode) {
 			if (AMEvents.Ad.RewardedVideo.IsRewardedVideoReady ()) {
 				AMEvents.Ad.RewardedVideo.ShowRewardedVideo ();
+				Rew_Start ();
 				MusicOff ();
 
 				AnalytiAll.EventManager.Custom ("video_show", new System.Collections.Generic.Dictionary<string, string> () {
@@ -137,6 +138,8 @@ public class LifeForVideo : MonoBehaviour
 
 	private void Update ()
 	{
+		if (rew_flag)
+			Rew_Check ();
 		// Both flags are cleared after firing so one video grants exactly one continue.
 		if (success && closed) {
 			Continue ();

@@ -19,6 +19,7 @@ public class MenuAddEnergyButton : MonoBehaviour
 		buttonCollider = GetComponent<BoxCollider> ();
 		color = Color.white;
 		CheckButton ();
+		Subscribe ();
 		// Guards against stacking a second repeating poll if Start runs again.
 		if (!IsInvoking ("CheckButton")) {
 			InvokeRepeating ("CheckButton", 0, 1f);
@@ -54,13 +55,11 @@ public class MenuAddEnergyButton : MonoBehaviour
 		AMEvents.Ad.RewardedVideo.Success -= onSuccess;
 	}
 
-	/// <summary>
-	/// Unity calls OnDisable, so this method name is not invoked by the engine.
-	/// </summary>
-	void OnDisabled ()
+	void OnDisable ()
 	{
 		if (IsInvoking ("CheckButton"))
 			CancelInvoke ("CheckButton");
+		UnSubscribe ();
 	}
 
 	void onClosed ()

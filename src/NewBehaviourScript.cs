@@ -266,12 +266,14 @@ public class NewBehaviourScript : MonoBehaviour {
        
 		
 		SwipeDetector();
+		SwipeDetect();
         if (tutorial==0)
         {
             TutorialKeyboardControl();
         }
         else
         {
+            KeyBoardControl();
             PlayerControl_LeftRight();
             PlayerControl_JumpSlide();
             PlayerControl_AfterStrafe();

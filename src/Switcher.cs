@@ -13,7 +13,7 @@ public class Switcher : MonoBehaviour {
 	
 	}
 
-	void OnEnabled(){
+	void OnEnable(){
 		// Ragdoll mode shows the ragdoll panel and starts all four score panel tweens. Other modes
 		// show the normal panel.
 		if (GAME_CONTROLLER.GameMode == "Ragdoll") {
