@@ -35,17 +35,28 @@ namespace Example
 			Kit.Click(menu.levelsObject.transform.GetChild(0).gameObject);
 			Host.RunFrames(2);
 			Show("level 1 tapped");
-			Host.RunSeconds(3f);
+			Host.RunSeconds(1.5f);
 			Show("running");
 
-			Input.PressKey(KeyCode.LeftArrow);
-			Host.RunSeconds(1f);
-			Show("after the left arrow");
-			Input.PressKey(KeyCode.UpArrow);
-			Host.RunFrames(10);
-			Show("jumping");
+			// A new player's level 1 starts with the tutorial: as each of its zones is reached, the physics engine's
+			// trigger message goes to it, and the player answers its hint with an arrow key.
+			GameObject body = GameObject.FindGameObjectWithTag("fall");
+			KeyCode[] keys = { KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.UpArrow };
+			tutorial[] zones = UnityEngine.Object.FindObjectsOfType<tutorial>();
+			Array.Sort(zones, (x, y) => x.transform.position.z.CompareTo(y.transform.position.z));
+			for (int i = 0; i < keys.Length; i++)
+			{
+				while (body.transform.position.z < zones[i].transform.position.z) Host.Frame();
+				GameScene.Touch(zones[i].gameObject, body);
+				Host.RunFrames(3);
+				Show("tutorial zone \"" + zones[i].name + "\": time scale " + Time.timeScale.ToString("0.00") + ", hint shown: " + (GameObject.Find("hand" + zones[i].name) != null));
+				Input.PressKey(keys[i]);
+				for (int k = 0; k < 100 && NewBehaviourScript.animator.GetCurrentAnimatorStateInfo(0).IsName("Run"); k++) Host.Frame();
+				Show("after the " + keys[i] + " key: time scale " + Time.timeScale.ToString("0.00") + ", lane " + NewBehaviourScript.way + ", the runner plays " + Array.Find(new[] { "Run", "Jump", "StrafeLeft", "StrafeRight" }, NewBehaviourScript.animator.GetCurrentAnimatorStateInfo(0).IsName));
+				Host.RunSeconds(1f);
+			}
 			Host.RunSeconds(2f);
-			Show("after the jump");
+			Show("running on");
 		}
 
 		static void Show(string step)
