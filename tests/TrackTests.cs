@@ -117,14 +117,18 @@ public class TrackTests
 	public void Construction_RotatedBlocksTurnAndShift()
 	{
 		Play.Start("game_Const", () => Story(8, "Const", 3));
-		Run(200);
-		Rotator[] rs = UnityEngine.Object.FindObjectsOfType<Rotator>();
-		Assert.Contains(rs, r => r.Rotated == 1);
-		foreach (Rotator r in rs)
+		bool turned = false;
+		for (float z = 0; z < 300; z += 16)
 		{
-			Assert.Equal(r.Rotated == 1 ? 8 : 0, r.transform.position.z % 16);
-			Assert.Equal(r.Rotated == 1 ? 180 : 0, r.transform.eulerAngles.y, 1);
+			Run(z);
+			foreach (Rotator r in UnityEngine.Object.FindObjectsOfType<Rotator>())
+			{
+				turned |= r.Rotated == 1;
+				Assert.Equal(r.Rotated == 1 ? 8 : 0, r.transform.position.z % 16);
+				Assert.Equal(r.Rotated == 1 ? 180 : 0, r.transform.eulerAngles.y, 1);
+			}
 		}
+		Assert.True(turned);
 		NoErrors();
 	}
 
@@ -154,6 +158,7 @@ public class TrackTests
 		Play.Start("game_Train", () => Story(3, "Train", 1));
 		Assert.Equal(new[] { 37.2f, 54.3f }, Zs<DestroyTrainBlock>(d => !d.tunnelBlock).Select(z => MathF.Round(z, 1)));
 		Assert.Equal(new[] { 37.2f, 54.3f, 71.4f, 88.5f }, Zs<DestroyTrainBlock>(d => d.tunnelBlock).Select(z => MathF.Round(z, 1)));
+		GameObject first = UnityEngine.Object.FindObjectsOfType<DestroyTrainBlock>().First(d => !d.tunnelBlock).gameObject;
 		Run(100);
 		// Tunnels run 80+ ahead, a moving piece after each two plain ones; the mover comes at 15/s below level 6.
 		Assert.True(Zs<DestroyTrainBlock>(d => d.tunnelBlock).Max() > 180);
@@ -165,7 +170,8 @@ public class TrackTests
 		DestroyTrainBlock end = UnityEngine.Object.FindObjectsOfType<DestroyTrainBlock>().Single(d => d.name.StartsWith("Wagon_end"));
 		Assert.Equal(end.transform.position.z, Zs<DestroyTrainBlock>(d => !d.tunnelBlock).Max());
 		Assert.True(Zs<DestroyTrainBlock>().Min() >= 380 - 66);
-		Assert.Contains(ObjectPool.instance.GetComponentsInChildren<DestroyTrainBlock>(true), d => !d.gameObject.activeSelf);
+		// Pieces 66 behind go back to the pool, not destroyed.
+		Assert.True(first != null && (!first.activeSelf || first.transform.position.z > 300));
 		NoErrors();
 	}
 
