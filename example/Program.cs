@@ -16,7 +16,6 @@ namespace Example
 			Host.RunSeconds(1f);
 			LevelSelect menu = GameObject.Find("LevelSelect").GetComponent<LevelSelect>();
 			Show("menu opened");
-			Console.WriteLine("  energy left: " + GameObject.FindGameObjectWithTag("EnergyLabel").GetComponent<UILabel>().text);
 
 			Kit.Click(GameObject.Find("PlayButton"));
 			Host.RunFrames(2);
@@ -63,10 +62,17 @@ namespace Example
 		{
 			Console.WriteLine("[" + SceneManager.GetActiveScene().name + "] " + step);
 			GameObject main = GameObject.FindGameObjectWithTag("Main");
-			GAME_CONTROLLER gc = main != null ? main.GetComponent<GAME_CONTROLLER>() : null;
-			if (gc == null) return;
+			if (main == null) return;
+			if (main.GetComponent<LevelSelect>() != null)
+			{
+				string shown = "";
+				foreach (string panel in new[] { "PlayButton", "ChoicePanel", "Map", "lowEnergyPanel", "Banner", "FullScreenPanel" })
+					if (GameObject.Find(panel) != null) shown += " " + panel;
+				Console.WriteLine("  shown:" + shown + "; energy left " + GameObject.FindGameObjectWithTag("EnergyLabel").GetComponent<UILabel>().text);
+				return;
+			}
 			Console.WriteLine("  hero at " + GAME_CONTROLLER.HeroTransform.position);
-			Console.WriteLine("  distance " + GameObject.Find("timer").GetComponent<UILabel>().text + ", bonus " + GameObject.Find("bonus").GetComponent<UILabel>().text + ", hearts " + GAME_CONTROLLER.heartCount);
+			Console.WriteLine("  distance " + GameObject.Find("timer").GetComponent<UILabel>().text + ", bonus " + GameObject.Find("bonus").GetComponent<UILabel>().text + ", hearts lost " + GAME_CONTROLLER.heartCount);
 		}
 	}
 }
