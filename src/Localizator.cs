@@ -8,12 +8,7 @@ public static class Localizator {
 	public static bool isInited = true;
 
 	static readonly Dictionary<string, string> strings = new Dictionary<string, string> {
-		{ "Back", "Back" },
-		{ "Restart", "Restart" },
-		{ "Exit", "Exit" },
 		{ "NextLevel", "Next level" },
-		{ "Best", "Best" },
-		{ "Distance", "Distance" },
 		{ "watchvideo", "Video in {0} s" }
 	};
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MacMainMenu : MonoBehaviour {
 
-	public enum enStyle { normal, bold, italic, boldAndItalic }
+	public enum enStyle { normal, bold, italic }
 
 	public static MacMainMenu Instance;
 	public static int CurSelectState;

@@ -58,7 +58,7 @@ public class EnergyTests
 	}
 
 	[Fact]
-	public void M4_CountdownAtZeroGivesOneBack()
+	public void CountdownAtZeroGivesOneBack()
 	{
 		LevelSelect ls = Map(5);
 		Level1(ls);
@@ -70,7 +70,7 @@ public class EnergyTests
 	}
 
 	[Fact]
-	public void M4_NoVideoRecentRewardBuyAndOffline()
+	public void NoVideoRecentRewardBuyAndOffline()
 	{
 		LevelSelect ls = Map(5, () => PlayerPrefs.SetString("RewardTime", DateTime.Now.AddSeconds(-30).ToString()));
 		Level1(ls);
@@ -118,7 +118,7 @@ public class EnergyTests
 	}
 
 	[Fact]
-	public void M5_BoughtEnergyHidesCounterAndStopsItsButton()
+	public void BoughtEnergyHidesCounterAndStopsItsButton()
 	{
 		Play.Start("menu", null, 10);
 		UITexture add = Tex("AddEnergy");
@@ -148,7 +148,7 @@ public class EnergyTests
 	}
 
 	[Fact]
-	public void M5_InGameCounterPausesAndFollowsVideo()
+	public void InGameCounterPausesAndFollowsVideo()
 	{
 		Die(0);
 		UITexture add = Tex("addEnergy");
@@ -179,7 +179,7 @@ public class EnergyTests
 	}
 
 	[Fact]
-	public void G7_CancelOrRecentRewardIsFinalDeath()
+	public void CancelOrRecentRewardIsFinalDeath()
 	{
 		foreach (bool cancel in new[] { true, false })
 		{
@@ -197,7 +197,7 @@ public class EnergyTests
 	}
 
 	[Fact]
-	public void G7_VideoOpenTenSecondsGivesLifeWithoutSuccessCallback()
+	public void VideoOpenTenSecondsGivesLifeWithoutSuccessCallback()
 	{
 		Die(3, () => Ad.RewardedVideo.Load());
 		Host.RunSeconds(1.5f);

@@ -76,7 +76,7 @@ public class MenuPartsTests
 	}
 
 	[Fact]
-	public void M12_AchievementsWaitForAllTheirConditions()
+	public void AchievementsWaitForAllTheirConditions()
 	{
 		Menu(() =>
 		{
@@ -118,7 +118,7 @@ public class MenuPartsTests
 	}
 
 	[Fact]
-	public void M13_SoundSliderAtZeroMutesAndTheButtonRestoresIt()
+	public void SoundSliderAtZeroMutesAndTheButtonRestoresIt()
 	{
 		Menu();
 		Click("SettingsButton");
@@ -151,7 +151,7 @@ public class MenuPartsTests
 	}
 
 	[Fact]
-	public void M14_WithoutAnAdTheBarFillsAtOnceOrWaitsForTheFallback()
+	public void WithoutAnAdTheBarFillsAtOnceOrWaitsForTheFallback()
 	{
 		foreach (bool noAds in new[] { true, false })
 		{
@@ -183,7 +183,7 @@ public class MenuPartsTests
 	}
 
 	[Fact]
-	public void M15_AnEndedLockGivesTheButtonBack()
+	public void AnEndedLockGivesTheButtonBack()
 	{
 		Menu(() => Stamp(DateTime.Now.AddSeconds(-3700)));
 		timerContent tc = timerContent.Instance;
@@ -261,7 +261,7 @@ public class MenuPartsTests
 	}
 
 	[Fact]
-	public void M17_SwitcherShowsThePanelOfTheModeWhenEnabled()
+	public void SwitcherShowsThePanelOfTheModeWhenEnabled()
 	{
 		Menu();
 		GameObject sw = Hidden("Switcher");

@@ -36,7 +36,7 @@ public class MenuStartTests
 	}
 
 	[Fact]
-	public void M1_ReturningWithShowMenuGoesToChoiceAndThirdLoadShowsFullPack()
+	public void ReturningWithShowMenuGoesToChoiceAndThirdLoadShowsFullPack()
 	{
 		Back(() => { PlayerPrefs.SetInt("ShowMenu", 1); PlayerPrefs.SetInt("FScount", 2); PlayerPrefs.SetInt("stars", 7); PlayerPrefs.SetInt("crutch", 4); });
 		Assert.NotNull(GameObject.Find("ChoicePanel"));
@@ -59,23 +59,22 @@ public class MenuStartTests
 		NoErrors();
 	}
 
+	// Out of energy is M4's start.
 	[Theory]
-	[InlineData(4, 0, "game_Train")]
-	[InlineData(5, 0, "game_Const")]
-	[InlineData(6, 0, "menu")]
-	[InlineData(1, 5, "menu")]
-	public void M2_TileLoadsByTypeUnlessLockedOrOutOfEnergy(int tile, int spent, string scene)
+	[InlineData(4, "game_Train")]
+	[InlineData(5, "game_Const")]
+	[InlineData(6, "menu")]
+	public void TileLoadsByTypeUnlessLocked(int tile, string scene)
 	{
-		Back(() => { for (int i = 2; i <= 5; i++) PlayerPrefs.SetInt("level" + i + "enabled", 1); PlayerPrefs.SetInt("Energy", spent); });
+		Back(() => { for (int i = 2; i <= 5; i++) PlayerPrefs.SetInt("level" + i + "enabled", 1); });
 		Story(tile);
 		Assert.Equal(scene, Scene);
-		if (scene == "menu") Assert.Contains("menu_level_locked", SoundPlayer.Instance.Played);
-		Assert.Equal(spent == 5, Ls != null && Ls.lowEnergyPanel.activeSelf);
+		if (scene == "menu") Assert.True(SoundPlayer.Instance.Played.Contains("menu_level_locked") && !Ls.lowEnergyPanel.activeSelf);
 		NoErrors();
 	}
 
 	[Fact]
-	public void M2_NewPlayerGoesToIntroRagdollAndRunnersPickTheirScene()
+	public void NewPlayerGoesToIntroRagdollAndRunnersPickTheirScene()
 	{
 		Play.Start("menu");
 		Click("PlayButton");
@@ -115,7 +114,7 @@ public class MenuStartTests
 	[InlineData(5, -1, 5, false)]
 	[InlineData(5, 100, 5, true)]
 	[InlineData(4, 1000, 2, false)]
-	public void M3_RefillNeedsAWholeStepAndStopsAtTheFloor(int spent, int age, int left, bool anchor)
+	public void RefillNeedsAWholeStepAndStopsAtTheFloor(int spent, int age, int left, bool anchor)
 	{
 		Back(() => { PlayerPrefs.SetInt("Energy", spent); if (age >= 0) Anchor(age); });
 		Assert.Equal(left, PlayerPrefs.GetInt("Energy"));
@@ -140,7 +139,7 @@ public class MenuStartTests
 	}
 
 	[Fact]
-	public void M8_ReturnFromWonLevelHighlightsTheNewLevelOnce()
+	public void ReturnFromWonLevelHighlightsTheNewLevelOnce()
 	{
 		Back();
 		Story(1);

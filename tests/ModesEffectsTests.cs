@@ -39,7 +39,7 @@ public class ModesEffectsTests
 	}
 
 	[Fact]
-	public void RagdollHitsScoreThenRestAfterLastHeartWins()
+	public void G16_RagdollHitsScoreThenRestAfterLastHeartWins()
 	{
 		Play.Start("game_ragdoll", () => { Mode("Ragdoll", 2, 1); PlayerPrefs.SetInt("crutch", 5); }, 60);
 		Transform fan = Go("fan").transform;
@@ -87,7 +87,7 @@ public class ModesEffectsTests
 	}
 
 	[Fact]
-	public void RunnersEndSavesRecordAddsStarsAndAsksName()
+	public void G17_RunnersEndSavesRecordAddsStarsAndAsksName()
 	{
 		Play.Start("game_Street", () => { Mode("Runners", 0, 17); PlayerPrefs.SetString("Map", "Street"); PlayerPrefs.SetInt("Record", 50); PlayerPrefs.SetInt("stars", 7); }, 60);
 		GenerateRunners gr = Go("GAME_CONTROLLER").GetComponent<GenerateRunners>();
@@ -135,7 +135,7 @@ public class ModesEffectsTests
 	}
 
 	[Fact]
-	public void EffectsFollowHeroAndDeath()
+	public void G18_EffectsFollowHeroAndDeath()
 	{
 		Play.Start("game_Const", () => { Mode("Story", 3, 1); PlayerPrefs.SetInt("tutorial", 1); }, 80);
 		Transform rival = GameObject.FindGameObjectWithTag("Enemy").transform;

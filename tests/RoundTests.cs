@@ -72,7 +72,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void G1_RunnersAndRagdollSetUpTheirOwnWay()
+	public void RunnersAndRagdollSetUpTheirOwnWay()
 	{
 		GAME_CONTROLLER gc = Round("Roof", mode: "Runners", more: () => PlayerPrefs.SetInt("Heroes", 2));
 		Assert.Equal(100000f, GAME_CONTROLLER.Distance);
@@ -219,7 +219,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void G6_LoseScreenCountsAndBanksOnlyTheBonus()
+	public void LoseScreenCountsAndBanksOnlyTheBonus()
 	{
 		GAME_CONTROLLER gc = Round("Street");
 		Host.RunSeconds(20);

@@ -49,7 +49,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void M6_TooFewCoinsPlaysFailAndChangesNothing()
+	public void TooFewCoinsPlaysFailAndChangesNothing()
 	{
 		Menu(() => { PlayerPrefs.SetInt("PayScores", 59); PlayerPrefs.SetInt("Costume", 2); PlayerPrefs.SetInt("cos2enabled", 1); });
 		Tap(Shop<BuyCostume>("ClothesTab", "PanelClothesINAPP")[0]);
@@ -61,7 +61,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void M6_ShoesAndTricksSelectWithinTheirOwnKeys()
+	public void ShoesAndTricksSelectWithinTheirOwnKeys()
 	{
 		Menu(() => PlayerPrefs.SetInt("PayScores", 600));
 		BuyShoes[] sh = Shop<BuyShoes>("ShoesTab", "PanelShoesINAPP");
@@ -105,7 +105,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void M9_FullPackMarkedOwnedIsGrantedOnce()
+	public void FullPackMarkedOwnedIsGrantedOnce()
 	{
 		Menu(() => { PlayerPrefs.SetInt("PayScores", 500); PlayerPrefs.SetInt("Energy", 4); });
 		UnityIAPShop.Instance.MarkPurchased(UnityIAPShop.INAPP.FullPack);
@@ -119,7 +119,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void M9_AdsOffAloneGrantsOnlyNoAdsAndMarksTileOwned()
+	public void AdsOffAloneGrantsOnlyNoAdsAndMarksTileOwned()
 	{
 		Menu();
 		BuyINAPP noAds = Shop<BuyINAPP>("StoreTab", "PanelStoreINAPP")[0];
@@ -155,7 +155,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void M10_OfferClosesAtTimeUpOrWhenOwned()
+	public void OfferClosesAtTimeUpOrWhenOwned()
 	{
 		Menu(null, 1);
 		BannerController b = Play.Find<BannerController>("Banner");
@@ -171,7 +171,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void M10_FreeOfferFetchesLocalUrlOrShowsOfflinePopup()
+	public void FreeOfferFetchesLocalUrlOrShowsOfflinePopup()
 	{
 		Menu(null, 0);
 		BannerControllerFree f = Play.Find<BannerControllerFree>("BannerFree");

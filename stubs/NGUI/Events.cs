@@ -20,8 +20,6 @@ public class EventDelegate
 		else if (target != null) ((Action)Delegate.CreateDelegate(typeof(Action), target, method))();
 	}
 
-	public static void Add(List<EventDelegate> list, MonoBehaviour target, string methodName) => list.Add(new EventDelegate(target, methodName));
-
 	public static void Execute(List<EventDelegate> list)
 	{
 		foreach (EventDelegate d in list.ToArray()) d.Execute();

@@ -69,18 +69,18 @@ public class TweenRotation : UITweener
 	protected override void OnUpdate(float f)
 	{
 		Vector3 v = Vector3.Lerp(from, to, f);
-		transform.localRotation = Quaternion.Euler(v.x, v.y, v.z);
+		transform.lr = Quaternion.Euler(v);
 	}
 }
 
-// Fades the widget (or other NGUI rect) on its object.
+// Fades the widget on its object.
 public class TweenAlpha : UITweener
 {
 	public float from = 1f, to = 1f;
 	protected override void OnUpdate(float f)
 	{
-		UIRect r = GetComponent<UIRect>();
-		if (r != null) r.alpha = from + (to - from) * f;
+		UIWidget w = GetComponent<UIWidget>();
+		if (w != null) w.alpha = from + (to - from) * f;
 	}
 }
 

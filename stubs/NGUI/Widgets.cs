@@ -1,46 +1,35 @@
-// Replacement for NGUI's widgets (UIRect, UIWidget, UILabel, UISprite, UITexture, UIProgressBar, UISlider): they hold
+// Replacement for NGUI's widgets (UIWidget, UILabel, UISprite, UITexture, UIProgressBar, UISlider): they hold
 // their values; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public abstract class UIRect : MonoBehaviour
-{
-	public abstract float alpha { get; set; }
-}
-
-public class UIWidget : UIRect
+public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
 	public int depth;
-	public override float alpha { get => color.a; set => color.a = value; }
+	public float alpha { get => color.a; set => color.a = value; }
 }
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 	public string text = "";
 	public int fontSize = 16;
 	public FontStyle fontStyle;
 	public Effect effectStyle;
 }
 
-public abstract class UIBasicSprite : UIWidget
+public class UISprite : UIWidget { }
+
+public class UITexture : UIWidget
 {
+	public Texture mainTexture;
 	float mFill = 1f;
 	public float fillAmount { get => mFill; set => mFill = Math.Clamp(value, 0f, 1f); }
 }
 
-public class UISprite : UIBasicSprite { }
-
-public class UITexture : UIBasicSprite
-{
-	public Texture mainTexture;
-}
-
-public class UIWidgetContainer : MonoBehaviour { }
-
-public class UIProgressBar : UIWidgetContainer
+public class UIProgressBar : MonoBehaviour
 {
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	float mValue = 1f;

@@ -9,7 +9,7 @@ namespace AnalytiAll
 	{
 		public static void Custom(string name, Dictionary<string, string> parameters)
 		{
-			Debug.Log("Analytics " + name + " {" + string.Join(", ", (parameters ?? new Dictionary<string, string>()).Select(p => p.Key + "=" + p.Value)) + "}");
+			Debug.Log("Analytics " + name + " {" + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value)) + "}");
 		}
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public sealed class ObjectPool : MonoBehaviour
 {
-	public enum StartupPoolMode { Awake, Start, CallManually }
+	public enum StartupPoolMode { Awake, Start }
 
 	[Serializable]
 	public class StartupPool

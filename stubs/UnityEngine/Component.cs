@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Component, Behaviour, MonoBehaviour and coroutine yields.
+// Stand-in for the Unity engine: Component, Behaviour, MonoBehaviour and coroutines.
 using System;
 using System.Collections;
 
@@ -10,14 +10,11 @@ namespace UnityEngine
 		public GameObject gameObject => go;
 		public Transform transform => go.tr;
 		public string tag { get => go.tag; set => go.tag = value; }
-		public bool CompareTag(string t) => go.tag == t;
 		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);
+		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
+		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName);
 	}
 
 	public class Behaviour : Component
@@ -53,11 +50,10 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => ReferenceEquals(i.mb, this) && i.name == methodName);
 		public bool IsInvoking(string methodName) => Host.invokes.Exists(i => ReferenceEquals(i.mb, this) && i.name == methodName);
 
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Host.Find(GetType(), methodName).mi.Invoke(this, null));
-		public Coroutine StartCoroutine(IEnumerator routine)
+		public Coroutine StartCoroutine(string methodName)
 		{
 			if (!go.activeInHierarchy) return null;
-			var c = new Coroutine { mb = this, e = routine };
+			var c = new Coroutine { mb = this, e = (IEnumerator)Host.Find(GetType(), methodName).mi.Invoke(this, null) };
 			Host.Step(c);
 			return c;
 		}
@@ -65,18 +61,16 @@ namespace UnityEngine
 		public static void print(object message) => Debug.Log(message);
 	}
 
-	public class YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float s;
 		public WaitForSeconds(float seconds) { s = seconds; }
 	}
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour mb;
 		internal IEnumerator e;
 		internal int frame;
 		internal double wake;
 	}
-	public class AsyncOperation : YieldInstruction { }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	public sealed class GameObject : Object
 	{
@@ -13,7 +13,7 @@ namespace UnityEngine
 		internal bool self = true, prefab, ddol;
 		public string tag = "Untagged";
 
-		public GameObject(string name = "New Game Object")
+		public GameObject(string name)
 		{
 			nm = name;
 			tr = new Transform { go = this };
@@ -25,7 +25,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool activeSelf => self;
 		public bool activeInHierarchy => self && (tr.par is null || tr.par.go.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -51,23 +50,23 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public T GetComponentInChildren<T>(bool includeInactive = false)
+		public T GetComponentInChildren<T>()
 		{
 			var r = new List<T>();
-			Collect(r, includeInactive, true);
+			Collect(r, true);
 			return r.Count > 0 ? r[0] : default;
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		public T[] GetComponentsInChildren<T>()
 		{
 			var r = new List<T>();
-			Collect(r, includeInactive, false);
+			Collect(r, false);
 			return r.ToArray();
 		}
-		void Collect<T>(List<T> r, bool all, bool first)
+		void Collect<T>(List<T> r, bool first)
 		{
-			if (!all && !activeInHierarchy) return;
+			if (!activeInHierarchy) return;
 			foreach (Component c in comps) if (c is T t) { r.Add(t); if (first) return; }
-			foreach (Transform k in tr.kids) { k.go.Collect(r, all, first); if (first && r.Count > 0) return; }
+			foreach (Transform k in tr.kids) { k.go.Collect(r, first); if (first && r.Count > 0) return; }
 		}
 		public T GetComponentInParent<T>()
 		{
@@ -77,13 +76,11 @@ namespace UnityEngine
 		}
 
 		// Reaches every behaviour on this object, disabled ones and private methods too (not inactive objects).
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
 			if (!activeInHierarchy) return;
 			foreach (Component c in comps.ToArray()) if (c is MonoBehaviour m && !m.dead) Host.Call(m, methodName, value);
 		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
 		public static GameObject Find(string name)
 		{

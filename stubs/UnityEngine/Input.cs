@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum KeyCode { None, Return = 13, Space = 32, Alpha1 = 49, Alpha2, Alpha3, UpArrow = 273, DownArrow, RightArrow, LeftArrow }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended, Canceled }
 
 	public struct Touch
 	{
@@ -29,9 +29,7 @@ namespace UnityEngine
 		public static void SetMouseButton(int button, bool down) => held[button] = down;
 
 		public static bool GetKeyDown(KeyCode key) => now.Contains(key);
-		public static bool GetKey(KeyCode key) => now.Contains(key);
 		public static bool GetKeyDown(string name) => now.Contains(Code(name));
-		public static bool GetKey(string name) => now.Contains(Code(name));
 		public static bool GetMouseButton(int button) => cur[button];
 		public static bool GetMouseButtonDown(int button) => cur[button] && !was[button];
 		public static bool GetMouseButtonUp(int button) => !cur[button] && was[button];
@@ -39,7 +37,7 @@ namespace UnityEngine
 		static KeyCode Code(string n) => n switch
 		{
 			"left" => KeyCode.LeftArrow, "right" => KeyCode.RightArrow, "up" => KeyCode.UpArrow, "down" => KeyCode.DownArrow,
-			"space" => KeyCode.Space, "return" => KeyCode.Return, "1" => KeyCode.Alpha1, "2" => KeyCode.Alpha2, "3" => KeyCode.Alpha3,
+			"space" => KeyCode.Space, "1" => KeyCode.Alpha1, "2" => KeyCode.Alpha2, "3" => KeyCode.Alpha3,
 			_ => KeyCode.None
 		};
 

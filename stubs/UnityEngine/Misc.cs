@@ -38,26 +38,23 @@ namespace UnityEngine
 		public bool IsName(string name) => s == name;
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum WrapMode { Once }
 	public sealed class AnimationClip : Object { }
 	public sealed class AnimationState { public float time; }
 	public sealed class Animation : Behaviour
 	{
 		public AnimationClip clip = new AnimationClip();
 		public WrapMode wrapMode;
-		public bool isPlaying { get; private set; }
 		public AnimationState this[string name] => new AnimationState();
-		public void Play() => isPlaying = true;
+		public void Play() { }
 	}
 
-	public enum ForceMode { Force = 0, Impulse = 1 }
+	public enum ForceMode { Impulse }
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public bool isKinematic, useGravity = true;
-		public float mass = 1f;
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
-			velocity += force * ((mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime) / mass);
+		public void AddForce(Vector3 force, ForceMode mode) => velocity += force;
 		public void MovePosition(Vector3 position) => transform.position = position;
 	}
 
@@ -65,10 +62,9 @@ namespace UnityEngine
 	public class BoxCollider : Collider { }
 	public class Collision
 	{
-		public Collision(Collider other) { collider = other; }
-		public Collider collider { get; }
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
+		readonly Collider c;
+		public Collision(Collider other) { c = other; }
+		public GameObject gameObject => c.gameObject;
 	}
 
 	public class Renderer : Component { public bool enabled = true; }
@@ -85,17 +81,14 @@ namespace UnityEngine
 	{
 		public float duration = 5f;
 		public Color startColor = Color.white;
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
 	}
 
 	public class Camera : Behaviour
@@ -112,7 +105,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
+	public enum FogMode { Linear }
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	public static class RenderSettings
 	{
@@ -124,7 +117,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+		public static void UnloadUnusedAssets() { }
 	}
 }
 
@@ -141,12 +134,10 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction<T0>(T0 arg0);
+	// Nothing raises it: the stand-in store never completes a purchase.
 	public class UnityEvent<T0>
 	{
-		UnityAction<T0> calls;
-		public void AddListener(UnityAction<T0> call) => calls += call;
-		public void RemoveListener(UnityAction<T0> call) => calls -= call;
-		public void Invoke(T0 arg0) => calls?.Invoke(arg0);
+		public void AddListener(System.Action<T0> call) { }
+		public void RemoveListener(System.Action<T0> call) { }
 	}
 }

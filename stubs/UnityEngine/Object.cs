@@ -31,7 +31,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			Transform t = (target as GameObject)?.tr ?? (target as Component)?.transform;
+			Transform t = ((GameObject)target).tr;
 			while (t.par != null) t = t.par;
 			t.go.ddol = true;
 		}
@@ -94,12 +94,11 @@ namespace UnityEngine
 			switch (v)
 			{
 				case Object _: return One(v);
-				case Delegate _: return null;
 				case Array a:
 					var b = (Array)a.Clone();
-					if (b.Rank == 1) for (int i = 0; i < b.Length; i++) b.SetValue(One(b.GetValue(i)), i);
+					for (int i = 0; i < b.Length; i++) b.SetValue(One(b.GetValue(i)), i);
 					return b;
-				case IList l when v.GetType().IsGenericType:
+				case IList l:
 					var n = (IList)System.Activator.CreateInstance(v.GetType());
 					foreach (object e in l) n.Add(One(e));
 					return n;

@@ -45,8 +45,8 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value ?? "");
 		public static int GetInt(string key, int defaultValue = 0) => D.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => D.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => D.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+		public static float GetFloat(string key) => D.TryGetValue(key, out object v) && v is float f ? f : 0f;
+		public static string GetString(string key) => D.TryGetValue(key, out object v) && v is string s ? s : "";
 		public static bool HasKey(string key) => D.ContainsKey(key);
 		public static void DeleteKey(string key) { D.Remove(key); dirty = true; }
 		public static void DeleteAll() { D.Clear(); dirty = true; }

@@ -11,33 +11,29 @@ namespace UnityEngine
 		internal Transform par;
 		internal List<Transform> kids = new List<Transform>();
 
-		public Transform parent { get => par; set => SetParent(value); }
-		public void SetParent(Transform p) => SetParent(p, true);
-		public void SetParent(Transform p, bool worldPositionStays)
+		public Transform parent => par;
+		public void SetParent(Transform p)
 		{
 			Vector3 wp = position, s = WScale;
 			Quaternion wr = rotation;
 			par?.kids.Remove(this);
 			par = p;
 			p?.kids.Add(this);
-			if (worldPositionStays) { position = wp; rotation = wr; ls = p is null ? s : Div(s, p.WScale); }
+			position = wp; rotation = wr; ls = p is null ? s : Div(s, p.WScale);
 			Host.Sync(go);
 		}
 
 		public Vector3 localPosition { get => lp; set => lp = value; }
-		public Quaternion localRotation { get => lr; set => lr = value; }
 		public Vector3 localScale { get => ls; set => ls = value; }
-		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 		public Vector3 position { get => par is null ? lp : par.Point(lp); set => lp = par is null ? value : par.InvPoint(value); }
 		public Quaternion rotation
 		{
 			get => par is null ? lr : par.rotation * lr;
 			set => lr = par is null ? value : Quaternion.Inverse(par.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		Vector3 Point(Vector3 v)
 		{
