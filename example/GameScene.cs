@@ -366,7 +366,7 @@ namespace Example
 			hips.transform.localPosition = Vector3.up;
 			hips.AddComponent<Rigidbody>().isKinematic = true;
 			BoxCollider bone = hips.AddComponent<BoxCollider>();
-			Kit.Add<SkinnedMeshRenderer>("body", t, rival ? null : "Player");
+			Kit.Add<SkinnedMeshRenderer>(name + " mesh", t, rival ? null : "Player");
 			TrailRenderer trail2 = Kit.Add<TrailRenderer>("trail2", t);
 			ParticleSystem ps = Kit.Add<ParticleSystem>("particles", t);
 			if (rival)

@@ -124,7 +124,7 @@ public class GenerateRagdoll : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Counts as resting only below height 0.4 and while the game state is GAME.
+        // Counts as resting only below height 0.4 and while the game state is running.
         if (hips.transform.position.y < 0.4 && NGameMenu.Instance.State == NGameMenu.NGameMenuState.running
             && !readyRespawn)
         {

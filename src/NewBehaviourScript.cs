@@ -254,7 +254,7 @@ public class NewBehaviourScript : MonoBehaviour {
 	
 	/// <summary>
 	/// Order matters here. Input is read before oldState is stored, so a gesture is only accepted
-	/// when the menu was InGame on both this frame and the last one. The frame a menu closes never
+	/// when the menu was running on both this frame and the last one. The frame a menu closes never
 	/// triggers a move.
 	/// </summary>
 	void Update()

@@ -68,6 +68,10 @@ public class RoundTests
 		Assert.True(gc.normalWin.activeSelf && gc.normalLose.activeSelf);
 		Assert.False(gc.ragdollGamePanel.activeSelf || gc.runnersGamePanel.activeSelf);
 		Assert.Contains("Analytics GameMode_Story_GameType_0_Level_start.4 {data=some_data}", Host.Log);
+		Assert.Contains(GameObject.Find("Enemy").transform.Cast<Transform>(), c => c.name.StartsWith("Rival"));
+		Clean();
+		Round("Port", level: 6);
+		Assert.NotNull(GameObject.Find("Enemy").transform.Find("Boss0 mesh"));
 		Clean();
 	}
 
