@@ -12,7 +12,6 @@ public class EnergyTests
 	static UILabel Label(string n) => G(n).GetComponent<UILabel>();
 	static UITexture Tex(string n) => G(n).GetComponent<UITexture>();
 	static bool Sound(string s) => SoundPlayer.Instance.Played.Contains(s);
-	static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 
 	// The menu with `energy` spent, on the Story map.
 	static LevelSelect Map(int energy, Action prefs = null)
@@ -54,7 +53,7 @@ public class EnergyTests
 		Assert.True(PlayerPrefs.HasKey("RewardTime"));
 		Assert.False(PlayerPrefs.HasKey("sd"));
 		Assert.Equal("1", Label("EnergyLabel").text);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -66,7 +65,7 @@ public class EnergyTests
 		Assert.Null(G("lowEnergyPanel"));
 		Assert.Equal(4, PlayerPrefs.GetInt("Energy"));
 		Assert.True(PlayerPrefs.HasKey("RewardTime"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -91,7 +90,7 @@ public class EnergyTests
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Kit.Click(G("buyEnergyButton"));
 		Assert.NotNull(G("noNet"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -114,7 +113,7 @@ public class EnergyTests
 		Assert.Null(G("lowEnergyPanel"));
 		Assert.Equal("2", label.text);
 		Assert.Equal(Color.white, label.color);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -129,7 +128,7 @@ public class EnergyTests
 		Ad.RewardedVideo.Load();
 		Host.RunSeconds(1.5f);
 		Assert.False(add.enabled);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	// Level 1 of Story from the menu, the hero killed `deaths` times (respawned by a tap in between).
@@ -159,7 +158,7 @@ public class EnergyTests
 		Host.RunFrames(2);
 		Assert.Equal(NGameMenu.NGameMenuState.paused, NGameMenu.Instance.State);
 		Assert.NotNull(G("EnergyTimerPanel"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -175,7 +174,7 @@ public class EnergyTests
 		Assert.False(CollideControl.death);
 		Assert.True(PlayerPrefs.HasKey("RewardTime"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Energy"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -192,7 +191,7 @@ public class EnergyTests
 			Assert.Equal(1, PlayerPrefs.GetInt("Energy"));
 			Assert.Equal("4", Label("energy").text);
 			Assert.Equal(cancel, Sound("menu_buy_fail"));
-			NoErrors();
+			Play.NoErrors();
 		}
 	}
 
@@ -208,6 +207,6 @@ public class EnergyTests
 		Host.RunSeconds(1f);
 		Assert.Equal(2, GAME_CONTROLLER.heartCount);
 		Assert.Null(G("LifeForVideo"));
-		NoErrors();
+		Play.NoErrors();
 	}
 }

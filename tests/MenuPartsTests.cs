@@ -12,7 +12,6 @@ public class MenuPartsTests
 	static bool Shown(string n) => G(n) != null;
 	static GameObject Hidden(string n) => G("UI Root").transform.Find(n).gameObject;
 	static void Click(string n) { Kit.Click(G(n)); Host.RunFrames(2); }
-	static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	static void Menu(Action prefs = null, int frames = 5) => Play.Start("menu", () => { PlayerPrefs.SetInt("notFirst", 1); PlayerPrefs.SetInt("Level", 1); prefs?.Invoke(); }, frames);
 	static void Stamp(DateTime d)
 	{
@@ -49,7 +48,7 @@ public class MenuPartsTests
 		Assert.True(Shown("PanelStoreINAPP") && !Shown("PlayButton"));
 		Click("shopBackButton");
 		Assert.True(Shown("PlayButton") && !Shown("SelectPanel"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -72,7 +71,7 @@ public class MenuPartsTests
 		Click("menuBackButton");
 		Click("StoryButton");
 		Assert.Equal(4, SoundPlayer.Instance.Played.Count);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -89,7 +88,7 @@ public class MenuPartsTests
 		Assert.False(Shown("achiv"));
 		Assert.Empty(SoundPlayer.Instance.Played);
 		Assert.All(new[] { "see all end", "back after week", "buy all", "fast done" }, k => Assert.Equal(0, PlayerPrefs.GetInt(k)));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -114,7 +113,7 @@ public class MenuPartsTests
 		gs = Play.Find<GameSettingPanel>("SettingsPanel");
 		Assert.Equal(0.4f, gs.Music.value);
 		Assert.Equal(0.7f, gs.Sound.value);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -147,7 +146,7 @@ public class MenuPartsTests
 		Assert.True(cl.progress.fillAmount >= 0.9f);
 		Host.RunSeconds(2.5f);
 		Assert.True(cl == null && CustomLevelLoader.firstLoad);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -165,7 +164,7 @@ public class MenuPartsTests
 			Assert.InRange(cl.progress.fillAmount, 0.89f, 0.93f);
 			Host.RunSeconds(4.5f);
 			Assert.True(cl == null);
-			NoErrors();
+			Play.NoErrors();
 		}
 	}
 
@@ -179,7 +178,7 @@ public class MenuPartsTests
 		Assert.InRange(Left(tc.textTimer.text), 3598, 3600);
 		Menu(() => Stamp(DateTime.Now.AddSeconds(-1250)));
 		Assert.InRange(Left(timerContent.Instance.textTimer.text), 2348, 2350);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -220,7 +219,7 @@ public class MenuPartsTests
 		mac.Exit();
 		Host.RunFrames(2);
 		Assert.True(gms == null && SceneManager.GetActiveScene().name == "menu");
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -257,7 +256,7 @@ public class MenuPartsTests
 		Host.RunSeconds(3);
 		Assert.InRange(gc.prSlider.GetComponent<UISlider>().value, 1f / 18, 1f / 18 + 0.005f);
 		Assert.Single(SoundPlayer.Instance.Played, "points");
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]

@@ -11,7 +11,6 @@ public class MenuStartTests
 	static LevelSelect Ls => GameObject.FindGameObjectWithTag("Main").GetComponent<LevelSelect>();
 	static Transform Tile(int n) => Ls.levelsObject.transform.GetChild(n - 1);
 	static string Label => GameObject.FindGameObjectWithTag("EnergyLabel").GetComponent<UILabel>().text;
-	static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	// A returning player (intro seen, energy seeded before).
 	static void Back(Action more = null) => Play.Start("menu", () => { PlayerPrefs.SetInt("notFirst", 1); PlayerPrefs.SetInt("notFirst2", 1); more?.Invoke(); });
 	static void Click(string n) { Kit.Click(GameObject.Find(n)); Host.RunFrames(2); }
@@ -32,7 +31,7 @@ public class MenuStartTests
 		Assert.Equal(new[] { 0, 0, 0, 1, 3 }, LevelSelect.LevelTypeArray.GetRange(0, 5));
 		Assert.Null(GameObject.Find("FullScreenPanel"));
 		Assert.Null(GameObject.Find("SelectPanel"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -44,7 +43,7 @@ public class MenuStartTests
 		Assert.Equal(0, PlayerPrefs.GetInt("FScount"));
 		Assert.Equal("7", Ls.starsLabel.text);
 		Assert.Equal("4", Ls.crutchLabel.text);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -56,7 +55,7 @@ public class MenuStartTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
 		Assert.Equal("Story", PlayerPrefs.GetString("GameMode"));
 		Assert.Equal("Street", PlayerPrefs.GetString("Map"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	// Out of energy is M4's start.
@@ -70,7 +69,7 @@ public class MenuStartTests
 		Story(tile);
 		Assert.Equal(scene, Scene);
 		if (scene == "menu") Assert.True(SoundPlayer.Instance.Played.Contains("menu_level_locked") && !Ls.lowEnergyPanel.activeSelf);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -90,7 +89,7 @@ public class MenuStartTests
 		Assert.Contains(Scene, new[] { "game_Street", "game_Port", "game_Roof" });
 		Assert.Equal("game_" + PlayerPrefs.GetString("Map"), Scene);
 		Assert.Equal(17, PlayerPrefs.GetInt("Level"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -107,7 +106,7 @@ public class MenuStartTests
 		Assert.Equal(2, PlayerPrefs.GetInt("Energy"));
 		Assert.False(PlayerPrefs.HasKey("TimeAnchor"));
 		Assert.Equal("3", Label);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Theory]
@@ -119,7 +118,7 @@ public class MenuStartTests
 		Back(() => { PlayerPrefs.SetInt("Energy", spent); if (age >= 0) Anchor(age); });
 		Assert.Equal(left, PlayerPrefs.GetInt("Energy"));
 		Assert.Equal(anchor, PlayerPrefs.HasKey("TimeAnchor"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -135,7 +134,7 @@ public class MenuStartTests
 		Assert.Equal(-1, box.GetComponent<UITexture>().depth);
 		Assert.Equal(UITweener.Style.PingPong, box.GetComponent<TweenScale>().style);
 		Assert.Null(box.GetComponent<LevelEnabled>());
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -154,6 +153,6 @@ public class MenuStartTests
 		Story(1);
 		WinAndGoOn();
 		Assert.Equal("game_Port", Scene);
-		NoErrors();
+		Play.NoErrors();
 	}
 }

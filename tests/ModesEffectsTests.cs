@@ -20,7 +20,6 @@ public class ModesEffectsTests
 	static GameObject Hips => GameObject.FindGameObjectWithTag("fall");
 	static Transform Hero => GAME_CONTROLLER.HeroTransform;
 	static List<string> Sounds => SoundPlayer.Instance.Played;
-	static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 
 	static void Wall()
 	{
@@ -83,7 +82,7 @@ public class ModesEffectsTests
 		Assert.Equal(76, PlayerPrefs.GetInt("crutch"));
 		Assert.StartsWith("vozglas", Sounds.Last());
 		Assert.False(Hero.Find("shadow").GetComponent<Projector>().enabled || Hero.Find("deathShadow").GetComponent<Projector>().enabled);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -116,7 +115,7 @@ public class ModesEffectsTests
 		Assert.Null(Go("recordPanel"));
 		Assert.Equal("Ann", PlayerPrefs.GetString("YourName"));
 		Assert.Equal(new[] { "Parcour Win Final", "click" }, Sounds.Skip(Sounds.Count - 2));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -131,7 +130,7 @@ public class ModesEffectsTests
 		Assert.Equal("80", Go("starsResult").GetComponent<UILabel>().text);
 		Assert.Null(Go("recordPanel"));
 		Assert.Null(Go("newRec"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -183,7 +182,7 @@ public class ModesEffectsTests
 		Assert.False(NewBehaviourScript.roofJump);
 		Assert.Equal(1.2f, NewBehaviourScript.animator.GetFloat("roofSpeed"));
 		Assert.Equal(1f, Time.timeScale);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -212,6 +211,6 @@ public class ModesEffectsTests
 		Assert.False(GenerateRagdoll.readyRespawn);
 		Host.RunSeconds(0.5f);
 		Assert.True(GenerateRagdoll.readyRespawn);
-		NoErrors();
+		Play.NoErrors();
 	}
 }

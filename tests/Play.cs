@@ -34,6 +34,19 @@ public static class Play
 		Host.RunFrames(frames);
 	}
 
+	// A Story round's prefs, as the menu leaves them for a level of the given map and type.
+	public static void Story(int level, string map = "Street", int type = 0, int tutorial = 1)
+	{
+		PlayerPrefs.SetString("GameMode", "Story");
+		PlayerPrefs.SetInt("GameType", type);
+		PlayerPrefs.SetInt("Level", level);
+		PlayerPrefs.SetString("Map", map);
+		PlayerPrefs.SetInt("tutorial", tutorial);
+		LevelSelect.LevelsArray.AddRange(new[] { "1", "2", "3", "4", "5" });
+	}
+
+	public static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+
 	public static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();

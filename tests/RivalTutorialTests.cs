@@ -8,21 +8,10 @@ using Xunit;
 // G10 rival, G11 trick zones, G12 tutorial and help.
 public class RivalTutorialTests
 {
-	static void Story(int level, int tutorial = 1, int type = 0)
-	{
-		PlayerPrefs.SetString("GameMode", "Story");
-		PlayerPrefs.SetInt("GameType", type);
-		PlayerPrefs.SetInt("Level", level);
-		PlayerPrefs.SetString("Map", "Street");
-		PlayerPrefs.SetInt("tutorial", tutorial);
-		LevelSelect.LevelsArray = new List<string> { "1", "2", "3", "4", "5" };
-	}
-
 	static string St(Animator a) => new[] { "start", "Run", "Jump", "JumpRoof", "Slide", "StrafeLeft", "StrafeRight", "End_Run" }.FirstOrDefault(a.GetCurrentAnimatorStateInfo(0).IsName);
 	static UILabel L(string name) => Play.Find<UILabel>(name);
 	static GameObject Hero => GameObject.FindGameObjectWithTag("fall");
 	static string[] Hands() => new[] { "Left", "Right", "Up", "Down" }.Where(n => GameObject.Find("hand" + n) != null).ToArray();
-	static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 
 	static void Swipe(float x, float y)
 	{
@@ -35,7 +24,7 @@ public class RivalTutorialTests
 	[Fact]
 	public void G10_RivalRunsAtItsLevelsSpeed_ActsInItsZones_ScoresTricks_FinishesWithItsBonus()
 	{
-		Play.Start("game_Street", () => Story(4), 80);
+		Play.Start("game_Street", () => Play.Story(4), 80);
 		GameObject e = GameObject.Find("Enemy"), hips = e.transform.GetChild(0).gameObject;
 		Assert.Equal("Run", St(EnemyControl.animator));
 		float z = e.transform.position.z;
@@ -59,13 +48,13 @@ public class RivalTutorialTests
 		Assert.Equal((1400, "1400", "+900", "End_Run"), (EnemyControl.Scores, L("timerEnemy").text, L("bonusEnemy").text, St(EnemyControl.animator)));
 		Assert.True(GAME_CONTROLLER.whoisfirst);
 		Assert.Contains("is_that_all_youve_got", SoundPlayer.Instance.Played);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void G11_TrickZoneAddsTheBonus_AfterThreeTricksTheLeaderIsPraisedTheTrailerTaunted()
 	{
-		Play.Start("game_Street", () => Story(4), 80);
+		Play.Start("game_Street", () => Play.Story(4), 80);
 		GameObject trick = Object.FindObjectsOfType<Timefortrick>().First().gameObject;
 		GameScene.Touch(trick, Hero);
 		Assert.Equal((100, "100", "+100", true), (NewBehaviourScript.Scores, L("timer").text, L("bonus").text, L("bonus").enabled));
@@ -87,13 +76,13 @@ public class RivalTutorialTests
 		GameScene.Touch(trick, Hero);
 		Assert.Equal("points", SoundPlayer.Instance.Played[^2]);
 		Assert.DoesNotContain("_rev", SoundPlayer.Instance.Played.Last());
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void G12_TutorialZonesSlowTimeAndShowTheHandUntilTheRightMove_ThenResume()
 	{
-		Play.Start("game_Street", () => Story(0, 0), 5);
+		Play.Start("game_Street", () => Play.Story(0, tutorial: 0), 5);
 		Assert.Equal(-132, Hero.transform.position.z, 0);
 		tutorial[] zones = Object.FindObjectsOfType<tutorial>().OrderBy(t => t.transform.position.z).ToArray();
 		string[] moves = { "StrafeRight", "StrafeLeft", "Jump", "Slide", "JumpRoof" };
@@ -120,13 +109,13 @@ public class RivalTutorialTests
 		for (int k = 0; k < 3000 && SceneManager.GetActiveScene().name != "intro2"; k++) Host.Frame();
 		Assert.Equal("intro2", SceneManager.GetActiveScene().name);
 		Assert.Equal(1, Time.timeScale);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void HelpJump_TapInTheZoneQueuesTheJumpPastTheBlock_HandsFollowTheHint_LineSwitchTurnsThemOff()
 	{
-		Play.Start("game_Street", () => { Story(4); PlayerPrefs.SetInt("Line", 1); }, 5);
+		Play.Start("game_Street", () => { Play.Story(4); PlayerPrefs.SetInt("Line", 1); }, 5);
 		Assert.NotNull(GameObject.Find("tap"));
 		NewBehaviourScript.Direction d = NewBehaviourScript.Direction.None;
 		for (int k = 0; k < 600 && Hands().Length == 0; k++)
@@ -154,13 +143,13 @@ public class RivalTutorialTests
 		for (int k = 0; k < 100 && St(NewBehaviourScript.animator) != "Jump"; k++) Host.Frame();
 		Assert.Equal("Jump", St(NewBehaviourScript.animator));
 		Assert.InRange(Hero.transform.position.z - help.transform.parent.position.z, 2.1f, 2.3f);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void HelpJumpV2_AJumpAskedForWithin16UnitsOpensItsBox_UntilTheHeroIsPast()
 	{
-		Play.Start("game_Street", () => Story(4), 80);
+		Play.Start("game_Street", () => Play.Story(4), 80);
 		HelpJump_v2 v2 = Object.FindObjectsOfType<HelpJump_v2>().Where(h => h.transform.position.z > Hero.transform.position.z + 20).OrderBy(h => h.transform.position.z).First();
 		BoxCollider box = v2.GetComponent<BoxCollider>();
 		while (v2.transform.position.z - Hero.transform.position.z > 15) Host.Frame();
@@ -172,16 +161,16 @@ public class RivalTutorialTests
 		while (Hero.transform.position.z < v2.transform.position.z + 1.1f) Host.Frame();
 		Host.Frame();
 		Assert.True(box.enabled);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void HelpJump_OnConstructionPiecesTheHelpStaysAndDropsTheFartherCollider()
 	{
-		Play.Start("game_Const", () => Story(4, 1, 3), 5);
+		Play.Start("game_Const", () => Play.Story(4, type: 3), 5);
 		HelpJump[] helps = Object.FindObjectsOfType<HelpJump>();
 		Assert.NotEmpty(helps);
 		Assert.All(helps, h => Assert.True(h.removeCollider == null));
-		NoErrors();
+		Play.NoErrors();
 	}
 }

@@ -36,7 +36,6 @@ public class RoundTests
 	static S State => NGameMenu.Instance.State;
 	static int Energy => PlayerPrefs.GetInt("Energy");
 	static bool Anim(string s) => Hero.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(s);
-	static void Clean() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	static void Tap(string button) => Kit.Click(GameObject.Find(button));
 
 	static void Until(Func<bool> done, float seconds)
@@ -69,10 +68,10 @@ public class RoundTests
 		Assert.False(gc.ragdollGamePanel.activeSelf || gc.runnersGamePanel.activeSelf);
 		Assert.Contains("Analytics GameMode_Story_GameType_0_Level_start.4 {data=some_data}", Host.Log);
 		Assert.Contains(GameObject.Find("Enemy").transform.Cast<Transform>(), c => c.name.StartsWith("Rival"));
-		Clean();
+		Play.NoErrors();
 		Round("Port", level: 6);
 		Assert.NotNull(GameObject.Find("Enemy").transform.Find("Boss0 mesh"));
-		Clean();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -88,7 +87,7 @@ public class RoundTests
 		Assert.True(gc.GetComponent<GenerateRagdoll>().enabled && gc.ragdollWin.activeSelf && gc.ragdollGamePanel.activeSelf);
 		Assert.False(gc.Arrows.activeSelf || gc.pool_3.gameObject.activeSelf);
 		Assert.True(gc.pool_ragdoll.gameObject.activeSelf);
-		Clean();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -125,7 +124,7 @@ public class RoundTests
 		Host.RunFrames(2);
 		Assert.True(Anim("Jump"));
 		Assert.Equal(1f, Time.timeScale);
-		Clean();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -138,7 +137,7 @@ public class RoundTests
 		Assert.Equal("60", GameObject.Find("TimerCoinBonus").GetComponent<UILabel>().text);
 		Assert.InRange(gc.progressBar.fillAmount, (NewBehaviourScript.dist - 1) / 400f, NewBehaviourScript.dist / 400f);
 		Assert.Equal(0, NewBehaviourScript.Scores);
-		Clean();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -171,7 +170,7 @@ public class RoundTests
 		Assert.Equal(S.Loss, State);
 		Assert.Equal(3, Energy);
 		Assert.True(PlayerPrefs.HasKey("TimeAnchor"));
-		Clean();
+		Play.NoErrors();
 	}
 
 	[Theory]
@@ -199,7 +198,7 @@ public class RoundTests
 		else Assert.Equal(end, State.ToString());
 		Assert.Equal(3, Energy);
 		Assert.Equal(end == "Win" ? 1 : 0, PlayerPrefs.GetInt("level" + (level + 1) + "enabled"));
-		Clean();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -219,7 +218,7 @@ public class RoundTests
 		Assert.Equal(1360, PlayerPrefs.GetInt("PayScores"));
 		Assert.Equal(dist, PlayerPrefs.GetInt("5000 run_count"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ShowMenu"));
-		Clean();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -232,7 +231,7 @@ public class RoundTests
 		Tap("restartButton");
 		Assert.Equal(10, PlayerPrefs.GetInt("PayScores"));
 		Assert.NotSame(gc, Main);
-		Clean();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -264,7 +263,7 @@ public class RoundTests
 		Assert.Equal("menu", SceneManager.GetActiveScene().name);
 		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
 		Assert.Equal(4, Energy);
-		Clean();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -288,6 +287,6 @@ public class RoundTests
 		Assert.Equal("menu", SceneManager.GetActiveScene().name);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1, PlayerPrefs.GetInt("ShowMenu"));
-		Clean();
+		Play.NoErrors();
 	}
 }

@@ -12,7 +12,6 @@ public class ShopTests
 	static int I(string k) => PlayerPrefs.GetInt(k);
 	static float F(string k) => PlayerPrefs.GetFloat(k);
 	static List<string> Sounds => SoundPlayer.Instance.Played;
-	static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 
 	static LevelSelect Menu(System.Action prefs = null, int frames = 5)
 	{
@@ -45,7 +44,7 @@ public class ShopTests
 		Assert.False(c2.gal.activeSelf);
 		Tap(c2);
 		Assert.Equal(2, I("Costume"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -57,7 +56,7 @@ public class ShopTests
 		Tap(Shop<BuyTricks>("TricksTab", "PanelTricksINAPP")[0]);
 		Assert.Equal(new[] { "menu_buy_fail", "menu_buy_fail", "menu_buy_fail" }, Sounds.TakeLast(3));
 		Assert.Equal((59, 2, 0, 0, 0f, 0f), (I("PayScores"), I("Costume"), I("cos1enabled"), I("boot1enabled") + I("trick1enabled"), F("Shoes_Class"), F("Select")));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -76,7 +75,7 @@ public class ShopTests
 		Assert.True(tr[3].gal.activeSelf && tr[0].gal.activeSelf && !tr[1].gal.activeSelf);
 		Tap(tr[3]);
 		Assert.Equal((0f, 0.5f), (F("Select_slide"), F("Select")));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -101,7 +100,7 @@ public class ShopTests
 		ls.CloseWarning();
 		Kit.Click(GameObject.Find("RestoreButton"));
 		Assert.True(ls.warning.activeSelf);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -115,7 +114,7 @@ public class ShopTests
 		Assert.Null(GameObject.Find("EnergySlider"));
 		Host.RunSeconds(4.1f);
 		Assert.Equal(100500, I("PayScores"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -130,7 +129,7 @@ public class ShopTests
 		Assert.Null(GameObject.Find("NoAdsPanel"));
 		Assert.False(noAds.GetComponent<BoxCollider>().enabled);
 		Assert.True(noAds.gal.activeSelf);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -151,7 +150,7 @@ public class ShopTests
 		Assert.True(BannerController.SHOWN);
 		Menu(() => BannerController.SHOWN = true, 1);
 		Assert.False(Play.Find<BannerController>("Banner").bannerPanel.activeSelf);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -167,7 +166,7 @@ public class ShopTests
 		Host.RunFrames(1);
 		Assert.False(b.bannerPanel.activeSelf);
 		Assert.Equal(0, I("NoAds"));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -194,7 +193,7 @@ public class ShopTests
 		Assert.False(f.noNet.activeSelf || f.bannerPanel.activeSelf);
 		Assert.Contains("OpenURL " + f.URL, Host.Log);
 		Assert.True(BannerControllerFree.SHOWN);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -222,6 +221,6 @@ public class ShopTests
 		UnityIAPShop.Instance.MarkPurchased(UnityIAPShop.INAPP.FullPack);
 		Host.RunSeconds(3);
 		Assert.False(h[5].locked || h[5].locker.activeSelf);
-		NoErrors();
+		Play.NoErrors();
 	}
 }

@@ -8,13 +8,6 @@ using Dir = NewBehaviourScript.Direction;
 // G13-G15: track, city and train laid ahead of the hero and recycled behind, with the scene's ObjectPool.
 public class TrackTests
 {
-	static void Story(int level, string map, int type = 0)
-	{
-		PlayerPrefs.SetString("GameMode", "Story"); PlayerPrefs.SetInt("GameType", type);
-		PlayerPrefs.SetInt("Level", level); PlayerPrefs.SetString("Map", map); PlayerPrefs.SetInt("tutorial", 1);
-		LevelSelect.LevelsArray.AddRange(new[] { "1", "2", "3", "4", "5" });
-	}
-
 	static Transform Hero => GAME_CONTROLLER.HeroTransform;
 
 	// Moves the hero along z half a unit a frame (on top of its own run); the rival, if given, keeps 3 units ahead.
@@ -34,12 +27,11 @@ public class TrackTests
 	static float[] Blocks(bool rival) => Zs<DestroyBlock>(b => b.Enemy == rival);
 	static float[] Gaps(bool rival) => Zs<DestroyIdleBlock>(b => b.Enemy == rival);
 	static float[] Step(float from, float to, float by) => Enumerable.Range(0, (int)((to - from) / by) + 1).Select(i => from + by * i).ToArray();
-	static void NoErrors() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 
 	[Fact]
 	public void G13_TrackLaidAheadAndRecycledBehind()
 	{
-		Play.Start("game_Roof", () => Story(3, "Roof"));
+		Play.Start("game_Roof", () => Play.Story(3, "Roof"));
 		Assert.Equal(Step(16, 80, 16), Blocks(false));
 		Assert.Equal(Step(8, 88, 16), Gaps(false));
 		// On the Roof map the rival's lane repeats the hero's order.
@@ -55,36 +47,36 @@ public class TrackTests
 		Run(50);
 		// Gaps go 33 units behind the hero.
 		Assert.Equal(24f, Gaps(false)[0]);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void RivalAhead_PassedBlockRespawnsOneGapPair()
 	{
-		Play.Start("game_Roof", () => Story(3, "Roof"));
+		Play.Start("game_Roof", () => Play.Story(3, "Roof"));
 		Run(31, GameObject.FindGameObjectWithTag("Enemy").transform);
 		Assert.Equal(new float[] { 8, 8, 16, 24 }, Gaps(false).Take(4));
 		Assert.Equal(32f, Blocks(false)[0]);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void NearTheFinish_OnlyGapsThatStay()
 	{
-		Play.Start("game_Roof", () => Story(1, "Roof"));
+		Play.Start("game_Roof", () => Play.Story(1, "Roof"));
 		Run(GAME_CONTROLLER.Distance - 10);
 		Assert.True(Blocks(false).Max() < GAME_CONTROLLER.Distance - 8);
 		float[] kept = Zs<DestroyIdleBlock>(b => !b.Enemy && !b.enabled);
 		Assert.NotEmpty(kept);
 		Assert.True(kept.Min() >= GAME_CONTROLLER.Distance - 8);
 		Assert.True(Gaps(false).Max() > GAME_CONTROLLER.Distance + 64);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void BlockAhead_SetsWarningAndSwipeHint()
 	{
-		Play.Start("game_Roof", () => { Story(3, "Roof"); PlayerPrefs.SetInt("Line", 1); });
+		Play.Start("game_Roof", () => { Play.Story(3, "Roof"); PlayerPrefs.SetInt("Line", 1); });
 		// Only the block at 32 is near: the one at 16 is recycled, the next is 16 ahead.
 		Run(30.5f);
 		DestroyBlock b = UnityEngine.Object.FindObjectsOfType<DestroyBlock>().Single(d => !d.Enemy && d.transform.position.z == 32);
@@ -99,7 +91,7 @@ public class TrackTests
 	[Fact]
 	public void Activator_SwitchesPropsWhenTheHeroComesNear()
 	{
-		Play.Start("game_Roof", () => Story(3, "Roof"));
+		Play.Start("game_Roof", () => Play.Story(3, "Roof"));
 		Activator a;
 		while ((a = UnityEngine.Object.FindObjectsOfType<Activator>().FirstOrDefault()) == null) Run(Hero.position.z + 16);
 		Transform t = a.transform;
@@ -116,7 +108,7 @@ public class TrackTests
 	[Fact]
 	public void Construction_RotatedBlocksTurnAndShift()
 	{
-		Play.Start("game_Const", () => Story(8, "Const", 3));
+		Play.Start("game_Const", () => Play.Story(8, "Const", 3));
 		bool turned = false;
 		for (float z = 0; z < 300; z += 16)
 		{
@@ -129,13 +121,13 @@ public class TrackTests
 			}
 		}
 		Assert.True(turned);
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void G14_CitySegmentsAheadEasedAndRecycled()
 	{
-		Play.Start("game_Roof", () => Story(3, "Roof"));
+		Play.Start("game_Roof", () => Play.Story(3, "Roof"));
 		Assert.Empty(Zs<DestroyCity>());
 		Run(101);
 		DestroyCity c = UnityEngine.Object.FindObjectsOfType<DestroyCity>().Single();
@@ -149,13 +141,13 @@ public class TrackTests
 		Run(1006);
 		Assert.False(c.gameObject.activeSelf);
 		Assert.Equal(new float[] { 1145, 1445, 1745 }, Zs<DestroyCity>());
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void G15_TrainAndTunnelsAheadEndWagonAndRecycling()
 	{
-		Play.Start("game_Train", () => Story(3, "Train", 1));
+		Play.Start("game_Train", () => Play.Story(3, "Train", 1));
 		Assert.Equal(new[] { 37.2f, 54.3f }, Zs<DestroyTrainBlock>(d => !d.tunnelBlock).Select(z => MathF.Round(z, 1)));
 		Assert.Equal(new[] { 37.2f, 54.3f, 71.4f, 88.5f }, Zs<DestroyTrainBlock>(d => d.tunnelBlock).Select(z => MathF.Round(z, 1)));
 		GameObject first = UnityEngine.Object.FindObjectsOfType<DestroyTrainBlock>().First(d => !d.tunnelBlock).gameObject;
@@ -172,13 +164,13 @@ public class TrackTests
 		Assert.True(Zs<DestroyTrainBlock>().Min() >= 380 - 66);
 		// Pieces 66 behind go back to the pool, not destroyed.
 		Assert.True(first != null && (!first.activeSelf || first.transform.position.z > 300));
-		NoErrors();
+		Play.NoErrors();
 	}
 
 	[Fact]
 	public void Train_DeathSwapsMovingPiecesAheadForPlainOnes()
 	{
-		Play.Start("game_Train", () => Story(3, "Train", 1));
+		Play.Start("game_Train", () => Play.Story(3, "Train", 1));
 		Run(100);
 		DestroyTrainBlock moving = UnityEngine.Object.FindObjectsOfType<DestroyTrainBlock>().First(d => !d.idleBlock);
 		float z = moving.transform.position.z;
@@ -187,6 +179,6 @@ public class TrackTests
 		Assert.True(CollideControl.death);
 		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<DestroyTrainBlock>(), d => !d.idleBlock);
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<DestroyTrainBlock>(), d => d.tunnelBlock && d.transform.position.z == z);
-		NoErrors();
+		Play.NoErrors();
 	}
 }
