@@ -104,7 +104,7 @@ namespace Example
 			for (int i = 0; i < 3; i++)
 			{
 				hearts[i] = Kit.Add<UITexture>("heart" + (i + 1), hud).gameObject;
-				Tw<TweenScale>(hearts[i]).to = Vector3.zero;
+				Kit.Tween<TweenScale>(hearts[i]).to = Vector3.zero;
 			}
 			gc.heart1 = hearts[0];
 			gc.heart2 = hearts[1];
@@ -114,17 +114,17 @@ namespace Example
 			gc.lineOff = Kit.Add<UITexture>("lineOff", hud).gameObject;
 			gc.catchText = Kit.Label("catchText", hud, "Catch him!").gameObject;
 			gc.catchText.SetActive(false);
-			Tw<TweenScale>(gc.catchText, true, gc.AnimationSpeedNorm);
+			Kit.Tween<TweenScale>(gc.catchText, true, gc.AnimationSpeedNorm);
 			gc.achiv = Kit.Add<UITexture>("achiv", hud).gameObject;
-			Tw<TweenScale>(gc.achiv);
-			Tw<TweenAlpha>(gc.achiv);
+			Kit.Tween<TweenScale>(gc.achiv);
+			Kit.Tween<TweenAlpha>(gc.achiv);
 			GameObject energy = Kit.Obj("EnergyPanel", hud, "EnergySlider");
 			energy.AddComponent<UISlider>();
 			EnergyMenuPanel emp = energy.AddComponent<EnergyMenuPanel>();
 			emp.energySlider = energy.GetComponent<UISlider>();
 			emp.energyLabel = Kit.Label("energy", energy.transform, "", "EnergyLabel");
 			emp.button = Kit.Add<UITexture>("addEnergy", energy.transform);
-			Click(emp.button.gameObject, emp.PressButton);
+			Kit.OnClick(emp.button.gameObject, new EventDelegate(emp.PressButton));
 			Tap tap = Kit.Add<Tap>("Tap", hud);
 			tap.tap = Kit.Add<UISprite>("tap", tap.transform).gameObject;
 			Button("lineSwitch", tap.tap.transform, gc.LineSwitcher);
@@ -149,48 +149,48 @@ namespace Example
 			// Win: the cup slides in; the coin panel comes 1 s later; its tweens count score, then bonus, into coins.
 			gc.normalWin = Kit.Obj("normalWin", ui);
 			Transform win = gc.normalWin.transform;
-			gc.cupTween = Tw<TweenPosition>(Kit.Add<UITexture>("cup", win).gameObject, false, gc.EndLevel);
+			gc.cupTween = Kit.Tween<TweenPosition>(Kit.Add<UITexture>("cup", win).gameObject, false, gc.EndLevel);
 			gc.panelCoin = Kit.Add<UISprite>("panelCoin", win).gameObject;
-			Tw<TweenAlpha>(gc.panelCoin);
-			gc.coinScale = Tw<TweenScale>(Kit.Add<UITexture>("coin", win).gameObject);
+			Kit.Tween<TweenAlpha>(gc.panelCoin);
+			gc.coinScale = Kit.Tween<TweenScale>(Kit.Add<UITexture>("coin", win).gameObject);
 			gc.calculateLabel = Kit.Label("calculate", win, "0");
 			gc.coinBonus = Kit.Label("coinBonus", win);
 			gc.panelScore = Kit.Obj("panelScore", win);
-			Tw<TweenScale>(gc.panelScore, true, gc.CalculateScores);
+			Kit.Tween<TweenScale>(gc.panelScore, true, gc.CalculateScores);
 			gc.scoreHero = Kit.Label("scoreHero", gc.panelScore.transform, "0");
-			Tw<TweenAlpha>(gc.scoreHero.gameObject);
+			Kit.Tween<TweenAlpha>(gc.scoreHero.gameObject);
 			gc.panelBonusCoin = Kit.Obj("panelBonusCoin", win);
-			Tw<TweenScale>(gc.panelBonusCoin, true, gc.CalculateBonus);
+			Kit.Tween<TweenScale>(gc.panelBonusCoin, true, gc.CalculateBonus);
 			gc.coins = Kit.Label("coins", gc.panelBonusCoin.transform, "0");
 			gc.normalLose = Kit.Obj("normalLose", ui);
 			Transform lose = gc.normalLose.transform;
-			gc.cupLoseTween = Tw<TweenPosition>(Kit.Add<UITexture>("cupLose", lose).gameObject, false, gc.EndLevel);
+			gc.cupLoseTween = Kit.Tween<TweenPosition>(Kit.Add<UITexture>("cupLose", lose).gameObject, false, gc.EndLevel);
 			gc.panelLoseCoin = Kit.Add<UISprite>("panelLoseCoin", lose).gameObject;
-			gc.coinLoseScale = Tw<TweenScale>(Kit.Add<UITexture>("coinLose", lose).gameObject);
+			gc.coinLoseScale = Kit.Tween<TweenScale>(Kit.Add<UITexture>("coinLose", lose).gameObject);
 			gc.calculateLoseLabel = Kit.Label("calculateLose", lose, "0");
 			gc.panelLoseBonusCoin = Kit.Obj("panelLoseBonusCoin", lose);
-			Tw<TweenScale>(gc.panelLoseBonusCoin, true, gc.CalculateLoseBonus);
+			Kit.Tween<TweenScale>(gc.panelLoseBonusCoin, true, gc.CalculateLoseBonus);
 			gc.coinsLose = Kit.Label("coinsLose", gc.panelLoseBonusCoin.transform, "0");
 			gc.ragdollWin = Kit.Obj("ragdollWin", ui, null, false);
 			rag.RagdollPanel = gc.ragdollWin;
 			rag.NormalPanel = gc.normalWin;
 			rag.RagdollScorePanel = Kit.Add<UISprite>("ragdollScore", gc.ragdollWin.transform).gameObject;
-			Tw<TweenAlpha>(rag.RagdollScorePanel);
-			Tw<TweenRotation>(rag.RagdollScorePanel);
-			Tw<TweenScale>(rag.RagdollScorePanel);
+			Kit.Tween<TweenAlpha>(rag.RagdollScorePanel);
+			Kit.Tween<TweenRotation>(rag.RagdollScorePanel);
+			Kit.Tween<TweenScale>(rag.RagdollScorePanel);
 			rag.scoreWinLabel = Kit.Label("ragdollScoreLabel", rag.RagdollScorePanel.transform, "0");
 			Kit.AutoWire(rag);
 			gc.runnersWin = Kit.Obj("runnersWin", ui);
 			ScoreResultActivator sra = gc.runnersWin.AddComponent<ScoreResultActivator>();
-			Tw<TweenAlpha>(sra.gameObject);
-			Tw<TweenScale>(sra.gameObject);
-			Tw<TweenRotation>(sra.gameObject);
+			Kit.Tween<TweenAlpha>(sra.gameObject);
+			Kit.Tween<TweenScale>(sra.gameObject);
+			Kit.Tween<TweenRotation>(sra.gameObject);
 			sra.starsResult = Kit.Label("starsResult", sra.transform, "0");
 			sra.restart = Button("restart", sra.transform, gc.Restart_EnergyCheck);
 			sra.recordPanel = Kit.Obj("recordPanel", sra.transform);
 			sra.recordStarsResult = Kit.Label("recordStarsResult", sra.recordPanel.transform, "0");
 			sra.playerName = Kit.Label("playerName", sra.recordPanel.transform);
-			Click(sra.playerName.gameObject, sra.EnterName);
+			Kit.OnClick(sra.playerName.gameObject, new EventDelegate(sra.EnterName));
 			sra.okButton = Button("ok", sra.recordPanel.transform, sra.Ok);
 			Kit.AutoWire(sra);
 
@@ -202,7 +202,7 @@ namespace Example
 			Button("watchVideo", life.transform, life.PLayReward);
 			Button("cancel", life.transform, life.Cancel);
 			gc.prBack = Kit.Add<UITexture>("prBack", ui).gameObject;
-			Tw<TweenAlpha>(gc.prBack, true, gc.ShowHero);
+			Kit.Tween<TweenAlpha>(gc.prBack, true, gc.ShowHero);
 			gc.prSlider = Kit.Obj("prSlider", ui);
 			gc.prSlider.AddComponent<UISlider>();
 			Off(gc.prSlider.AddComponent<SliderMove>());
@@ -236,7 +236,7 @@ namespace Example
 			mac.ExitButton = Label("Exit", mac.transform, mac.Exit);
 			mac.NextLevel = Label("NextLevel", mac.transform, mac.OnNextLevel);
 			Kit.AutoWire(mac);
-			gc.whiteBack = Tw<TweenAlpha>(Kit.Add<UITexture>("white", ui).gameObject, false, gc.AfterWhiteActivated);
+			gc.whiteBack = Kit.Tween<TweenAlpha>(Kit.Add<UITexture>("white", ui).gameObject, false, gc.AfterWhiteActivated);
 			gc.whiteBack.from = 0;
 
 			// Tutorial track before the start line (z -132 .. -6): zones named by the move they teach.
@@ -279,32 +279,19 @@ namespace Example
 			return b;
 		}
 
-		static T Tw<T>(GameObject g, bool on = false, Action done = null) where T : UITweener
-		{
-			T t = g.AddComponent<T>();
-			t.enabled = on;
-			if (done != null) t.onFinished.Add(new EventDelegate(done));
-			return t;
-		}
-
-		static void Click(GameObject g, Action cb)
-		{
-			g.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(cb));
-		}
-
 		static GameObject Button(string name, Transform parent, Action cb, bool texture = false)
 		{
 			GameObject g = Kit.Obj(name, parent);
 			if (texture) g.AddComponent<UITexture>();
 			else g.AddComponent<UISprite>();
-			Click(g, cb);
+			Kit.OnClick(g, new EventDelegate(cb));
 			return g;
 		}
 
 		static UILabel Label(string name, Transform parent, Action cb)
 		{
 			UILabel l = Kit.Label(name, parent, name);
-			Click(l.gameObject, cb);
+			Kit.OnClick(l.gameObject, new EventDelegate(cb));
 			return l;
 		}
 
@@ -315,14 +302,14 @@ namespace Example
 			if (bonus)
 			{
 				l.enabled = false;
-				Tw<TweenAlpha>(l.gameObject).to = 0;
-				Tw<TweenPosition>(l.gameObject);
+				Kit.Tween<TweenAlpha>(l.gameObject).to = 0;
+				Kit.Tween<TweenPosition>(l.gameObject);
 			}
 			else
 			{
-				Tw<TweenColor>(l.gameObject);
-				Tw<TweenScale>(l.gameObject);
-				Tw<TweenRotation>(l.gameObject);
+				Kit.Tween<TweenColor>(l.gameObject);
+				Kit.Tween<TweenScale>(l.gameObject);
+				Kit.Tween<TweenRotation>(l.gameObject);
 			}
 			return l;
 		}
@@ -330,8 +317,8 @@ namespace Example
 		static GameObject Hand(string name, Transform parent)
 		{
 			GameObject g = Kit.Add<UITexture>(name, parent).gameObject;
-			Tw<TweenPosition>(g, true).style = UITweener.Style.Loop;
-			Tw<TweenAlpha>(g, true).style = UITweener.Style.Loop;
+			Kit.Tween<TweenPosition>(g, true).style = UITweener.Style.Loop;
+			Kit.Tween<TweenAlpha>(g, true).style = UITweener.Style.Loop;
 			return g;
 		}
 

@@ -19,20 +19,17 @@ namespace Example
 		}
 		static T Add<T>(string n, Object p = null, bool on = true) where T : Component => O(n, p, on).AddComponent<T>();
 		static GameObject Tex(string n, Object p, bool on = true) => Add<UITexture>(n, p, on).gameObject;
-		static T Tw<T>(GameObject g) where T : UITweener { T t = g.AddComponent<T>(); t.enabled = false; return t; }
 		static UILabel Lbl(string n, Object p, string s = "") { UILabel l = Add<UILabel>(n, p); l.text = s; return l; }
 		static Texture Art(string n) => new Texture { name = n };
 
 		// A button: its UIEventTrigger runs the methods on click, as wired in the inspector.
 		static GameObject On(GameObject g, MonoBehaviour t, params string[] m)
 		{
-			UIEventTrigger e = g.GetComponent<UIEventTrigger>();
-			if (e == null) { e = g.AddComponent<UIEventTrigger>(); g.AddComponent<BoxCollider>(); }
-			foreach (string s in m) e.onClick.Add(new EventDelegate(t, s));
+			if (g.GetComponent<UIEventTrigger>() == null) g.AddComponent<BoxCollider>();
+			foreach (string s in m) Kit.OnClick(g, new EventDelegate(t, s));
 			return g;
 		}
 		static GameObject On(string n, Object p, MonoBehaviour t, params string[] m) => On(O(n, p), t, m);
-		static void Also(GameObject g, System.Action a) => g.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(a));
 
 		static UISlider Slider(string n, Object p, MonoBehaviour t, string m)
 		{
@@ -73,7 +70,7 @@ namespace Example
 		static T Tile<T>(int n, Object p, string price) where T : MonoBehaviour
 		{
 			GameObject g = Tex(n.ToString(), p);
-			Tw<TweenScale>(g);
+			Kit.Tween<TweenScale>(g);
 			Lbl("Price", g, price);
 			T s = g.AddComponent<T>();
 			On(g, s, "Buy");
@@ -147,7 +144,7 @@ namespace Example
 				LevelEnabled le = t.AddComponent<LevelEnabled>();
 				le.current = i;
 				le.next = i + 1;
-				TweenAlpha a = Tw<TweenAlpha>(t);
+				TweenAlpha a = Kit.Tween<TweenAlpha>(t);
 				a.from = 0.4f;
 				if (i == 1) On(t, ls, "Level_1");
 				On(t, le, "SelectLevel");
@@ -166,8 +163,8 @@ namespace Example
 			foreach (string s in new[] { "not die", "5000 run", "100 jump", "100 slide", "see all end", "back after week", "buy all", "fast done" })
 				Tex(s, ac).AddComponent<Achievka>().lockTex = Art("locked");
 			GameObject av = Tex("achiv", l);
-			Tw<TweenScale>(av);
-			Tw<TweenAlpha>(av);
+			Kit.Tween<TweenScale>(av);
+			Kit.Tween<TweenAlpha>(av);
 
 			// heroes for Runners and Ragdoll, named by number, locked by stars and crutch; 6 is Santa
 			GameObject rn = O("Runners", sel, false);
@@ -219,10 +216,10 @@ namespace Example
 			for (int i = 1; i <= 3; i++)
 			{
 				GameObject g = Tex(i.ToString(), home[i - 1]);
-				Tw<TweenScale>(g);
+				Kit.Tween<TweenScale>(g);
 				Price(g, 0);
 				BuyINAPP b = Kit.AutoWire(g.AddComponent<BuyINAPP>());
-				Also(On(g, b), () => b.BuyINAPPItemsAds(b.Id));
+				Kit.OnClick(On(g, b), new EventDelegate(() => b.BuyINAPPItemsAds(b.Id)));
 			}
 			On("RestoreButton", store, ls, "RestorePur");
 			GameObject coins = O("PanelCoins", si, false);
@@ -231,7 +228,7 @@ namespace Example
 
 			// pop-ups
 			GameObject w = O("warning", l, false);
-			Tw<TweenScale>(w);
+			Kit.Tween<TweenScale>(w);
 			On("Close", w, ls, "CloseWarning");
 			On("NoAdsButton", l, ls, "ShowNoAdsPanel");
 			GameObject na = O("NoAdsPanel", l);
@@ -271,12 +268,12 @@ namespace Example
 			// settings, opened over the main screen
 			GameSettingPanel gs = Add<GameSettingPanel>("SettingsPanel", l, false);
 			GameObject sg = gs.gameObject;
-			Also(nm.mainMenu[1], () => sg.SetActive(true));
+			Kit.OnClick(nm.mainMenu[1], new EventDelegate(() => sg.SetActive(true)));
 			gs.Music = Slider("Music", sg, gs, "SetMusicVolume");
 			gs.Sound = Slider("Sound", sg, gs, "SetSoundVolume");
 			On("MusicButton", sg, gs, "MusicButtonClick");
 			On("SoundButton", sg, gs, "SoundButtonClick");
-			Also(On("Back", sg, ls, "OutMenu"), () => sg.SetActive(false));
+			Kit.OnClick(On("Back", sg, ls, "OutMenu"), new EventDelegate(() => sg.SetActive(false)));
 			Kit.AutoWire(gs);
 
 			// start-up offer: the paid one shows; the free one stays off and has no URL to fetch
@@ -288,8 +285,8 @@ namespace Example
 				Add<LocalizedUILabel>("text2", bp);
 				O("spinner", bp);
 				GameObject nn = O("noNet", bp, false), bt = Tex("button", bp);
-				Tw<TweenScale>(nn);
-				Tw<TweenAlpha>(O("blackScreen", bp, false));
+				Kit.Tween<TweenScale>(nn);
+				Kit.Tween<TweenAlpha>(O("blackScreen", bp, false));
 				MonoBehaviour b;
 				if (i == 0) { BannerController c = bo.AddComponent<BannerController>(); c.Show = true; c.camera = cam; b = c; }
 				else { BannerControllerFree c = bo.AddComponent<BannerControllerFree>(); c.camera = cam; c.URL = ""; b = c; }
@@ -317,7 +314,7 @@ namespace Example
 			// result panel switching normal / ragdoll score panels, shown on demand
 			Switcher sw = Add<Switcher>("Switcher", ui, false);
 			GameObject rs = O("RagdollScorePanel", sw);
-			Tw<TweenAlpha>(rs); Tw<TweenPosition>(rs); Tw<TweenRotation>(rs); Tw<TweenScale>(rs);
+			Kit.Tween<TweenAlpha>(rs); Kit.Tween<TweenPosition>(rs); Kit.Tween<TweenRotation>(rs); Kit.Tween<TweenScale>(rs);
 			O("NormalPanel", sw, false);
 			O("RagdollPanel", sw, false);
 			Wire(sw);

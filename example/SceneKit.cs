@@ -28,6 +28,21 @@ namespace Example
 			return label;
 		}
 
+		// A tween as the inspector leaves it: off until played, its end wired to a method.
+		public static T Tween<T>(GameObject go, bool on = false, Action done = null) where T : UITweener
+		{
+			T t = go.AddComponent<T>();
+			t.enabled = on;
+			if (done != null) t.onFinished.Add(new EventDelegate(done));
+			return t;
+		}
+
+		// A button's click wired to a method, as in the inspector.
+		public static void OnClick(GameObject button, EventDelegate call)
+		{
+			(button.GetComponent<UIEventTrigger>() ?? button.AddComponent<UIEventTrigger>()).onClick.Add(call);
+		}
+
 		// A player's tap on a button: runs the methods its trigger is wired to.
 		public static void Click(GameObject button)
 		{
