@@ -50,7 +50,6 @@ public sealed class ObjectPool : MonoBehaviour
 			for (int i = 0; i < p.size; i++)
 			{
 				GameObject o = (GameObject)Instantiate(p.prefab);
-				o.SetActive(false);
 				o.transform.SetParent(transform);
 				made[o] = list;
 				list.Add(o);
