@@ -221,6 +221,7 @@ public class DestroyBlock : MonoBehaviour
                         ObjectPool.Spawn(ObjectPool.instance.startupPools[step].prefab, tempPosBlock, Quaternion.Euler(-90f, 0f, 0f));
 
                         ObjectPool.Recycle(gameObject);									
+                        return;
                     }
                 }
 

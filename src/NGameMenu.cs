@@ -10,7 +10,12 @@ public class NGameMenu : MonoBehaviour {
 
 	public static NGameMenu Instance;
 
-	public NGameMenuState State { get; private set; }
+	NGameMenuState state;
+
+	/// <summary>
+	/// Each change of state shows the buttons that state offers.
+	/// </summary>
+	public NGameMenuState State { get { return state; } private set { state = value; ShowButtons(); } }
 
 	public GameObject restartButton;
 	public GameObject menuButton;
@@ -20,6 +25,22 @@ public class NGameMenu : MonoBehaviour {
 
 	void Awake () {
 		Instance = this;
+	}
+
+	void Start () {
+		ShowButtons();
+	}
+
+	/// <summary>
+	/// Pause while running, play back while paused, next level after a win, menu once the run stops.
+	/// Restart is offered except after a win, where EndLevel shows it when the win screen is done.
+	/// </summary>
+	void ShowButtons () {
+		pauseButton.SetActive(state == NGameMenuState.running);
+		playBackButton.SetActive(state == NGameMenuState.paused);
+		nextLevelButton.SetActive(state == NGameMenuState.Win);
+		restartButton.SetActive(state != NGameMenuState.Win);
+		menuButton.SetActive(state != NGameMenuState.running);
 	}
 
 	public void OnPauseButton_Click () {

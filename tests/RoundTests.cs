@@ -246,17 +246,22 @@ public class RoundTests
 		Assert.Equal(3, Energy);
 		Assert.True(PlayerPrefs.HasKey("TimeAnchor"));
 		Assert.NotSame(gc, gc = Main);
+		Host.RunFrames(2);
 		PlayerPrefs.SetInt("Energy", 5);                // all used: the timer panel instead
-		foreach (string b in new[] { "restartButton", "nextLevelButton" }) Tap(b);
+		Tap("restartButton");
 		Tap("pauseButton");
 		Tap("playBackButton");
 		Assert.Same(gc, Main);
 		Assert.Equal(S.paused, State);
 		Assert.True(gc.EnergyTimerPanel.activeSelf);
-		Assert.Equal(3, SoundPlayer.Instance.Played.Count(s => s == "menu_level_locked"));
 		PlayerPrefs.SetInt("Energy", 4);
 		Tap("playBackButton");
 		Assert.Equal(S.running, State);
+		Until(() => State == S.Win, 120);
+		PlayerPrefs.SetInt("Energy", 5);
+		Tap("nextLevelButton");
+		Assert.Equal(3, SoundPlayer.Instance.Played.Count(s => s == "menu_level_locked"));
+		PlayerPrefs.SetInt("Energy", 4);
 		Tap("nextLevelButton");                         // next level: the progress screen, then the map
 		Assert.True(gc.prBack.activeSelf);
 		Host.RunSeconds(2.1f);
@@ -266,12 +271,16 @@ public class RoundTests
 		Play.NoErrors();
 	}
 
+	static string Buttons() => string.Join(" ", new[] { "pauseButton", "playBackButton", "restartButton", "menuButton", "nextLevelButton" }.Where(b => GameObject.Find(b) != null));
+
 	[Fact]
-	public void G9_PauseStopsTheRunResumeGoesOnMenuLeaves()
+	public void G9_ButtonsFollowTheStatePauseStopsTheRunRestartAndMenuLeave()
 	{
 		Round("Street");
 		Host.RunSeconds(3);
+		Assert.Equal("pauseButton restartButton", Buttons());
 		Tap("pauseButton");
+		Assert.Equal("playBackButton restartButton menuButton", Buttons());
 		Assert.Equal(0f, Time.timeScale);
 		float z = Hero.position.z;
 		Input.PressKey(KeyCode.LeftArrow);
@@ -280,8 +289,17 @@ public class RoundTests
 		Assert.Equal(2, NewBehaviourScript.way);
 		Tap("playBackButton");
 		Assert.Equal(S.running, State);
+		Assert.Equal("pauseButton restartButton", Buttons());
 		Host.RunSeconds(1);
 		Assert.True(Hero.position.z > z + 2);
+		Until(() => State == S.Win, 120);
+		Assert.Equal("menuButton nextLevelButton", Buttons());
+		Until(() => Buttons() == "restartButton menuButton nextLevelButton", 10);
+		GAME_CONTROLLER gc = Main;
+		Tap("restartButton");
+		Host.RunFrames(2);
+		Assert.NotSame(gc, Main);
+		Assert.Equal("pauseButton restartButton", Buttons());
 		Tap("pauseButton");
 		Tap("menuButton");
 		Assert.Equal("menu", SceneManager.GetActiveScene().name);

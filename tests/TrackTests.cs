@@ -10,13 +10,13 @@ public class TrackTests
 {
 	static Transform Hero => GAME_CONTROLLER.HeroTransform;
 
-	// Moves the hero along z half a unit a frame (on top of its own run); the rival, if given, keeps 3 units ahead.
-	static void Run(float z, Transform rival = null)
+	// Moves the hero along z half a unit a frame (on top of its own run); the rival, if given, keeps its lead.
+	static void Run(float z, Transform rival = null, float lead = 3)
 	{
 		while (Hero.position.z < z)
 		{
 			Hero.position += Vector3.forward * 0.5f;
-			if (rival) rival.position = Hero.position + Vector3.forward * 3;
+			if (rival) rival.position = Hero.position + Vector3.forward * lead;
 			Host.RunFrames(1);
 		}
 	}
@@ -51,13 +51,16 @@ public class TrackTests
 	}
 
 	[Fact]
-	public void RivalAhead_PassedBlockRespawnsOneGapPair()
+	public void RivalAheadOrLevel_PassedBlockRespawnsOneGapPair()
 	{
-		Play.Start("game_Roof", () => Play.Story(3, "Roof"));
-		Run(31, GameObject.FindGameObjectWithTag("Enemy").transform);
-		Assert.Equal(new float[] { 8, 8, 16, 24 }, Gaps(false).Take(4));
-		Assert.Equal(32f, Blocks(false)[0]);
-		Play.NoErrors();
+		foreach (float lead in new[] { 3f, 0f })
+		{
+			Play.Start("game_Roof", () => Play.Story(3, "Roof"));
+			Run(31, GameObject.FindGameObjectWithTag("Enemy").transform, lead);
+			Assert.Equal(new float[] { 8, 8, 16, 24 }, Gaps(false).Take(4));
+			Assert.Equal(32f, Blocks(false)[0]);
+			Play.NoErrors();
+		}
 	}
 
 	[Fact]
