@@ -364,6 +364,7 @@ namespace Example
 				return Prefab(Kit.AutoWire(e)).transform;
 			}
 			NewBehaviourScript h = g.AddComponent<NewBehaviourScript>();
+			g.AddComponent<Shoes>();
 			h.Female = female;
 			h.trail = Kit.Add<TrailRenderer>("trail", t);
 			h.trail2 = trail2;
@@ -482,7 +483,7 @@ namespace Example
 			return Prefab(t).gameObject;
 		}
 
-		// kind -1: wagon; 0: plain tunnel; 1..6: tunnel piece with a wall, a trick zone and an oncoming mover.
+		// kind -1: wagon; 0: plain tunnel; 1..6: tunnel piece with a wall and a trick zone, coming at the runner.
 		static GameObject Train(string name, int kind)
 		{
 			GameObject g = Template(name);
@@ -496,7 +497,7 @@ namespace Example
 			{
 				Box("wall", g.transform, "Block");
 				Box("trick", g.transform, null, true).gameObject.AddComponent<Timefortrick>();
-				Kit.Add<MoveTunnel>("mover", g.transform);
+				g.AddComponent<MoveTunnel>();
 			}
 			return Prefab(g.transform).gameObject;
 		}

@@ -301,16 +301,6 @@ namespace Example
 			tc.textTimer = Add<Text>("TimerObj", tc, false);
 			Wire(tc);
 
-			// loading screen, shown on demand; its bar ends in the "loader" object's Load()
-			CustomeStartLoading cl = Add<CustomeStartLoading>("Loading", ui, false);
-			cl.mainTextLabel = "Loading";
-			cl.continueTextLabel = "Almost there";
-			cl.progress = Add<Image>("progress", cl);
-			cl.mainText = Add<Text>("mainText", cl);
-			cl.mainText.gameObject.AddComponent<TextEffect>().value = 1.5f;
-			cl.textProgress = Add<Text>("textProgress", cl);
-			O("Loader", cl, true, "loader").AddComponent<CustomLevelLoader>();
-
 			// result panel switching normal / ragdoll score panels, shown on demand
 			Switcher sw = Add<Switcher>("Switcher", ui, false);
 			GameObject rs = O("RagdollScorePanel", sw);

@@ -12,7 +12,10 @@ namespace Example
 			Host.Reset();
 			PlayerPrefs.DeleteAll();
 			Scenes.Install();
-			SceneManager.LoadScene("menu");
+			// The game's first scene: the loading screen fills its bar, then loads the menu.
+			SceneManager.LoadScene("loading");
+			for (Host.RunSeconds(1f); SceneManager.GetActiveScene().name == "loading"; Host.RunSeconds(2f))
+				Show("loading screen: " + GameObject.Find("textProgress").GetComponent<UnityEngine.UI.Text>().text);
 			Host.RunSeconds(1f);
 			LevelSelect menu = GameObject.Find("LevelSelect").GetComponent<LevelSelect>();
 			Show("menu opened");
@@ -72,7 +75,7 @@ namespace Example
 				return;
 			}
 			Console.WriteLine("  hero at " + GAME_CONTROLLER.HeroTransform.position);
-			Console.WriteLine("  distance " + GameObject.Find("timer").GetComponent<UILabel>().text + ", bonus " + GameObject.Find("bonus").GetComponent<UILabel>().text + ", hearts lost " + GAME_CONTROLLER.heartCount);
+			Console.WriteLine("  score " + GameObject.Find("timer").GetComponent<UILabel>().text + ", distance " + NewBehaviourScript.dist + ", bonus " + GameObject.Find("bonus").GetComponent<UILabel>().text + ", hearts lost " + GAME_CONTROLLER.heartCount);
 		}
 	}
 }

@@ -3,6 +3,7 @@ using System.Linq;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs M7, M12-M17: menu navigation, achievements, settings, loading screen, timed lock, desktop menus, small parts.
@@ -133,39 +134,45 @@ public class MenuPartsTests
 	}
 
 	[Fact]
-	public void M14_BarStopsAtHalfForTheInterstitialThenLoads()
+	public void M14_LoadingScreenStopsAtHalfForTheInterstitialOrWaitsForTheFallbackThenLoadsTheMenu()
 	{
-		Menu(null, 600);
-		AMEvents.Ad.Interstitial.Load();
-		CustomeStartLoading cl = Hidden("Loading").GetComponent<CustomeStartLoading>();
-		cl.gameObject.SetActive(true);
-		Host.RunSeconds(9.7f);
-		Assert.InRange(cl.progress.fillAmount, 0.45f, 0.5f);
-		Host.RunSeconds(0.5f);
-		Assert.Equal("Almost there", cl.mainText.text);
-		Assert.True(cl.progress.fillAmount >= 0.9f);
-		Host.RunSeconds(2.5f);
-		Assert.True(cl == null && CustomLevelLoader.firstLoad);
-		Play.NoErrors();
+		foreach (bool ad in new[] { true, false })
+		{
+			Play.Start("loading", () => { if (ad) AMEvents.Ad.Interstitial.Load(); }, 1);
+			CustomeStartLoading cl = Play.Find<CustomeStartLoading>("Loading");
+			Host.RunSeconds(9.7f);
+			Assert.InRange(cl.progress.fillAmount, 0.45f, 0.5f);
+			Host.RunSeconds(0.5f);
+			Assert.False(AMEvents.Ad.Interstitial.IsVideoLoaded());
+			Assert.Equal(ad, cl.mainText.text == "Almost there");
+			if (!ad)
+			{
+				// No ad came: the bar creeps to 0.9 and waits for the 20 s fallback.
+				Host.RunSeconds(8);
+				Assert.InRange(cl.progress.fillAmount, 0.89f, 0.93f);
+				Host.RunSeconds(2);
+				Assert.Equal("Almost there", cl.mainText.text);
+			}
+			Assert.True(cl.progress.fillAmount >= 0.9f);
+			Host.RunSeconds(2.5f);
+			Assert.True(cl == null && CustomLevelLoader.firstLoad);
+			Assert.Equal("menu", SceneManager.GetActiveScene().name);
+			Assert.True(Shown("PlayButton"));
+			Play.NoErrors();
+		}
 	}
 
 	[Fact]
-	public void WithoutAnAdTheBarFillsAtOnceOrWaitsForTheFallback()
+	public void WithNoAdsTheBarFillsWithoutStopping()
 	{
-		foreach (bool noAds in new[] { true, false })
-		{
-			Menu(() => PlayerPrefs.SetInt("NoAds", noAds ? 1 : 0), 600);
-			CustomeStartLoading cl = Hidden("Loading").GetComponent<CustomeStartLoading>();
-			cl.gameObject.SetActive(true);
-			Host.RunSeconds(5.5f);
-			Assert.Equal(noAds, cl == null);
-			if (noAds) continue;
-			Host.RunSeconds(13);
-			Assert.InRange(cl.progress.fillAmount, 0.89f, 0.93f);
-			Host.RunSeconds(4.5f);
-			Assert.True(cl == null);
-			Play.NoErrors();
-		}
+		Play.Start("loading", () => PlayerPrefs.SetInt("NoAds", 1), 1);
+		Text text = Play.Find<Text>("mainText");
+		Assert.Equal("Loading", text.text);
+		Host.RunSeconds(4.5f);
+		Assert.Equal("loading", SceneManager.GetActiveScene().name);
+		Host.RunSeconds(1);
+		Assert.Equal("menu", SceneManager.GetActiveScene().name);
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -225,6 +232,11 @@ public class MenuPartsTests
 	[Fact]
 	public void M17_SmallPartsRunFromTheirStarts()
 	{
+		Play.Start("loading", null, 1);
+		Transform text = G("mainText").transform;
+		Assert.InRange(text.localScale.x, 1.4f, 1.5f);
+		Host.RunSeconds(3);
+		Assert.InRange(text.localScale.x, 1f, 1.01f);
 		Menu();
 		Assert.Equal("Video in 10 s", Hidden("Banner/bannerPanel/text1").GetComponent<LocalizedUILabel>().text);
 		Click("PlayButton");
@@ -240,13 +252,6 @@ public class MenuPartsTests
 		Assert.Equal("trick2a", trick.mainTexture.name);
 		Host.RunSeconds(0.55f);
 		Assert.Equal("trick2b", trick.mainTexture.name);
-		GameObject loading = Hidden("Loading");
-		loading.SetActive(true);
-		Transform text = loading.transform.Find("mainText");
-		Host.RunFrames(1);
-		Assert.InRange(text.localScale.x, 1.4f, 1.5f);
-		Host.RunSeconds(3);
-		Assert.InRange(text.localScale.x, 1f, 1.01f);
 		Click("shopBackButton");
 		Click("StoryButton");
 		Click("1");

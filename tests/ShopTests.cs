@@ -30,9 +30,9 @@ public class ShopTests
 	static void Tap(Component c) { Kit.Click(c.gameObject); Host.RunFrames(2); }
 
 	[Fact]
-	public void M6_CostumeBoughtWithCoinsThenTogglesSelection()
+	public void M6_CostumeAndShoesBoughtWithCoinsReachTheRound()
 	{
-		LevelSelect ls = Menu(() => PlayerPrefs.SetInt("PayScores", 500));
+		LevelSelect ls = Menu(() => { PlayerPrefs.SetInt("PayScores", 500); PlayerPrefs.SetInt("notFirst", 1); });
 		BuyCostume c2 = Shop<BuyCostume>("ClothesTab", "PanelClothesINAPP")[1];
 		Tap(c2);
 		Assert.Equal((1, 2, 380), (I("cos2enabled"), I("Costume"), I("PayScores")));
@@ -44,6 +44,15 @@ public class ShopTests
 		Assert.False(c2.gal.activeSelf);
 		Tap(c2);
 		Assert.Equal(2, I("Costume"));
+		Tap(Shop<BuyShoes>("ShoesTab", "PanelShoesINAPP")[1]);
+		Assert.Equal((2f, 130), (F("Shoes_Class"), I("PayScores")));
+		foreach (string b in new[] { "shopBackButton", "PlayButton", "StoryButton", "1" }) Tap(GameObject.Find(b).transform);
+		Host.RunSeconds(3);
+		Assert.Equal("Hero2(Clone)", GAME_CONTROLLER.HeroTransform.name);
+		// Shoes 2 add 2/2 to the runner's 3 units a second, and the body's 0.002 of it a step, 50 steps a second.
+		float z = GAME_CONTROLLER.HeroTransform.position.z;
+		Host.RunSeconds(1);
+		Assert.Equal(4 * 1.1f, GAME_CONTROLLER.HeroTransform.position.z - z, 2);
 		Play.NoErrors();
 	}
 

@@ -157,10 +157,15 @@ public class TrackTests
 		Run(100);
 		// Tunnels run 80+ ahead, a moving piece after each two plain ones; the mover comes at 15/s below level 6.
 		Assert.True(Zs<DestroyTrainBlock>(d => d.tunnelBlock).Max() > 180);
-		Transform m = UnityEngine.Object.FindObjectsOfType<MoveTunnel>().First().transform;
-		float mz = m.position.z;
+		Func<Transform> last = () => UnityEngine.Object.FindObjectsOfType<DestroyTrainBlock>().Where(d => d.tunnelBlock).OrderBy(d => d.transform.position.z).Last().transform;
+		Transform m = last();
+		for (int i = 0; i < 2000 && !m.GetComponent<MoveTunnel>(); i++) { Host.Frame(); m = last(); }
+		float wz = m.Find("wall").position.z;
 		Host.RunFrames(10);
-		Assert.Equal(mz - 3, m.position.z, 2);
+		Assert.Equal(wz - 3, m.Find("wall").position.z, 2);
+		for (int i = 0; i < 2000 && last() == m; i++) Host.Frame();
+		// The next piece is laid one step (17.1) after where the moving one was; it has come on since.
+		Assert.InRange(last().position.z - m.position.z, 17.1f, 17.5f);
 		Run(380);
 		DestroyTrainBlock end = UnityEngine.Object.FindObjectsOfType<DestroyTrainBlock>().Single(d => d.name.StartsWith("Wagon_end"));
 		Assert.Equal(end.transform.position.z, Zs<DestroyTrainBlock>(d => !d.tunnelBlock).Max());
