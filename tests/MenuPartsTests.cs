@@ -13,7 +13,7 @@ public class MenuPartsTests
 	static bool Shown(string n) => G(n) != null;
 	static GameObject Hidden(string n) => G("UI Root").transform.Find(n).gameObject;
 	static void Click(string n) { Kit.Click(G(n)); Host.RunFrames(2); }
-	static void Menu(Action prefs = null, int frames = 5) => Play.Start("menu", () => { PlayerPrefs.SetInt("notFirst", 1); PlayerPrefs.SetInt("Level", 1); prefs?.Invoke(); }, frames);
+	static void Menu(Action prefs = null) => Play.Start("menu", () => { PlayerPrefs.SetInt("notFirst", 1); PlayerPrefs.SetInt("Level", 1); prefs?.Invoke(); });
 	static void Stamp(DateTime d)
 	{
 		PlayerPrefs.SetInt("timerReward", 1);
