@@ -100,8 +100,8 @@ public class Activator : MonoBehaviour
 					}
 				}
 		}
-		// temp is only recomputed before activation, so after it the volume stays at the value
-		// from the activation step.
+		// After activation temp keeps following the player, so the volume changes with distance.
+		temp = _transformPositionZ - fol.position.z;
 		if (sound != null && sound.isActiveAndEnabled&&temp>0) {
 			// Example: onDist 10, temp 5 gives (12-5)/10*1.6 = 1.12, times 1.8 = 2.016 times
 			// SoundVolume; AudioSource clamps volume to 0..1.

@@ -87,13 +87,12 @@ public class ArrowColor : MonoBehaviour {
 		if (CollideControl.death == false) {
 			if (NewBehaviourScript.way == number) {
 				mat.color = Color.Lerp (mat.color, greenArr, Time.deltaTime * 3f);
-				// Lerp clamps t to 1, so the scale snaps to its target instead of easing; colour
-				// eases at three times deltaTime.
-				gameObject.transform.localScale = Vector3.Lerp (gameObject.transform.localScale, one, 3);
+				// Scale and colour both ease at three times deltaTime.
+				gameObject.transform.localScale = Vector3.Lerp (gameObject.transform.localScale, one, Time.deltaTime * 3f);
 			} else {
 				mat.color = Color.Lerp (mat.color, darkgreenArr, Time.deltaTime * 3f);
 				
-				gameObject.transform.localScale = Vector3.Lerp (gameObject.transform.localScale, zero, 3);
+				gameObject.transform.localScale = Vector3.Lerp (gameObject.transform.localScale, zero, Time.deltaTime * 3f);
 			}
 		} else {
 			// After death all arrows fade to transparent and keep their last scale.

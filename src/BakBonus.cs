@@ -9,8 +9,9 @@ public class BakBonus : MonoBehaviour {
 	}
 	void OnTriggerEnter (Collider other) {
 		
-		// Every entry by a collider tagged "fall" adds 50 and refreshes the label.
-		if (other.gameObject.tag == "fall") {
+		// The first entry by a collider tagged "fall" adds 50 and refreshes the label.
+		if (other.gameObject.tag == "fall" && !scored) {
+			scored = true;
 			SoundPlayer.Instance.Play("menu_buy",1f);
 			GenerateRagdoll.currentScore+=50;
 			label.text = string.Empty + GenerateRagdoll.currentScore;

@@ -55,6 +55,14 @@ public class BannerController : MonoBehaviour {
 
 	}
 
+	void OnDestroy()
+	{
+		AMEvents.Ad.Interstitial.Impression -= PreLoadOff;
+		AMEvents.Ad.Interstitial.VideoImpression -= PreLoadOff;
+		AMEvents.Ad.Interstitial.Finished -= closeBannerPanel;
+		AMEvents.Ad.Interstitial.VideoFinished -= closeBannerPanel;
+	}
+
 	void CorrectFont()
 	{
 		// On screens narrower than 3:2 with the spinner placed far left, both labels shrink to

@@ -22,6 +22,7 @@ public class BannerControllerFree : MonoBehaviour {
 	public string URL;
 
 	private bool check;
+	private bool testing;
 
 	public static bool SHOWN = false;
 
@@ -61,6 +62,14 @@ public class BannerControllerFree : MonoBehaviour {
 	
 	}
 
+	void OnDestroy()
+	{
+		AMEvents.Ad.Interstitial.Impression -= PreLoadOff;
+		AMEvents.Ad.Interstitial.VideoImpression -= PreLoadOff;
+		AMEvents.Ad.Interstitial.Finished -= closeBannerPanel;
+		AMEvents.Ad.Interstitial.VideoFinished -= closeBannerPanel;
+	}
+
 	void tickTime() 
 	{
 		CDebug.Log ("time = " + (int)timeAll);
@@ -94,10 +103,11 @@ public class BannerControllerFree : MonoBehaviour {
 			AMEvents.Ad.Interstitial.ShowInterstitial();
 		}	
 
-		// Fetches URL synchronously once per physics step until one fetch returns a non-empty
-		// body; after that check stays true.
-		if(check==false) {
-			check = TestConnection();			
+		// Starts a fetch of URL on a worker thread, one at a time, until one fetch returns a
+		// non-empty body; after that check stays true.
+		if(check==false && !testing) {
+			testing = true;
+			System.Threading.ThreadPool.QueueUserWorkItem(_ => { TestConnection(); testing = false; });
 		}
 	}	
 	void PreLoad()

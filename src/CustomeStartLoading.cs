@@ -45,6 +45,11 @@ public class CustomeStartLoading : MonoBehaviour
 		}
     }
 
+	private void OnDisable()
+	{
+		Unsubscribe();
+	}
+
 	private void WithoutInterstitial()
 	{
 		progress.fillAmount += 0.02f;

@@ -163,9 +163,8 @@ public class DestroyBlock : MonoBehaviour
 	void FixedUpdate () 
     {
         _folPositionZ = fol.position.z;
-        // enemy_fol is read unconditionally, so this assumes an object tagged Enemy existed when
-        // Start ran.
-        _enemyFolPositionZ = enemy_fol.position.z;
+        // Without an object tagged Enemy at Start, the chaser counts as level with the hero.
+        _enemyFolPositionZ = enemy_fol != null ? enemy_fol.position.z : _folPositionZ;
 
         WarningLine();
         HelpHands ();
@@ -400,14 +399,14 @@ public class DestroyBlock : MonoBehaviour
     }
 	
     /// <summary>
-    /// Sets the shared warning when the hero's lane height on this piece is above the selected
-    /// value; way is 1 to 3 and indexes jumpAble directly.
+    /// Sets the shared warning when the hero's lane height on this piece, not yet passed, is above
+    /// the selected value; way is 1 to 3 and indexes jumpAble directly.
     /// </summary>
     private void WarningLine()
     {
         if (!Enemy)
         {
-            if (transform.position.z - fol.position.z < destroyDistance + 3f)
+            if (transform.position.z - fol.position.z < destroyDistance + 3f && transform.position.z > fol.position.z)
             {
                 if (jumpAble[NewBehaviourScript.way - 1] > PlayerPrefs.GetFloat("Select"))
                     NewBehaviourScript.warning = true;

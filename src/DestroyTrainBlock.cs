@@ -67,13 +67,20 @@ public class DestroyTrainBlock : MonoBehaviour
             }
 
             // On death, a non-idle piece more than 1 unit ahead is swapped for pool entry 1 at the
-            // same position.
+            // same position; without pooling it is only destroyed.
             if (CollideControl.death && !idleBlock && temp_distance < -1f)
             {
-                ObjectPool.Spawn(ObjectPool.instance.startupPools[1].prefab,
-                    new Vector3(transform.position.x, transform.position.y, transform.position.z),
-                    Quaternion.Euler(-90f, 0f, 0f));
-                ObjectPool.Recycle(gameObject);	
+                if (!GAME_CONTROLLER._objectPool)
+                {
+                    Destroy(gameObject);
+                }
+                else
+                {
+                    ObjectPool.Spawn(ObjectPool.instance.startupPools[1].prefab,
+                        new Vector3(transform.position.x, transform.position.y, transform.position.z),
+                        Quaternion.Euler(-90f, 0f, 0f));
+                    ObjectPool.Recycle(gameObject);	
+                }
             }
         }
 

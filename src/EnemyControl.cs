@@ -145,8 +145,7 @@ public class EnemyControl : MonoBehaviour {
 			dist = (int)(transform.position.z - start_pos);
 		}
 		// The finish bonus is paid once per race because whoisfirst is shared: whoever crosses
-		// first sets it. With level 3 that adds 3*200+100+3*100 = 1000, but the popup shows only
-		// +700.
+		// first sets it. With level 3 that adds 3*200+100+3*100 = 1000, shown as +1000.
 		if (dist > GAME_CONTROLLER.Distance) {
 			animator.SetBool("End", true);
 			if (!GAME_CONTROLLER.whoisfirst) {
@@ -160,7 +159,7 @@ public class EnemyControl : MonoBehaviour {
 				label.GetComponent<TweenRotation>().ResetToBeginning();
 				label.GetComponent<TweenRotation>().Play();
 				bonus.enabled = true;
-				bonus.text = "+"+(GAME_CONTROLLER.Level*200+100);
+				bonus.text = "+"+(GAME_CONTROLLER.Level*200+100+GAME_CONTROLLER.Level*100);
 				if (GAME_CONTROLLER.GameMode == "Story" && GAME_CONTROLLER.Level == 17)
 				{
 					SoundPlayer.Instance.Play("santa4");

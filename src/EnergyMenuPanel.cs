@@ -24,7 +24,7 @@ public class EnergyMenuPanel : MonoBehaviour {
 		CheckButton();
 		if(PlayerPrefs.GetInt ("EnergyBought") != 1){
 			energyLabel.text = ""+(LevelSelect.maxEnergy-PlayerPrefs.GetInt("Energy"));
-			// Turns red at one or fewer remaining. The colour is never reset to the original.
+			// Turns red at one or fewer remaining.
 			if(LevelSelect.maxEnergy-PlayerPrefs.GetInt("Energy") <= 1){
 				energyLabel.color = Color.red;
 			} 
@@ -114,12 +114,16 @@ public class EnergyMenuPanel : MonoBehaviour {
 				energyLabel.text = ""+(LevelSelect.maxEnergy-PlayerPrefs.GetInt("Energy"));
 				if(LevelSelect.maxEnergy-PlayerPrefs.GetInt("Energy") <= 1){
 					energyLabel.color = Color.red;
+				} else {
+					energyLabel.color = Color.white;
 				}
 			}
 		} else {
 			energyLabel.text = ""+(LevelSelect.maxEnergy-PlayerPrefs.GetInt("Energy"));
 			if(LevelSelect.maxEnergy-PlayerPrefs.GetInt("Energy") <= 1){
 				energyLabel.color = Color.red;
+			} else {
+				energyLabel.color = Color.white;
 			}
 		}
 	}

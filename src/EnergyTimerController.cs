@@ -120,6 +120,7 @@ public class EnergyTimerController : MonoBehaviour {
         }else{
             closed = true;
             success = true;
+            IfRewardedShown();
             MusicOn();
         }
     }
@@ -160,6 +161,8 @@ public class EnergyTimerController : MonoBehaviour {
         }
         
         needFill = false;
+        // The stored wait is gone, so the next wait is the full global one.
+        waitingTime = GAME_CONTROLLER.GlobalEnergyWaitingTime;
     }
 
     void IfRewardedShown_Chartboost() {
@@ -196,10 +199,10 @@ public class EnergyTimerController : MonoBehaviour {
             PlayerPrefs.DeleteKey("WaitingTime");
         }
 
-        // The guard keeps "Energy" from being lowered when it is already 0; a value below eCount
-        // still goes negative.
+        // The guard keeps "Energy" from being lowered when it is already 0, and a value below
+        // eCount stops at 0.
         if (PlayerPrefs.GetInt("Energy") > 0) {
-            PlayerPrefs.SetInt("Energy", PlayerPrefs.GetInt("Energy") - GAME_CONTROLLER.eCount);
+            PlayerPrefs.SetInt("Energy", Mathf.Max(0, PlayerPrefs.GetInt("Energy") - GAME_CONTROLLER.eCount));
         }
         PlayerPrefs.Save();
         // PlayerPrefs.Save runs before the anchor is reset, so the cleared keys are on disk even
@@ -282,7 +285,7 @@ public class EnergyTimerController : MonoBehaviour {
 		rew_t2 = System.DateTime.Now;
 		rew_sec = (int)(rew_t2-rew_t1).TotalSeconds;
 		// If the video closes within 10 seconds, tracking stops and success stays as the callbacks
-		// left it.
+		// left it. If it was open longer and has already closed, the reward is granted here.
 		if(rew_sec<10){
             if (closed) {
                 Rew_Finish();
@@ -291,6 +294,9 @@ public class EnergyTimerController : MonoBehaviour {
 		}else{
             success = true;
             Rew_Finish();
+            if (closed) {
+                IfRewardedShown();
+            }
 		}
     }
 
@@ -669,8 +675,7 @@ public class EnergyTimerController : MonoBehaviour {
     }
 
     void Subscribe() {
-        // The purchase listener is added only when online; UnSubscribe checks reachability again,
-        // so a network change in between can leave it attached or skip removing it.
+        // The purchase listener is added only when online; UnSubscribe removes it either way.
         if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) {
             UnityIAPShop.BuyEvent.AddListener(proba);
         }
@@ -691,9 +696,7 @@ public class EnergyTimerController : MonoBehaviour {
     }
    
     void UnSubscribe() {
-        if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) {
-            UnityIAPShop.BuyEvent.RemoveListener(proba);
-        }
+        UnityIAPShop.BuyEvent.RemoveListener(proba);
 
         if(!LevelSelect.TestRewardMode){
         if (LevelSelect._iosAdMobMediation) {

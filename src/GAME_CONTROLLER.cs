@@ -1053,9 +1053,9 @@ public class GAME_CONTROLLER : MonoBehaviour
             this.ShowLose();
             GAME_CONTROLLER.showLoseEvent = false;
         }
-        // Ragdoll mode has no hearts, so a Loss state from the menu triggers the lose screen.
-        // _print blocks CheckLives after that.
-        if (string.Equals(GameMode, "Ragdoll") && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Loss)
+        // Ragdoll mode has no hearts, so a Loss state from the menu triggers the lose screen once.
+        // _print blocks CheckLives and this check after that.
+        if (string.Equals(GameMode, "Ragdoll") && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Loss && !this._print)
         {
             GAME_CONTROLLER.showLoseEvent = true;
             this._print = true;

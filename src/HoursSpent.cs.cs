@@ -34,8 +34,6 @@ public class HoursSpent : MonoBehaviour {
 		TimeSpan span = today.Subtract(startDate);
 		Double totalHours = span.TotalHours;		
 		
-        // Reading the hours clears the saved start, so the next Start records a new first launch.
-        PlayerPrefs.DeleteKey("HourInitialized");
         // Rounded to whole hours, e.g. 2.6 hours becomes "3".
         return totalHours.ToString("0");
 	}

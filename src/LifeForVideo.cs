@@ -101,6 +101,7 @@ public class LifeForVideo : MonoBehaviour
 		// event; no success event is wired, so success must come from elsewhere.
 		if (!LevelSelect.TestRewardMode) {
 			if (AMEvents.Ad.RewardedVideo.IsRewardedVideoReady ()) {
+				closed = false;
 				AMEvents.Ad.RewardedVideo.ShowRewardedVideo ();
 				Rew_Start ();
 				MusicOff ();

@@ -34,11 +34,13 @@ public class MenuAddEnergyButton : MonoBehaviour
 		} else {
 			button.enabled = false;
 		}
+		buttonCollider.enabled = button.enabled;
 	}
 
 	void SetButtonActive ()
 	{
 		button.enabled = true;
+		buttonCollider.enabled = true;
 	}
 
 	private void Subscribe ()

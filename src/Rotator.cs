@@ -22,7 +22,7 @@ public class Rotator : MonoBehaviour {
 			pos.z = transform.position.z + 8f;
 		}
 		transform.position = pos;
-		transform.Rotate (angle); 
+		transform.rotation = Quaternion.Euler (angle); 
 	}
 	
 	void Update () {

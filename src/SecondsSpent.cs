@@ -30,7 +30,7 @@ public class SecondsSpent : MonoBehaviour {
 				startDate = Convert.ToDateTime(PlayerPrefs.GetString("HourInitialized"));
 			}
 		}else{
-			startDate = DateTime.Now;
+			// Later loads keep the session's start and store it again.
 			PlayerPrefs.SetString("HourInitialized", startDate.ToString());
 			secWritten = true;
 		}

@@ -53,6 +53,10 @@ public class EnergyTests
 		Assert.True(PlayerPrefs.HasKey("RewardTime"));
 		Assert.False(PlayerPrefs.HasKey("sd"));
 		Assert.Equal("1", Label("EnergyLabel").text);
+		// Energy spent again: the next wait is a full one, not what was left of the last.
+		PlayerPrefs.SetInt("Energy", 5);
+		Level1(ls);
+		Assert.Matches("^0(3:00|2:59)$", Label("timer").text);
 		Play.NoErrors();
 	}
 

@@ -89,6 +89,24 @@ public class MenuPartsTests
 		Assert.False(Shown("achiv"));
 		Assert.Empty(SoundPlayer.Instance.Played);
 		Assert.All(new[] { "see all end", "back after week", "buy all", "fast done" }, k => Assert.Equal(0, PlayerPrefs.GetInt(k)));
+		// The game started again later still counts from the first launch.
+		SceneManager.LoadScene("menu");
+		Host.RunFrames(5);
+		Click("PlayButton");
+		Click("StoryButton");
+		Assert.Equal(0, PlayerPrefs.GetInt("fast done"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void SessionStartIsKeptAcrossSceneLoads()
+	{
+		Menu();
+		string start = PlayerPrefs.GetString("HourInitialized");
+		System.Threading.Thread.Sleep(1100);
+		SceneManager.LoadScene("menu");
+		Host.RunFrames(5);
+		Assert.Equal(start, PlayerPrefs.GetString("HourInitialized"));
 		Play.NoErrors();
 	}
 

@@ -44,8 +44,8 @@ public class RivalTutorialTests
 
 		e.transform.position = new Vector3(-6, 0.064f, 445);
 		Host.RunFrames(3);
-		// Past the 450 of level 4: 4*200 + 100 + 4*100 more, the popup shows 4*200 + 100.
-		Assert.Equal((1400, "1400", "+900", "End_Run"), (EnemyControl.Scores, L("timerEnemy").text, L("bonusEnemy").text, St(EnemyControl.animator)));
+		// Past the 450 of level 4: 4*200 + 100 + 4*100 more, and the popup shows as much.
+		Assert.Equal((1400, "1400", "+1300", "End_Run"), (EnemyControl.Scores, L("timerEnemy").text, L("bonusEnemy").text, St(EnemyControl.animator)));
 		Assert.True(GAME_CONTROLLER.whoisfirst);
 		Assert.Contains("is_that_all_youve_got", SoundPlayer.Instance.Played);
 		Play.NoErrors();

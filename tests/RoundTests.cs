@@ -100,8 +100,9 @@ public class RoundTests
 		Host.RunSeconds(1);
 		Assert.Equal(1, NewBehaviourScript.way);
 		Assert.InRange(Hero.position.x, -1.4f, -1.2f);
-		Assert.Equal(new Vector3(3.2f, 1.1f, 0.5f), gc.Arrows.transform.GetChild(0).localScale);
-		Assert.Equal(new Vector3(2.689284f, 1f, 0.4f), gc.Arrows.transform.GetChild(1).localScale);
+		// The arrows ease toward their sizes.
+		Assert.InRange((new Vector3(3.2f, 1.1f, 0.5f) - gc.Arrows.transform.GetChild(0).localScale).magnitude, 0.001f, 0.05f);
+		Assert.InRange((new Vector3(2.689284f, 1f, 0.4f) - gc.Arrows.transform.GetChild(1).localScale).magnitude, 0.001f, 0.05f);
 		Assert.Equal(Hero.position.z - 4, Camera.main.transform.position.z, 3);
 		// A touch swipe to the right.
 		Input.SetTouches(new Touch(TouchPhase.Began, new Vector2(100, 100)));

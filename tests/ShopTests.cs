@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using System.Threading.Tasks;
 using Example;
 using UnityEngine;
@@ -196,8 +198,13 @@ public class ShopTests
 		free.Stop();
 		http.Prefixes.Add(f.URL);
 		http.Start();
-		Task.Run(() => { HttpListenerContext c = http.GetContext(); c.Response.OutputStream.Write(new byte[] { 111, 107 }); c.Response.Close(); });
+		// A slow answer does not hold up the frames: the fetch runs off the main thread.
+		Task served = Task.Run(() => { HttpListenerContext c = http.GetContext(); Thread.Sleep(1000); c.Response.OutputStream.Write(new byte[] { 111, 107 }); c.Response.Close(); });
+		Stopwatch frames = Stopwatch.StartNew();
 		Host.RunFrames(2);
+		Assert.InRange(frames.ElapsedMilliseconds, 0, 500);
+		served.Wait();
+		Thread.Sleep(200);
 		f.ShowPaidVersion();
 		Assert.False(f.noNet.activeSelf || f.bannerPanel.activeSelf);
 		Assert.Contains("OpenURL " + f.URL, Host.Log);

@@ -89,6 +89,17 @@ public class TrackTests
 		Assert.Equal(j > 0 ? Dir.Left : j < 0 ? Dir.Down : Dir.Up, NewBehaviourScript.instance.direction);
 		Run(37);
 		Assert.Equal(Dir.None, NewBehaviourScript.instance.direction);
+		// While the passed block at 16 is still there, the warning follows the one at 32, on tracks laid at random.
+		bool Warns(float z) => UnityEngine.Object.FindObjectsOfType<DestroyBlock>().Single(d => !d.Enemy && d.transform.position.z == z).jumpAble[NewBehaviourScript.way - 1] > 0;
+		for (int i = 0; i < 20; i++)
+		{
+			Play.Start("game_Roof", () => Play.Story(3, "Roof"));
+			for (float z = 17; z < 28; z += 2)
+			{
+				Run(z);
+				Assert.Equal(Warns(32), NewBehaviourScript.warning);
+			}
+		}
 	}
 
 	[Fact]
