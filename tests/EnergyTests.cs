@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Ad = AMEvents.Ad;
 
-// M4 low-energy panel, M5 energy counter and add-energy buttons, G7 a life for a video.
+// Low-energy panel, energy counter and add-energy buttons, a life for a video.
 public class EnergyTests
 {
 	static GameObject G(string n) => GameObject.Find(n);

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs M7, M12-M17: menu navigation, achievements, settings, loading screen, timed lock, desktop menus, small parts.
+// Menu navigation, achievements, settings, loading screen, timed lock, desktop menus, small parts.
 public class MenuPartsTests
 {
 	static GameObject G(string n) => GameObject.Find(n);

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs M1, M2, M3, M8: menu start, choosing a mode and starting a level, energy refill, the map.
+// Menu start, choosing a mode and starting a level, energy refill, the map.
 public class MenuStartTests
 {
 	static string Scene => SceneManager.GetActiveScene().name;
@@ -58,7 +58,7 @@ public class MenuStartTests
 		Play.NoErrors();
 	}
 
-	// Out of energy is M4's start.
+	// Out of energy opens the low-energy panel, tested with it.
 	[Theory]
 	[InlineData(4, "game_Train")]
 	[InlineData(5, "game_Const")]

@@ -4,7 +4,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-// G16 Ragdoll mode, G17 Runners result, G18 effects: run in the example's game scenes.
+// Ragdoll mode, Runners result, effects: run in the example's game scenes.
 public class ModesEffectsTests
 {
 	static void Mode(string mode, int type, int level)

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// G10 rival, G11 trick zones, G12 tutorial and help.
+// Rival, trick zones, tutorial and help.
 public class RivalTutorialTests
 {
 	static string St(Animator a) => new[] { "start", "Run", "Jump", "JumpRoof", "Slide", "StrafeLeft", "StrafeRight", "End_Run" }.FirstOrDefault(a.GetCurrentAnimatorStateInfo(0).IsName);

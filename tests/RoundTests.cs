@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using S = NGameMenu.NGameMenuState;
 
-// Jobs G1-G6, G8, G9: a Story round from set-up to win or loss, with 2 of 5 energy used and the tutorial done.
+// A Story round from set-up to win or loss, with 2 of 5 energy used and the tutorial done.
 public class RoundTests
 {
 	static GAME_CONTROLLER Round(string map, int type = 0, int level = 1, string mode = "Story", Action more = null, int levels = 18)

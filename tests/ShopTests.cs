@@ -8,7 +8,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-// Jobs M6 (buy with coins), M9 (real-money purchases through the store stand-in), M10 (start-up offer), M11 (Runners heroes).
+// Buy with coins, real-money purchases through the store stand-in, the start-up offer, Runners heroes.
 public class ShopTests
 {
 	static int I(string k) => PlayerPrefs.GetInt(k);

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Dir = NewBehaviourScript.Direction;
 
-// G13-G15: track, city and train laid ahead of the hero and recycled behind, with the scene's ObjectPool.
+// Track, city and train laid ahead of the hero and recycled behind, with the scene's ObjectPool.
 public class TrackTests
 {
 	static Transform Hero => GAME_CONTROLLER.HeroTransform;
