@@ -108,7 +108,7 @@ public class NewBehaviourScript : MonoBehaviour {
 	public static bool rotatedBlock;
 
     Rigidbody body;
-    Transform rr;
+    Transform cachedTransform;
     Vector3 bodyMove;
     GAME_CONTROLLER MainController;
 
@@ -126,7 +126,7 @@ public class NewBehaviourScript : MonoBehaviour {
 	/// </summary>
 	void Awake()
 	{
-        rr = transform;
+        cachedTransform = transform;
         MainController = GameObject.FindGameObjectWithTag("Main").GetComponent<GAME_CONTROLLER>();
 		animator = GetComponent<Animator>();
 		instance = this;
@@ -1023,9 +1023,9 @@ public class NewBehaviourScript : MonoBehaviour {
     /// </summary>
     void ShowDistance()
     {
-        if (rr.position.z > start_pos)
+        if (cachedTransform.position.z > start_pos)
         {
-            dist = (int)(rr.position.z - start_pos);
+            dist = (int)(cachedTransform.position.z - start_pos);
             MainController.Ach_5000run();
         }
 
@@ -1048,8 +1048,8 @@ public class NewBehaviourScript : MonoBehaviour {
         // animations.
         if (!(CollideControl.death || stateInfo.IsName("JumpRoof") || stateInfo.IsName("start") || stateInfo.IsName("End_Run")))
 		{
-            rr.Translate(vForward * Time.deltaTime * (ForwardPerc + Shoes.Shoes_Class/2f+ runnersPerc));
-            bodyMove = rr.position;
+            cachedTransform.Translate(vForward * Time.deltaTime * (ForwardPerc + Shoes.Shoes_Class/2f+ runnersPerc));
+            bodyMove = cachedTransform.position;
             bodyMove.z += (ForwardPerc + Shoes.Shoes_Class/2f) * 0.002f;
             body.MovePosition(bodyMove);
         }
