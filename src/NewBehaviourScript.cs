@@ -34,7 +34,7 @@ public class NewBehaviourScript : MonoBehaviour {
 	public static bool flag;
 	public bool flag_clone;
 	public static bool strafe;
-	private bool _print;
+	private bool resultDecided;
 	
 	private float startX;
 	private float nowX;
@@ -600,7 +600,7 @@ public class NewBehaviourScript : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Called every physics step. _print makes sure Win or Lose is scheduled only once per run, and
+	/// Called every physics step. resultDecided makes sure Win or Lose is scheduled only once per run, and
 	/// everything in this method runs only in Story mode.
 	/// </summary>
 	void ProgressCheck()
@@ -623,7 +623,7 @@ public class NewBehaviourScript : MonoBehaviour {
 			    {
 			             // In versus, passing 1 unit beyond the enemy's z ends the race.
 			             // whoisfirst is shared, so only the first finisher gets the finish bonus.
-			             if(transform.position.z>=EnemyTransform.position.z+1 && !canvas && !_print)
+			             if(transform.position.z>=EnemyTransform.position.z+1 && !canvas && !resultDecided)
 			             {
 			             	animator.SetBool("End", true);	
 						 	EnemyControl.animator.SetBool("End", true);	
@@ -659,25 +659,25 @@ public class NewBehaviourScript : MonoBehaviour {
 										MainController.Ach_notdie();
 						 			
 			             			Invoke("Win",2);	
-			             			_print=true;
+			             			resultDecided=true;
 						 	}
 			             	else
 			             		{
 			             			Invoke("Lose",2);	
-			             			_print=true;
+			             			resultDecided=true;
 			             		}
 			           }
 			    }
 			    
 			// Running past the level distance in versus without overtaking is a loss.
-			if(dist>levelDistance && !canvas && !_print)
+			if(dist>levelDistance && !canvas && !resultDecided)
 			{
 				animator.SetBool("End", true);	
 				Invoke("Lose",2);	
-				_print=true;
+				resultDecided=true;
 			}
 			
-			// Dying during the 2-second win delay cancels the win and clears _print. The overtake
+			// Dying during the 2-second win delay cancels the win and clears resultDecided. The overtake
 			// check can then fire again.
 			if(CollideControl.death)
 			{
@@ -687,13 +687,13 @@ public class NewBehaviourScript : MonoBehaviour {
 					animator.SetBool("End", false);	
 					EnemyControl.animator.SetBool("End", false);	
 					
-					_print=false;
+					resultDecided=false;
 				}
 			}
 		}
 		else
 		{
-			if(dist>levelDistance && !canvas && !_print)
+			if(dist>levelDistance && !canvas && !resultDecided)
 			{
 				animator.SetBool("End", true);
                 if (EnemyControl.animator != null)
@@ -742,12 +742,12 @@ public class NewBehaviourScript : MonoBehaviour {
                                 MainController.Ach_notdie();
 
                             Invoke("Win", 2);
-                            _print = true;
+                            resultDecided = true;
                         }
                         else
                         {
                             Invoke("Lose", 2);
-                            _print = true;
+                            resultDecided = true;
                         }
                     }
                     else
@@ -756,7 +756,7 @@ public class NewBehaviourScript : MonoBehaviour {
                             MainController.Ach_notdie();
 
                         Invoke("Win", 2);
-                        _print = true;
+                        resultDecided = true;
                     }
                 }
                 else
@@ -764,7 +764,7 @@ public class NewBehaviourScript : MonoBehaviour {
                     if(Scores>EnemyControl.Scores)
                     {
                         PlayerPrefs.SetInt("fast done_sub", 1);
-                        _print=true;
+                        resultDecided=true;
 
                         EnergyDown();
 
@@ -773,7 +773,7 @@ public class NewBehaviourScript : MonoBehaviour {
                     }
                     else
                     {
-                        _print=true;
+                        resultDecided=true;
                         Invoke("Lose",2);	
                     }
                 }
