@@ -9,8 +9,8 @@ public class ArrowColor : MonoBehaviour {
 	Color whiteArr;
 	Color trans;
 
-	Vector3 one;
-	Vector3 zero;
+	Vector3 bigScale;
+	Vector3 smallScale;
 
 	Color warningColor;
 	Color notwarningColor;
@@ -26,8 +26,8 @@ public class ArrowColor : MonoBehaviour {
 		// NewBehaviourScript.way.
 		number = int.Parse (gameObject.name);
 
-		zero = new Vector3 (2.689284f, 1f, 0.4f);
-		one = new Vector3 (3.2f, 1.1f, 0.5f);
+		smallScale = new Vector3 (2.689284f, 1f, 0.4f);
+		bigScale = new Vector3 (3.2f, 1.1f, 0.5f);
 
 		darkgreenArr = Color.green;
 		darkgreenArr.a = 0.2f;
@@ -88,11 +88,11 @@ public class ArrowColor : MonoBehaviour {
 			if (NewBehaviourScript.way == number) {
 				mat.color = Color.Lerp (mat.color, greenArr, Time.deltaTime * 3f);
 				// Scale and colour both ease at three times deltaTime.
-				gameObject.transform.localScale = Vector3.Lerp (gameObject.transform.localScale, one, Time.deltaTime * 3f);
+				gameObject.transform.localScale = Vector3.Lerp (gameObject.transform.localScale, bigScale, Time.deltaTime * 3f);
 			} else {
 				mat.color = Color.Lerp (mat.color, darkgreenArr, Time.deltaTime * 3f);
 				
-				gameObject.transform.localScale = Vector3.Lerp (gameObject.transform.localScale, zero, Time.deltaTime * 3f);
+				gameObject.transform.localScale = Vector3.Lerp (gameObject.transform.localScale, smallScale, Time.deltaTime * 3f);
 			}
 		} else {
 			// After death all arrows fade to transparent and keep their last scale.
