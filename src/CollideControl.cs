@@ -20,7 +20,7 @@ public class CollideControl : MonoBehaviour
 	public GameObject rigtransform;
 
 	private bool jumpflag, slideflag, runflag;
-	private GameObject proj1;
+	private GameObject liveProjector;
 	private GameObject Enemy;
 	private Transform wall;
 	private GameObject energyPanel;
@@ -29,7 +29,7 @@ public class CollideControl : MonoBehaviour
 	{
 		energyPanel = GameObject.FindGameObjectWithTag("EnergySlider");
 		Enemy = GameObject.FindGameObjectWithTag("Enemy");
-		proj1 = GameObject.FindGameObjectWithTag("LiveProjector");
+		liveProjector = GameObject.FindGameObjectWithTag("LiveProjector");
 
 		if (GAME_CONTROLLER.GameMode == "Ragdoll")
 		{
@@ -143,9 +143,9 @@ public class CollideControl : MonoBehaviour
 		runflag = true;
 		jumpzone.mayJumpUp = false;
 
-		if (proj1 != null)
+		if (liveProjector != null)
 		{
-			proj1.SetActive(true);
+			liveProjector.SetActive(true);
 		}
 
 		// Restores forward speed from its buffered copy.
