@@ -118,7 +118,7 @@ public class CollideControl : MonoBehaviour
 					deathpoint - 8);
 			}
 
-			if (GAME_CONTROLLER.GameType == 3)
+			if (GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
 			{
 				transform.position = new Vector3(transform.position.x, NewBehaviourScript.level,
 					deathpoint - 8);
@@ -184,7 +184,7 @@ public class CollideControl : MonoBehaviour
 					Enemy.GetComponent<Animator>().Play("start");
 				}
 
-				if (GAME_CONTROLLER.GameType == 3)
+				if (GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
 				{
 					if (Enemy.transform.position.z > transform.position.z + 18)
 					{

@@ -76,7 +76,7 @@ public class Collisions : MonoBehaviour {
 					enemyZ_respawn = Enemy.transform.position;
 				}
 
-				if (GAME_CONTROLLER.GameType == 3)
+				if (GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
 				{
 					enemyZ_respawn = Enemy.transform.position;
 				}

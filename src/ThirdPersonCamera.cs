@@ -40,7 +40,7 @@ public class ThirdPersonCamera : MonoBehaviour {
 		}
 
 		// GameType 1 lowers the camera by 1 and centres it at x 0.
-		if (GAME_CONTROLLER.GameType == 1) {
+		if (GAME_CONTROLLER.GameType == GAME_CONTROLLER.ARCADE) {
 			distanceUp -= 1f;
 			rttn = 0f;
 		}
@@ -72,7 +72,7 @@ public class ThirdPersonCamera : MonoBehaviour {
 				transform.LookAt (fol);
 			} else {
 				// After death the camera stops moving and watches the hips.
-				if (GAME_CONTROLLER.GameType != 1) {
+				if (GAME_CONTROLLER.GameType != GAME_CONTROLLER.ARCADE) {
 					transform.LookAt (hips.transform);
 				} else {
 					transform.LookAt(hips.transform);
