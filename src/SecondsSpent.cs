@@ -43,7 +43,7 @@ public class SecondsSpent : MonoBehaviour {
 	public static string GetSecondsPassed() {
 		today = DateTime.Now;
 		TimeSpan _span = today.Subtract(startDate);
-		double _timeSpan = (double) _span.TotalSeconds;
+		double _timeSpan = _span.TotalSeconds;
 		PlayerPrefs.DeleteKey("HourInitialized");
 		print (_timeSpan.ToString("0"));
 		return _timeSpan.ToString("0");
@@ -52,7 +52,7 @@ public class SecondsSpent : MonoBehaviour {
 	public static string SetStart () {
 		today = DateTime.Now;
 		TimeSpan _span = today.Subtract(startDate);
-		double _timeSpan = (double) _span.TotalSeconds;
+		double _timeSpan = _span.TotalSeconds;
 		PlayerPrefs.DeleteKey("HourInitialized");
 		print (_timeSpan.ToString("0"));
 		return _timeSpan.ToString("0");
