@@ -43,18 +43,18 @@ public class SecondsSpent : MonoBehaviour {
 	public static string GetSecondsPassed() {
 		today = DateTime.Now;
 		TimeSpan _span = today.Subtract(startDate);
-		double _timeSpan = _span.TotalSeconds;
+		double _seconds = _span.TotalSeconds;
 		PlayerPrefs.DeleteKey("HourInitialized");
-		print (_timeSpan.ToString("0"));
-		return _timeSpan.ToString("0");
+		print (_seconds.ToString("0"));
+		return _seconds.ToString("0");
 	}
 
 	public static string SetStart () {
 		today = DateTime.Now;
 		TimeSpan _span = today.Subtract(startDate);
-		double _timeSpan = _span.TotalSeconds;
+		double _seconds = _span.TotalSeconds;
 		PlayerPrefs.DeleteKey("HourInitialized");
-		print (_timeSpan.ToString("0"));
-		return _timeSpan.ToString("0");
+		print (_seconds.ToString("0"));
+		return _seconds.ToString("0");
 	}
 }
