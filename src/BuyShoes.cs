@@ -119,9 +119,9 @@ public class BuyShoes : MonoBehaviour
 				
 				SoundPlayer.Instance.Play ("menu_buy", 1);
 				// Buying also selects the shoes and saves "Shoes_Speed" as 1.
-				PlayerPrefs.SetFloat ("Shoes_Class", (float)number);
+				PlayerPrefs.SetFloat ("Shoes_Class", number);
 				PlayerPrefs.SetInt ("boot" + number + "enabled", 1);
-				PlayerPrefs.SetFloat ("Shoes_Speed", (float)1);
+				PlayerPrefs.SetFloat ("Shoes_Speed", 1f);
 				gameObject.GetComponent<TweenScale> ().enabled = true;
 				gameObject.GetComponent<TweenScale> ().ResetToBeginning ();
 				gameObject.GetComponent<TweenScale> ().Play ();
@@ -132,8 +132,8 @@ public class BuyShoes : MonoBehaviour
 				SoundPlayer.Instance.Play ("menu_buy_fail", 1);
 		} else {
 			// Owned shoes toggle: select if different, deselect to 0 if already selected.
-			if (number != (int)(float)PlayerPrefs.GetFloat ("Shoes_Class")) {
-				PlayerPrefs.SetFloat ("Shoes_Class", (float)number);
+			if (number != (int)PlayerPrefs.GetFloat ("Shoes_Class")) {
+				PlayerPrefs.SetFloat ("Shoes_Class", number);
 			} else{
 				PlayerPrefs.SetFloat ("Shoes_Class", 0f);
 			}

@@ -67,15 +67,15 @@ public class BuyTricks : MonoBehaviour
 				SoundPlayer.Instance.Play ("menu_buy", 1);
 				PlayerPrefs.SetInt ("trick" + number + "enabled", 1);
 				if (number == 1 || number == 2) {
-					PlayerPrefs.SetFloat ("Select", (float)(number)/2f);
+					PlayerPrefs.SetFloat ("Select", number/2f);
 					AnalytiAll.EventManager.Custom("BuyTrick.Jump_"+number, eventParams);
 					print("BuyTrick.Jump_"+number);
 				} else {
-					PlayerPrefs.SetFloat ("Select_slide", ((float)(number)-2f)/2f);
+					PlayerPrefs.SetFloat ("Select_slide", (number-2f)/2f);
 					// The slide event name uses number minus 2, so tricks 3 and 4 log as Slide_1
 					// and Slide_2.
-					AnalytiAll.EventManager.Custom("BuyTrick.Slide_"+((float)(number)-2f), eventParams);
-					print("BuyTrick.Slide_"+((float)(number)-2f));
+					AnalytiAll.EventManager.Custom("BuyTrick.Slide_"+(number-2f), eventParams);
+					print("BuyTrick.Slide_"+(number-2f));
 				}
 				gameObject.GetComponent<TweenScale> ().enabled = true;
 				gameObject.GetComponent<TweenScale> ().ResetToBeginning ();
@@ -88,16 +88,16 @@ public class BuyTricks : MonoBehaviour
 			// Owned tricks toggle within their group: same value clears it to 0, otherwise it
 			// becomes the new selection.
 			if (  number == 1 || number == 2) {
-				if(PlayerPrefs.GetFloat ("Select") == (float)(number)/2f){
+				if(PlayerPrefs.GetFloat ("Select") == number/2f){
 					PlayerPrefs.SetFloat ("Select", 0f);
 				} else {
-					PlayerPrefs.SetFloat ("Select", (float)(number)/2f);
+					PlayerPrefs.SetFloat ("Select", number/2f);
 				}
 			}else{
-				if(PlayerPrefs.GetFloat ("Select_slide") == ((float)(number)-2f)/2f){
+				if(PlayerPrefs.GetFloat ("Select_slide") == (number-2f)/2f){
 					PlayerPrefs.SetFloat ("Select_slide", 0f);
 				} else {
-					PlayerPrefs.SetFloat ("Select_slide", ((float)(number)-2f)/2f);
+					PlayerPrefs.SetFloat ("Select_slide", (number-2f)/2f);
 				}
 			}
 		}

@@ -311,7 +311,7 @@ public class EnergyTimerController : MonoBehaviour {
             // ticker moves at 1/GlobalEnergyWaitingTime per real second toward the fraction of
             // this session's wait already passed, which smooths the fill between whole-second
             // steps.
-            ticker = Mathf.MoveTowards(ticker, (waitingTime - time) / waitingTime, (float)1 * Time.unscaledDeltaTime / GAME_CONTROLLER.GlobalEnergyWaitingTime);
+            ticker = Mathf.MoveTowards(ticker, (waitingTime - time) / waitingTime, 1f * Time.unscaledDeltaTime / GAME_CONTROLLER.GlobalEnergyWaitingTime);
             // The first term is the part of the full wait used up before this session; e.g. global
             // 600, waitingTime 300, ticker 0.5 gives 0.5 + 0.5 = 1.
             fill.fillAmount = (GAME_CONTROLLER.GlobalEnergyWaitingTime - waitingTime) / GAME_CONTROLLER.GlobalEnergyWaitingTime + ticker;
