@@ -172,7 +172,7 @@ public class BuyINAPP : MonoBehaviour
             // warning is shown instead.
             if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
             {
-                UnityIAPShop.Instance.BuyNonConsumable(0);
+                UnityIAPShop.Instance.BuyNonConsumable(UnityIAPShop.INAPP.AdsOff);
             }
             else
             {

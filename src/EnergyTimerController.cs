@@ -631,7 +631,7 @@ public class EnergyTimerController : MonoBehaviour {
             if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) {
                 // Product 1 is the energy purchase; it is offered only while "EnergyBought" is 0
                 // and the device reports a network connection.
-                UnityIAPShop.Instance.BuyNonConsumable(1);
+                UnityIAPShop.Instance.BuyNonConsumable(UnityIAPShop.INAPP.Energies);
             } else {
                 noNet.SetActive(true);
             }
@@ -644,7 +644,7 @@ public class EnergyTimerController : MonoBehaviour {
     public void BuyINAPPItemsFullPack() {
         if (PlayerPrefs.GetInt("FullPack") == 0) {
             if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) {
-                UnityIAPShop.Instance.BuyNonConsumable(2);
+                UnityIAPShop.Instance.BuyNonConsumable(UnityIAPShop.INAPP.FullPack);
             } else {
                 noNet.SetActive(true);
             }

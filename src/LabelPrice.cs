@@ -27,15 +27,15 @@ public class LabelPrice : MonoBehaviour {
 		// stays 0.
 		if(this.noads==true)
 		{
-			iapNumber = 0;
+			iapNumber = UnityIAPShop.INAPP.AdsOff;
 		}
 		else if(this.energy==true)
 		{
-			iapNumber = 1;
+			iapNumber = UnityIAPShop.INAPP.Energies;
 		}
 		else if(this.fullpack==true)
 		{
-			iapNumber = 2;
+			iapNumber = UnityIAPShop.INAPP.FullPack;
 		}
 
 	}
