@@ -34,12 +34,12 @@ public class GenerateConstruction : MonoBehaviour
     float train_len;
     float tunnel_len;
 
-    string stroka;
+    string row;
 
     Vector3 train_gen_dot;
     Vector3 tunnel_gen_dot;
 
-    bool chered;
+    bool turn;
     int third;
 
     GameObject lastTunnelBlock;

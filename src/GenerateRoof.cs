@@ -30,10 +30,10 @@ public class GenerateRoof : MonoBehaviour {
 	private float y;
 	private float len;
 	private float xRotate;
-	private string stroka;
+	private string row;
 	private Vector3 gen_dot;
 	private bool firstGenerate;
-	private bool chered;
+	private bool turn;
 	private bool needGenEnemy;
 	private int i;
 	private int iEnemy;

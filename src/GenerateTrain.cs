@@ -22,12 +22,12 @@ public class GenerateTrain : MonoBehaviour {
 	private float tunnel_y;
 	private float train_len;
 	private float tunnel_len;
-	private string stroka;
+	private string row;
 	private float train_gen_dot;
 	private float tunnel_gen_dot;
 	private Vector3 train_gen;
 	private Vector3 tunnel_gen;
-	private bool chered;
+	private bool turn;
 	private int third;
 	private GameObject lastTunnelBlock;
 	private Rigidbody hips;
