@@ -83,7 +83,7 @@ public class GenerateTrain : MonoBehaviour {
 		}
 		// When the body tagged "fall" slips 4 units back in local z, it is pushed back each step;
 		// push only limits the log to once per fall.
-		if((hips as Rigidbody).gameObject.transform.localPosition.z <= -4f) {
+		if(hips.gameObject.transform.localPosition.z <= -4f) {
 				if(!push) {
 					print("Upal!!!");
 					push = true;
