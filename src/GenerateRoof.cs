@@ -24,8 +24,8 @@ public class GenerateRoof : MonoBehaviour {
 	private float lev_step;
 	private float LastZ;
 	private float LastZ_enemy;
-	private int[] temp;
-	private int[] temp_enemy;
+	private int[] blockOrder;
+	private int[] blockOrder_enemy;
 	private float x;
 	private float y;
 	private float len;
@@ -108,10 +108,10 @@ public class GenerateRoof : MonoBehaviour {
 	//попеременная генерация на типе стандартной
 	private void AlternateFirstGen(){
 			if(GAME_CONTROLLER.GameType != 3) {
-				temp = UnicumRandom();
+				blockOrder = UnicumRandom();
 				}
 				else {
-				temp = UnicumRandom14();
+				blockOrder = UnicumRandom14();
 				}
 			LastZ+= step;
 			ObjectPool.Spawn(ObjectPool.instance.startupPools[0].prefab, new Vector3(x,lev, LastZ), Quaternion.Euler(xRotate,0,0));
@@ -121,9 +121,9 @@ public class GenerateRoof : MonoBehaviour {
 				// On level 0 and on the Roof map the rival shares the hero's block order;
 				// elsewhere it gets its own shuffle.
 				if(Level == 0 || PlayerPrefs.GetString("Map") == "Roof") {
-					temp_enemy = temp;
+					blockOrder_enemy = blockOrder;
 				} else {
-					temp_enemy = UnicumRandom();
+					blockOrder_enemy = UnicumRandom();
 				}			
 				LastZ_enemy+= step;
 				ObjectPool.Spawn(ObjectPool.instance.startupPools[11].prefab, new Vector3(x,lev, LastZ_enemy), Quaternion.Euler(xRotate,0,0));
@@ -133,18 +133,18 @@ public class GenerateRoof : MonoBehaviour {
 			// Only the first five entries are placed here; i ends at 5, so the per-frame generator
 			// continues from index 5 of the same shuffle.
 			for(i = 0; i<= 4; i++){
-				if(temp[i] != 0) {
+				if(blockOrder[i] != 0) {
 					LastZ+= step;
-					ObjectPool.Spawn(ObjectPool.instance.startupPools[temp[i]].prefab, new Vector3(x,lev,LastZ), Quaternion.Euler(xRotate,0,0));
+					ObjectPool.Spawn(ObjectPool.instance.startupPools[blockOrder[i]].prefab, new Vector3(x,lev,LastZ), Quaternion.Euler(xRotate,0,0));
 					LastZ+= step;					
 					ObjectPool.Spawn(ObjectPool.instance.startupPools[0].prefab, new Vector3(x,lev, LastZ), Quaternion.Euler(xRotate,0,0));					
 					}
 				//Если не последний раунд и не Рейсы, то и для героев тоже
-				if(GAME_CONTROLLER.GameType != 3 && temp_enemy[i] != 0) {
+				if(GAME_CONTROLLER.GameType != 3 && blockOrder_enemy[i] != 0) {
 					LastZ_enemy+= step;
-					// Rival block prefabs are offset by 11, e.g. temp_enemy[i] = 3 spawns
+					// Rival block prefabs are offset by 11, e.g. blockOrder_enemy[i] = 3 spawns
 					// startupPools[14].
-					ObjectPool.Spawn(ObjectPool.instance.startupPools[temp_enemy[i]+11].prefab, new Vector3(x,lev,LastZ_enemy), Quaternion.Euler(xRotate,0,0));
+					ObjectPool.Spawn(ObjectPool.instance.startupPools[blockOrder_enemy[i]+11].prefab, new Vector3(x,lev,LastZ_enemy), Quaternion.Euler(xRotate,0,0));
 					LastZ_enemy+= step;					
 					ObjectPool.Spawn(ObjectPool.instance.startupPools[11].prefab, new Vector3(x,lev, LastZ_enemy), Quaternion.Euler(xRotate,0,0));					
 					}
@@ -155,7 +155,7 @@ public class GenerateRoof : MonoBehaviour {
 		if(GAME_CONTROLLER.GameType != 3) {
 			if(i == 10) {
 				i = 0;
-				temp = UnicumRandom();
+				blockOrder = UnicumRandom();
 				// Tells the rival generator to adopt or redraw its order on the same call that
 				// resets i.
 				needGenEnemy = true;
@@ -163,15 +163,15 @@ public class GenerateRoof : MonoBehaviour {
 		} else {
 			if(i == 13) {
 				i = 0;
-				temp = UnicumRandom14();
+				blockOrder = UnicumRandom14();
 				}
 		}		
-			if(temp[i] != 0){
+			if(blockOrder[i] != 0){
 				LastZ+= step;
 				// Within 8 units of the finish only gap blocks are placed, with idle destruction
 				// disabled so the run end stays covered.
 				if(LastZ < GAME_CONTROLLER.Distance - 8f) {				
-					ObjectPool.Spawn(ObjectPool.instance.startupPools[temp[i]].prefab, new Vector3(x,lev, LastZ), Quaternion.Euler(xRotate,0,0));			
+					ObjectPool.Spawn(ObjectPool.instance.startupPools[blockOrder[i]].prefab, new Vector3(x,lev, LastZ), Quaternion.Euler(xRotate,0,0));			
 					LastZ+= step;
 					ObjectPool.Spawn(ObjectPool.instance.startupPools[0].prefab, new Vector3(x,lev, LastZ), Quaternion.Euler(xRotate,0,0));
 				} else {
@@ -190,20 +190,20 @@ public class GenerateRoof : MonoBehaviour {
 		//То же, но для NPC
 		if(Level == 0 || PlayerPrefs.GetString("Map") == "Roof") {
 			if(needGenEnemy) {
-				temp_enemy = temp;
+				blockOrder_enemy = blockOrder;
 				needGenEnemy = false;
 				}
 			}else {
 			if(needGenEnemy) {
-				temp_enemy = UnicumRandom();
+				blockOrder_enemy = UnicumRandom();
 				needGenEnemy = false;
 				}
 			}
 		
-		if(temp_enemy[i] != 0){
+		if(blockOrder_enemy[i] != 0){
 			LastZ_enemy+= step;
 			if(LastZ_enemy < GAME_CONTROLLER.Distance - 8f) {
-				ObjectPool.Spawn(ObjectPool.instance.startupPools[temp_enemy[i]+11].prefab, new Vector3(x,lev, LastZ_enemy), Quaternion.Euler(xRotate,0,0));			
+				ObjectPool.Spawn(ObjectPool.instance.startupPools[blockOrder_enemy[i]+11].prefab, new Vector3(x,lev, LastZ_enemy), Quaternion.Euler(xRotate,0,0));			
 				LastZ_enemy+= step;
 				ObjectPool.Spawn(ObjectPool.instance.startupPools[11].prefab, new Vector3(x,lev, LastZ_enemy), Quaternion.Euler(xRotate,0,0));
 			} else {
