@@ -18,9 +18,9 @@ public class DestroyBlock : MonoBehaviour
     public bool Enemy;
     private float destroyDistance;
     private float handDistance;
-    private float temp_distance;
-    private float temp_distance2;
-    private float temp_distance3;
+    private float passedDistance;
+    private float aheadDistance;
+    private float enemyPassedDistance;
     private int Level;
     private float backPoint = 8f;
     private float visibleDistance = 96f;
@@ -28,7 +28,7 @@ public class DestroyBlock : MonoBehaviour
     private int meshOffDist = 16;
     private bool old_death;
     private Rotator rotatorComponent;
-    private int rotator;
+    private int rotateOffset;
     private Vector3 tempPos;
     private Vector3 tempPosBlock;
     private Vector3 tempPos2;
@@ -39,7 +39,7 @@ public class DestroyBlock : MonoBehaviour
 
     private MeshRenderer mesh;
     public BoxCollider[] boxColliders;
-    private bool needSwitch;
+    private bool collidersSwitched;
     private int t;
 
     //cach variables
@@ -66,13 +66,13 @@ public class DestroyBlock : MonoBehaviour
             {
                 // A rotated piece is shifted 8 units, which both the type 3 destroy distance and
                 // the enemy nudge window in Update account for.
-                rotator = -8;
+                rotateOffset = -8;
             }
             else
-                rotator = 0;
+                rotateOffset = 0;
         }
         else
-            rotator = 0;
+            rotateOffset = 0;
 
         // A rotated piece mirrors its lanes, so the outer lane heights swap; this runs once per
         // instance, so re-running it would swap them back.
@@ -135,7 +135,7 @@ public class DestroyBlock : MonoBehaviour
 			{
 				// Example: unrotated gives 9 + 0 + 4 = 13, rotated gives 9 - 8 + 4 = 5, so rotated
 				// pieces are recycled much sooner.
-				destroyDistance = 9 + rotator + 4;
+				destroyDistance = 9 + rotateOffset + 4;
 			}
         }
 
@@ -158,7 +158,7 @@ public class DestroyBlock : MonoBehaviour
         {
             boxColliders[t].enabled = false;
         }
-        needSwitch = false;
+        collidersSwitched = false;
     }
 	void FixedUpdate () 
     {
@@ -169,9 +169,9 @@ public class DestroyBlock : MonoBehaviour
         WarningLine();
         HelpHands ();
 
-        temp_distance = (_folPositionZ - _transformPositionZ);
-        temp_distance2 = -(temp_distance);	
-        temp_distance3 = (_enemyFolPositionZ - _transformPositionZ);
+        passedDistance = (_folPositionZ - _transformPositionZ);
+        aheadDistance = -(passedDistance);	
+        enemyPassedDistance = (_enemyFolPositionZ - _transformPositionZ);
 
         if(GAME_CONTROLLER.GameMode == "Story" || GAME_CONTROLLER.GameMode == "Runners")
         {
@@ -181,7 +181,7 @@ public class DestroyBlock : MonoBehaviour
                 // otherwise the chaser's does.
                 if(_enemyFolPositionZ > _folPositionZ)
                 {
-                    if(temp_distance > destroyDistance && _folPositionZ > _transformPositionZ)
+                    if(passedDistance > destroyDistance && _folPositionZ > _transformPositionZ)
                     {
                         if(!Enemy && _folPositionZ > 16f)
                         {
@@ -205,7 +205,7 @@ public class DestroyBlock : MonoBehaviour
                 }
                 else
                 {
-                    if(temp_distance3 > destroyDistance && _enemyFolPositionZ > _transformPositionZ)
+                    if(enemyPassedDistance > destroyDistance && _enemyFolPositionZ > _transformPositionZ)
                     {
                         if(!Enemy && _folPositionZ > 16f)
                         {
@@ -226,7 +226,7 @@ public class DestroyBlock : MonoBehaviour
 
                 // Non-enemy pieces are also recycled on the hero's distance alone, so they can go
                 // before the chaser passes.
-                if(temp_distance > destroyDistance && _folPositionZ > _transformPositionZ && !Enemy)
+                if(passedDistance > destroyDistance && _folPositionZ > _transformPositionZ && !Enemy)
                 {
                     if(!Enemy && _folPositionZ > 16f)
                     {
@@ -246,7 +246,7 @@ public class DestroyBlock : MonoBehaviour
 
             if(GAME_CONTROLLER.GameType == 3 && _folPositionZ > -3f && !CollideControl.death)
             {
-                if(temp_distance > destroyDistance && _folPositionZ > _transformPositionZ)
+                if(passedDistance > destroyDistance && _folPositionZ > _transformPositionZ)
                 {
                     if(!Enemy && _folPositionZ > 16f)
                     {
@@ -282,32 +282,32 @@ public class DestroyBlock : MonoBehaviour
 
         }
 
-        if (!needSwitch)
+        if (!collidersSwitched)
         {
             if (!Enemy)
             {
-                if (temp_distance2 < 8f)
+                if (aheadDistance < 8f)
                 {
                     for (t = 0; t < boxColliders.Length; ++t)
                     {
                         boxColliders[t].enabled = true;
                     }
-                    needSwitch = true;
+                    collidersSwitched = true;
                 }
             }
             else
             {
                 // For enemy pieces, colliders from index 1 on follow the chaser's distance while
                 // collider 0 follows the hero's.
-                if (-temp_distance3 < 8f)
+                if (-enemyPassedDistance < 8f)
                 {
                     for (t = 1; t < boxColliders.Length; ++t)
                     {
                         boxColliders[t].enabled = true;
                     }
-                    needSwitch = true;
+                    collidersSwitched = true;
                 }
-                if (temp_distance2 < 8f && boxColliders.Length > 0)
+                if (aheadDistance < 8f && boxColliders.Length > 0)
                 {
                     boxColliders[0].enabled = true;
                 }
@@ -319,7 +319,7 @@ public class DestroyBlock : MonoBehaviour
             {
                 // Renderers are hidden when more than 96 units ahead or more than 16 units behind
                 // the hero.
-                if(temp_distance2 > visibleDistance || temp_distance > meshOffDist)
+                if(aheadDistance > visibleDistance || passedDistance > meshOffDist)
                     mesh.enabled = false;
                 else
                     mesh.enabled = true;
@@ -327,7 +327,7 @@ public class DestroyBlock : MonoBehaviour
         }
         else
         {
-			if(temp_distance2 > visibleDistance || temp_distance > meshOffDist)
+			if(aheadDistance > visibleDistance || passedDistance > meshOffDist)
 			{
                 meshSkin.enabled = false;
                 if(meshSkin2 != null)
@@ -376,9 +376,9 @@ public class DestroyBlock : MonoBehaviour
                 {
                     if(!CollideControl.death && old_death)
                     {
-                        if(enemy_fol.position.z > transform.position.z - 2f + (int)rotator)
+                        if(enemy_fol.position.z > transform.position.z - 2f + (int)rotateOffset)
                         {
-                            if(enemy_fol.position.z < transform.position.z + 6f + (int)rotator)
+                            if(enemy_fol.position.z < transform.position.z + 6f + (int)rotateOffset)
                             {
                                 if(enemy_fol.position.z > fol.position.z - 2f)
                                 {
