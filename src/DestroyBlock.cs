@@ -376,9 +376,9 @@ public class DestroyBlock : MonoBehaviour
                 {
                     if(!CollideControl.death && old_death)
                     {
-                        if(enemy_fol.position.z > transform.position.z - 2f + (int)rotateOffset)
+                        if(enemy_fol.position.z > transform.position.z - 2f + rotateOffset)
                         {
-                            if(enemy_fol.position.z < transform.position.z + 6f + (int)rotateOffset)
+                            if(enemy_fol.position.z < transform.position.z + 6f + rotateOffset)
                             {
                                 if(enemy_fol.position.z > fol.position.z - 2f)
                                 {
