@@ -10,8 +10,8 @@ public class DestroyIdleBlock : MonoBehaviour
     private Transform enemy_fol;
     public bool Enemy;
     private float delDistance = 33f;
-    private float temp_distance;
-    private float temp_distance2;
+    private float passedDistance;
+    private float aheadDistance;
     private float temp_distance3;
     private float visibleDistance = 96f;
     private int colliderOnDist = 16;
@@ -19,7 +19,7 @@ public class DestroyIdleBlock : MonoBehaviour
 
     private MeshRenderer mesh;
     public BoxCollider[] boxColliders;
-    private bool needSwitch;
+    private bool collidersSwitched;
     private int t;
 
     //memory care
@@ -64,7 +64,7 @@ public class DestroyIdleBlock : MonoBehaviour
         {
             boxColliders[t].enabled = false;
         }
-        needSwitch = false;
+        collidersSwitched = false;
     }
     /// <summary>
     /// Leaves the renderer on while pooled so it is not hidden when the piece is next spawned.
@@ -80,8 +80,8 @@ public class DestroyIdleBlock : MonoBehaviour
     void FixedUpdate()
     {
         _folPositionZ = fol.position.z;
-        temp_distance = (_folPositionZ - _transformPositionZ);
-        temp_distance2 = -(temp_distance);
+        passedDistance = (_folPositionZ - _transformPositionZ);
+        aheadDistance = -(passedDistance);
         if (gamemode == "Story" || gamemode == "Runners")
         {
                 if(gametype == 0)
@@ -90,7 +90,7 @@ public class DestroyIdleBlock : MonoBehaviour
                 // start position.
                 if (_folPositionZ > -3f)
                     {
-                        if (temp_distance > delDistance && _folPositionZ > _transformPositionZ)
+                        if (passedDistance > delDistance && _folPositionZ > _transformPositionZ)
                         {
                                     ObjectPool.Recycle(gameObject);										
                         }
@@ -101,7 +101,7 @@ public class DestroyIdleBlock : MonoBehaviour
                 
                 if (_folPositionZ > -3f)
                 {
-                    if (temp_distance > delDistance && _folPositionZ > _transformPositionZ)
+                    if (passedDistance > delDistance && _folPositionZ > _transformPositionZ)
                     {  
                         ObjectPool.Recycle(gameObject);	
                     }
@@ -112,24 +112,24 @@ public class DestroyIdleBlock : MonoBehaviour
 	
 
 
-        if (!needSwitch)
+        if (!collidersSwitched)
         {
 				// Colliders turn on once the piece is within 16 units ahead and stay on until the
 				// next OnEnable.
-				if (temp_distance2 < colliderOnDist)
+				if (aheadDistance < colliderOnDist)
 				{
 	                for(t = 0; t < boxColliders.Length; ++t)
 	                {
 	                    boxColliders[t].enabled = true;
 	                }
-	                needSwitch = true;
+	                collidersSwitched = true;
 				}                   
         }
 
         if(mesh != null)
         {
 	        // Hidden when more than 96 units ahead or more than 20 units behind.
-	        if(temp_distance2 > visibleDistance || temp_distance > meshOffDist)
+	        if(aheadDistance > visibleDistance || passedDistance > meshOffDist)
 				mesh.enabled = false;
 			else
 				mesh.enabled = true;
