@@ -9,7 +9,7 @@ public class DestroyTrainBlock : MonoBehaviour
     private Transform fol;
     private float delDistance = 66f;
     private float visibleDistance = 80f;
-    private float temp_distance;
+    private float passedDistance;
     private MeshRenderer mesh;
     public bool tunnelBlock, idleBlock;
 
@@ -49,8 +49,8 @@ public class DestroyTrainBlock : MonoBehaviour
 
         if (fol.position.z > -3f)
         {
-            temp_distance = fol.position.z - transform.position.z;
-            if (temp_distance > delDistance)
+            passedDistance = fol.position.z - transform.position.z;
+            if (passedDistance > delDistance)
             {
                 if (fol.position.z > transform.position.z)
                 {
@@ -68,7 +68,7 @@ public class DestroyTrainBlock : MonoBehaviour
 
             // On death, a non-idle piece more than 1 unit ahead is swapped for pool entry 1 at the
             // same position; without pooling it is only destroyed.
-            if (CollideControl.death && !idleBlock && temp_distance < -1f)
+            if (CollideControl.death && !idleBlock && passedDistance < -1f)
             {
                 if (!GAME_CONTROLLER._objectPool)
                 {
