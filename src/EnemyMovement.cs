@@ -7,13 +7,13 @@ public class EnemyMovement : MonoBehaviour {
 
 	private Animator animator; 
 	private AnimatorStateInfo stateInfo;
-	GameObject player;
+	GameObject enemy;
 	
 	void Awake() {
 		if (GameObject.FindGameObjectWithTag("Enemy") != null) {
-			player = GameObject.FindGameObjectWithTag("Enemy");
-			if (player.GetComponentInParent<Animator>() != null) {
-				animator = player.GetComponentInParent<Animator>();
+			enemy = GameObject.FindGameObjectWithTag("Enemy");
+			if (enemy.GetComponentInParent<Animator>() != null) {
+				animator = enemy.GetComponentInParent<Animator>();
 				animator.SetFloat("Select_slide", 0.5f);
 			}
 		}
@@ -22,9 +22,9 @@ public class EnemyMovement : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if (GameObject.FindGameObjectWithTag("Enemy") != null) {
-			player = GameObject.FindGameObjectWithTag("Enemy");
-			if (player.GetComponentInParent<Animator>() != null) {
-				animator = player.GetComponentInParent<Animator>();
+			enemy = GameObject.FindGameObjectWithTag("Enemy");
+			if (enemy.GetComponentInParent<Animator>() != null) {
+				animator = enemy.GetComponentInParent<Animator>();
 				animator.SetFloat("Select_slide", 0.5f);
 			}
 		}
@@ -42,9 +42,9 @@ public class EnemyMovement : MonoBehaviour {
 			// The Enemy may spawn after Awake and Start ran, so the animator is looked up again
 			// lazily.
 			if (animator == null) {
-				player = GameObject.FindGameObjectWithTag("Enemy");
-				if (player.GetComponentInParent<Animator>() != null) {
-					animator = player.GetComponentInParent<Animator>();
+				enemy = GameObject.FindGameObjectWithTag("Enemy");
+				if (enemy.GetComponentInParent<Animator>() != null) {
+					animator = enemy.GetComponentInParent<Animator>();
 					animator.SetFloat("Select_slide", 0.5f);
 				}
 			}
