@@ -80,7 +80,7 @@ public class EnemyControl : MonoBehaviour {
 				
 			}
 		}
-		if (GAME_CONTROLLER.GameType == 3)
+		if (GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
 		{
 			startXpos = 0;
 		}
@@ -106,7 +106,7 @@ public class EnemyControl : MonoBehaviour {
 
 		animator = gameObject.GetComponent<Animator>();
 		
-		if (GAME_CONTROLLER.GameType != 3)
+		if (GAME_CONTROLLER.GameType != GAME_CONTROLLER.VERSUS)
 		{
 			animator.speed = 1f; 
 		}
@@ -128,7 +128,7 @@ public class EnemyControl : MonoBehaviour {
 		levelDistance = GAME_CONTROLLER.Distance;
 		animator.SetBool("start", true);
 		
-		if (GAME_CONTROLLER.GameMode == "Story" && GAME_CONTROLLER.GameType == 3)
+		if (GAME_CONTROLLER.GameMode == "Story" && GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
 		{
 			gameObject.AddComponent<MeshFlicker>();
 		}
@@ -196,7 +196,7 @@ public class EnemyControl : MonoBehaviour {
 				}
 			}
 		}
-		if (GAME_CONTROLLER.GameType == 3)
+		if (GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
 		{
 			if (stateInfo.IsName("Jump") || stateInfo.IsName("Run") || stateInfo.IsName("Slide")
 			    || stateInfo.IsName("StrafeLeft") || stateInfo.IsName("StrafeRight"))

@@ -23,7 +23,7 @@ public class HelpJump : MonoBehaviour {
 		willJump = false;
 		animator = NewBehaviourScript.animator;	 
 		hero = animator.gameObject.GetComponent<NewBehaviourScript>();
-		if(GAME_CONTROLLER.GameType == 3) {
+		if(GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS) {
 			if(transform.parent.GetComponent<Rotator>() != null) {
 				rotator = transform.parent.GetComponent<Rotator>();
 				// On a rotating block in game type 3, the help nearer the start keeps itself and
