@@ -95,7 +95,7 @@ public class DestroyBlock : MonoBehaviour
                     step = 0;
             }
             
-            if(GAME_CONTROLLER.GameType == 3)
+            if(GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
                 step = 0;
         }
 
@@ -131,7 +131,7 @@ public class DestroyBlock : MonoBehaviour
                 }
 			}
 
-			if(GAME_CONTROLLER.GameType == 3)
+			if(GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
 			{
 				// Example: unrotated gives 9 + 0 + 4 = 13, rotated gives 9 - 8 + 4 = 5, so rotated
 				// pieces are recycled much sooner.
@@ -244,7 +244,7 @@ public class DestroyBlock : MonoBehaviour
                 }
             }
 
-            if(GAME_CONTROLLER.GameType == 3 && _folPositionZ > -3f && !CollideControl.death)
+            if(GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS && _folPositionZ > -3f && !CollideControl.death)
             {
                 if(passedDistance > destroyDistance && _folPositionZ > _transformPositionZ)
                 {
@@ -372,7 +372,7 @@ public class DestroyBlock : MonoBehaviour
                     // once.
                     old_death = CollideControl.death;
                 }
-                if(GAME_CONTROLLER.GameType == 3)
+                if(GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
                 {
                     if(!CollideControl.death && old_death)
                     {

@@ -42,7 +42,7 @@ public class DestroyCity : MonoBehaviour
                         break;
                 }
             }
-			if(GAME_CONTROLLER.GameType == 3)
+			if(GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
 			{
 				destroyPoint = 95f;
 				startY = 0f;

@@ -147,7 +147,7 @@ public class GenerateCity : MonoBehaviour
 
             // Game type 3 uses the construction map with short 75-unit segments, first spawned at
             // 225.
-            if (GAME_CONTROLLER.GameType == 3)
+            if (GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS)
             {
                 Environement = constr;
                 constr_env.gameObject.SetActive(true);

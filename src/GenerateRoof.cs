@@ -91,7 +91,7 @@ public class GenerateRoof : MonoBehaviour {
 						}
 				}				
 			}
-			if(GAME_CONTROLLER.GameType == 3) {
+			if(GAME_CONTROLLER.GameType == GAME_CONTROLLER.VERSUS) {
 				xRotate = 0f;
 				len = 224f;
 				x = 0;
@@ -107,7 +107,7 @@ public class GenerateRoof : MonoBehaviour {
     } // Конец Процедуры
 	//попеременная генерация на типе стандартной
 	private void AlternateFirstGen(){
-			if(GAME_CONTROLLER.GameType != 3) {
+			if(GAME_CONTROLLER.GameType != GAME_CONTROLLER.VERSUS) {
 				blockOrder = UnicumRandom();
 				}
 				else {
@@ -117,7 +117,7 @@ public class GenerateRoof : MonoBehaviour {
 			ObjectPool.Spawn(ObjectPool.instance.startupPools[0].prefab, new Vector3(x,lev, LastZ), Quaternion.Euler(xRotate,0,0));
 			
 			//Если не последний раунд и не Рейсы, то спаунятся босиды другого типа для нпс
-			if(GAME_CONTROLLER.GameType != 3) {
+			if(GAME_CONTROLLER.GameType != GAME_CONTROLLER.VERSUS) {
 				// On level 0 and on the Roof map the rival shares the hero's block order;
 				// elsewhere it gets its own shuffle.
 				if(Level == 0 || PlayerPrefs.GetString("Map") == "Roof") {
@@ -140,7 +140,7 @@ public class GenerateRoof : MonoBehaviour {
 					ObjectPool.Spawn(ObjectPool.instance.startupPools[0].prefab, new Vector3(x,lev, LastZ), Quaternion.Euler(xRotate,0,0));					
 					}
 				//Если не последний раунд и не Рейсы, то и для героев тоже
-				if(GAME_CONTROLLER.GameType != 3 && blockOrder_enemy[i] != 0) {
+				if(GAME_CONTROLLER.GameType != GAME_CONTROLLER.VERSUS && blockOrder_enemy[i] != 0) {
 					LastZ_enemy+= step;
 					// Rival block prefabs are offset by 11, e.g. blockOrder_enemy[i] = 3 spawns
 					// startupPools[14].
@@ -152,7 +152,7 @@ public class GenerateRoof : MonoBehaviour {
 }
 //1 RANDOM PLATFORM+BLOCK Cycle
 	void AlternateGenerateEasy(){
-		if(GAME_CONTROLLER.GameType != 3) {
+		if(GAME_CONTROLLER.GameType != GAME_CONTROLLER.VERSUS) {
 			if(i == 10) {
 				i = 0;
 				blockOrder = UnicumRandom();
@@ -220,7 +220,7 @@ public class GenerateRoof : MonoBehaviour {
 		if(gen_dot.z - GAME_CONTROLLER.HeroTransform.position.z < 2f) {
 			if(gen_dot.z > GAME_CONTROLLER.HeroTransform.position.z) {
 				AlternateGenerateEasy();
-				if(GAME_CONTROLLER.GameType != 3) {
+				if(GAME_CONTROLLER.GameType != GAME_CONTROLLER.VERSUS) {
 					AlternateGenerateEnemyEasy();
 					}
 				gen_dot.z += len;
