@@ -1424,8 +1424,7 @@ public class GAME_CONTROLLER : MonoBehaviour
         this.scoreHero.text = "" + (int.Parse(this.scoreHero.text) - step);
         this.calculateLabel.text = string.Empty + (int.Parse(this.calculateLabel.text) + step);
         SoundPlayer.Instance.Play("coin");
-        bool flag = int.Parse(this.scoreHero.text) <= 0;
-        if (flag)
+        if (int.Parse(this.scoreHero.text) <= 0)
         {
             CancelInvoke("MinusScore");
             this.coinScale.enabled = false;
@@ -1443,8 +1442,7 @@ public class GAME_CONTROLLER : MonoBehaviour
         this.coins.text = "" + (int.Parse(this.coins.text) - step);
         this.calculateLabel.text = string.Empty + (int.Parse(this.calculateLabel.text) + step);
         SoundPlayer.Instance.Play("coin");
-        bool flag = int.Parse(this.coins.text) <= 0;
-        if (flag)
+        if (int.Parse(this.coins.text) <= 0)
         {
             CancelInvoke("MinusCoin");
             this.coinScale.enabled = false;
@@ -1458,8 +1456,7 @@ public class GAME_CONTROLLER : MonoBehaviour
         this.coinsLose.text = "" + (int.Parse(this.coinsLose.text) - step);
         this.calculateLoseLabel.text = string.Empty + (int.Parse(this.calculateLoseLabel.text) + step);
         SoundPlayer.Instance.Play("coin");
-        bool flag = int.Parse(this.coinsLose.text) <= 0;
-        if (flag)
+        if (int.Parse(this.coinsLose.text) <= 0)
         {
             CancelInvoke("MinusLoseCoin");
             this.coinLoseScale.enabled = false;
