@@ -943,7 +943,7 @@ public class GAME_CONTROLLER : MonoBehaviour
 
         // Progress before this level as a fraction of all levels. For example, Level 5 of 20 gives
         // (5 - 1) / 20 = 0.2.
-        prSlider.GetComponent<UISlider>().value = ((float) Level - 1f)/((float) LevelSelect.LevelsArray.Count);
+        prSlider.GetComponent<UISlider>().value = (Level - 1f)/LevelSelect.LevelsArray.Count;
         whoisfirst = false;
         prSlider.SetActive(false);
         cos1.SetActive(false);
@@ -1573,7 +1573,7 @@ public class GAME_CONTROLLER : MonoBehaviour
             else
             {
                 // Level length grows by 50 per level. For example, Level 4 gives 250 + 200 = 450.
-                GAME_CONTROLLER.Distance = (float)(250 + 50 * GAME_CONTROLLER.Level);
+                GAME_CONTROLLER.Distance = 250 + 50 * GAME_CONTROLLER.Level;
             }
         }
         else
@@ -1682,34 +1682,34 @@ public class GAME_CONTROLLER : MonoBehaviour
                     if (Level % 6 == 0)
                     {
                         this.tempGameEnemy =
-                            (UnityEngine.Object.Instantiate(this.EnemyBoss[Level / 6 - 1], this.enemy_pos,
-                                Quaternion.identity) as GameObject);
+                            UnityEngine.Object.Instantiate(this.EnemyBoss[Level / 6 - 1], this.enemy_pos,
+                                Quaternion.identity);
                     }
                     else
                     {
                         this.tempGameEnemy =
-                            (UnityEngine.Object.Instantiate(Enemy[UnityEngine.Random.Range(0, Enemy.Length)],this.enemy_pos, Quaternion.identity) as GameObject);
+                            UnityEngine.Object.Instantiate(Enemy[UnityEngine.Random.Range(0, Enemy.Length)],this.enemy_pos, Quaternion.identity);
                     }
                 }
                 else if(Level == 0)
                 {
                     this.tempGameEnemy =
-                        (UnityEngine.Object.Instantiate(this.EnemyBoss[2], this.enemy_pos,
-                            Quaternion.identity) as GameObject);
+                        UnityEngine.Object.Instantiate(this.EnemyBoss[2], this.enemy_pos,
+                            Quaternion.identity);
                 }
                 else
                 {
                     // This branch is Level 17, which uses the level-12 boss.
                     this.tempGameEnemy =
-                        (UnityEngine.Object.Instantiate(this.EnemyBoss[1], this.enemy_pos,
-                            Quaternion.identity) as GameObject);
+                        UnityEngine.Object.Instantiate(this.EnemyBoss[1], this.enemy_pos,
+                            Quaternion.identity);
                 }
             }
             else
             {
                 this.tempGameEnemy =
-                    (UnityEngine.Object.Instantiate(this.Enemy[UnityEngine.Random.Range(0, this.Enemy.Length)], this.enemy_pos,
-                        Quaternion.identity) as GameObject);
+                    UnityEngine.Object.Instantiate(this.Enemy[UnityEngine.Random.Range(0, this.Enemy.Length)], this.enemy_pos,
+                        Quaternion.identity);
             }
 
 
