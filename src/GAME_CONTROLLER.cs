@@ -528,7 +528,7 @@ public class GAME_CONTROLLER : MonoBehaviour
 
         if (GameMode == "Story")
         {
-            if ((GameType != 1) && (GameType != 2))
+            if ((GameType != ARCADE) && (GameType != 2))
             {
                 if (map != "Street")
                 {
@@ -543,7 +543,7 @@ public class GAME_CONTROLLER : MonoBehaviour
 
 
             }
-            else if (GameType == 1)
+            else if (GameType == ARCADE)
             {
                 GetComponent<GenerateTrain>().enabled = true;
             }
@@ -608,11 +608,11 @@ public class GAME_CONTROLLER : MonoBehaviour
                     case 0:
                         this.Load_Enemy();
                         break;
-                    case 1:
+                    case ARCADE:
                         break;
                     case 2:
                         break;
-                    case 3:
+                    case VERSUS:
                         this.Load_Enemy();
                         break;
                     default:
@@ -700,13 +700,13 @@ public class GAME_CONTROLLER : MonoBehaviour
                         }
 
                         break;
-                    case 1:
+                    case ARCADE:
                         this.PoolOn_Train();
                         break;
                     case 2:
                         this.PoolOn_Ragdoll();
                         break;
-                    case 3:
+                    case VERSUS:
                         this.PoolOn_Constr();
                         break;
                 }
@@ -903,7 +903,7 @@ public class GAME_CONTROLLER : MonoBehaviour
 
         // Type 3 keeps whatever time scale is already set. All other types reset it to normal
         // speed.
-        if (GameType != 3)
+        if (GameType != VERSUS)
         {
             Time.timeScale = 1f;
         }
@@ -1004,7 +1004,7 @@ public class GAME_CONTROLLER : MonoBehaviour
             this.achiv.SetActive(false);
         }
 
-        if (GameType == 3 && GameMode == "Story")
+        if (GameType == VERSUS && GameMode == "Story")
         {
             catchText.SetActive(true);
         }
@@ -1504,7 +1504,7 @@ public class GAME_CONTROLLER : MonoBehaviour
     {
         if (GameMode == "Story")
         {
-            if ((GameType != 1) && (GameType != 2))
+            if ((GameType != ARCADE) && (GameType != 2))
             {
                 RenderSettings.fog = false;
                 switch (map)
@@ -1524,12 +1524,12 @@ public class GAME_CONTROLLER : MonoBehaviour
                 }
             }
 
-            if (GameType == 1)
+            if (GameType == ARCADE)
             {
                 RenderSettings.skybox = Sky[3];
             }
 
-            if (GameType == 3)
+            if (GameType == VERSUS)
             {
                 RenderSettings.fog = false;
                 RenderSettings.skybox = Sky[0];
@@ -1658,7 +1658,7 @@ public class GAME_CONTROLLER : MonoBehaviour
                 }
             }
 
-            if (GameType == 3)
+            if (GameType == VERSUS)
             {
                 this.startXpos = 0f;
             }
@@ -1668,7 +1668,7 @@ public class GAME_CONTROLLER : MonoBehaviour
                 this.enemy_pos = new Vector3(this.startXpos, 0.064f, this.enemy_startZ);
             }
 
-            if (GameType == 3)
+            if (GameType == VERSUS)
             {
                 this.enemy_pos = new Vector3(this.startXpos, 0.064f, this.enemy_startZ + 8f);
             }
