@@ -247,7 +247,7 @@ public class GAME_CONTROLLER : MonoBehaviour
 
     public static bool noTimer;
 
-    private float preSec;
+    private float refillSteps;
 
     /// <summary>
     /// Seconds of real time per energy refill step. Each full step gives back eCount units of
@@ -287,14 +287,14 @@ public class GAME_CONTROLLER : MonoBehaviour
         {
             // Counts whole refill steps. For example, 400 s elapsed / 180 s gives 2 steps, and the
             // remaining 40 s are dropped when the anchor is reset below.
-            preSec = Mathf.Floor(seconds / GlobalEnergyWaitingTime);
+            refillSteps = Mathf.Floor(seconds / GlobalEnergyWaitingTime);
 
             
-            if (preSec >= 1)
+            if (refillSteps >= 1)
             {
                 // Removes eCount energy used per full step. With eCount = 1 and 2 steps, a used
                 // value of 5 becomes 3.
-                PlayerPrefs.SetInt("Energy", PlayerPrefs.GetInt("Energy") - eCount*(int)preSec);
+                PlayerPrefs.SetInt("Energy", PlayerPrefs.GetInt("Energy") - eCount*(int)refillSteps);
 
                 // If the refund went to the floor or past it, clamp to the floor. With nothing
                 // left to refill, the anchor is dropped.
