@@ -129,7 +129,7 @@ public class LevelSelect : MonoBehaviour
     public static bool noTimer;
 
     private int seconds;
-    private float periods;
+    private float refillSteps;
 
     /// <summary>
     /// The other count and timer fields below are only written or read inside this class.
@@ -457,10 +457,10 @@ public class LevelSelect : MonoBehaviour
             // Number of whole waiting periods passed. Each period returns eCount energy. For
             // example, 700 s with a 300 s period and eCount 1 gives 2 periods, so Energy goes from
             // 8 to 6.
-            periods = Mathf.Floor(seconds / GAME_CONTROLLER.GlobalEnergyWaitingTime);
-            if (periods >= 1)
+            refillSteps = Mathf.Floor(seconds / GAME_CONTROLLER.GlobalEnergyWaitingTime);
+            if (refillSteps >= 1)
             {
-                PlayerPrefs.SetInt("Energy", PlayerPrefs.GetInt("Energy") - (GAME_CONTROLLER.eCount * (int)periods));
+                PlayerPrefs.SetInt("Energy", PlayerPrefs.GetInt("Energy") - (GAME_CONTROLLER.eCount * (int)refillSteps));
                 // The result is clamped to the floor. At the floor, no anchor is kept. Otherwise a
                 // new anchor starts the next period.
                 if (PlayerPrefs.GetInt("Energy") <= (maxEnergy-startEnergy))
