@@ -7,7 +7,7 @@ public class Activator : MonoBehaviour
 	Animation anima;
 	Transform fol;
 	float soundDist;//дистанция, на которую уменьшается звук
-	float aheadDist;
+	float aheadDistance;
 	public float onDist;//включить дистанцию до начала отсчета звука
 	bool activated;
 	public Transform [] enemyActivatedBefore;
@@ -76,11 +76,11 @@ public class Activator : MonoBehaviour
 	{
 		if (!activated) 
 		{ // есди не активирован
-			aheadDist = _transformPositionZ - fol.position.z;
+			aheadDistance = _transformPositionZ - fol.position.z;
 			// Positive only while the block is still ahead of the player. Activation also needs an
 			// AudioSource; without one, the animation and enemies never switch.
-			if (aheadDist > 0)    //если фолловинг по оси Z
-			if (sound != null && aheadDist< onDist) 
+			if (aheadDistance > 0)    //если фолловинг по оси Z
+			if (sound != null && aheadDistance< onDist) 
 			{//если родитель по Z меньше Вкл дистанции
 				print ("ACTIVE!!!!");
 					activated = true;//то активним обьект
@@ -100,12 +100,12 @@ public class Activator : MonoBehaviour
 					}
 				}
 		}
-		// After activation aheadDist keeps following the player, so the volume changes with distance.
-		aheadDist = _transformPositionZ - fol.position.z;
-		if (sound != null && sound.isActiveAndEnabled&&aheadDist>0) {
-			// Example: onDist 10, aheadDist 5 gives (12-5)/10*1.6 = 1.12, times 1.8 = 2.016 times
+		// After activation aheadDistance keeps following the player, so the volume changes with distance.
+		aheadDistance = _transformPositionZ - fol.position.z;
+		if (sound != null && sound.isActiveAndEnabled&&aheadDistance>0) {
+			// Example: onDist 10, aheadDistance 5 gives (12-5)/10*1.6 = 1.12, times 1.8 = 2.016 times
 			// SoundVolume; AudioSource clamps volume to 0..1.
-			sound.volume = ((onDist*1.2f - aheadDist) / onDist*1.6f)*UserSettings.SoundVolume*1.8f;
+			sound.volume = ((onDist*1.2f - aheadDistance) / onDist*1.6f)*UserSettings.SoundVolume*1.8f;
 			
 		}
 	}
